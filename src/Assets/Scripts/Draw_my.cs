@@ -234,7 +234,7 @@ public partial class Draw_my : MonoBehaviour {
         if (LeanTouch.Fingers.Count == 1) {
             Draw = 1;
             editorF.CreateLight(mousePos.x, mousePos.y, 0, ColorButton.color, 20, 20, 0, 1, 0,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -248,7 +248,7 @@ public partial class Draw_my : MonoBehaviour {
             if (sav_order == -2000) order = GB.Order;
             else order = sav_order;
             editorF.CreateText(new Vector3(mousePos.x, mousePos.y, GB.Depth / 2f), 0,
-                ColorButton.color, "Text", (int)GB.Depth, order, 0, Objects.transform, 0, 50, 0, true);
+                ColorButton.color, "Text", (int)GB.Depth, order, 0, Objects.transform, 0, 50, 0, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -273,7 +273,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -299,7 +299,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -324,7 +324,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -351,7 +351,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -375,7 +375,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Objects.transform, true);
+                Objects.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -399,7 +399,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }
@@ -424,7 +424,7 @@ public partial class Draw_my : MonoBehaviour {
             editorF.CreateSwitch(mousePos.x, mousePos.y, 0, r, ColorButton.color, 0, 0, 0, 0, 0, 0, 0,
                 objects_triggers, camera_triggers, mission_triggers, sound_triggers, checkpoint_triggers,
                 weather_triggers, fix_triggers,
-                Special.transform, true);
+                Special.transform, true, 0);
             select_object(GB.Rage.gameObject);
             GB.Rage.id = GetId(GB.Rage);
         }

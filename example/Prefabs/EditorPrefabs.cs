@@ -1,0 +1,7 @@
+// The host's prefabs for the editor scene's Resources paths.
+using UnityEngine;
+
+public static class EditorPrefabs {
+	public static void Register() {
+	}
+}

@@ -1,0 +1,8 @@
+// Player settings, kept as JSON in persistentDataPath/settings
+[System.Serializable]
+public class SettingsClass
+{
+	public string login; // Keyboard17: login of the player
+	public int help_editor; // Keyboard17: 1 = the editor help was shown once
+	public float camera; // GameUI: zoom of the game camera
+}

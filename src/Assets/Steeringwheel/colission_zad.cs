@@ -1,0 +1,16 @@
+using UnityEngine;
+
+// On the rear wheel: isColl = 1 while the wheel touches something (hel_contr: engine sound)
+public class colission_zad : MonoBehaviour {
+	public static int isColl;
+
+	void OnCollisionEnter2D (Collision2D coll) {
+		isColl = 1;
+	}
+	void OnCollisionStay2D (Collision2D coll) {
+		isColl = 1;
+	}
+	void OnCollisionExit2D (Collision2D coll) {
+		isColl = 0;
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for the UnityEngine.Events delegates (Unity engine, not rebuilt).
+namespace UnityEngine.Events {
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}
