@@ -74,6 +74,7 @@ public class RageSpline : MonoBehaviour {
 	void Awake() {
 		if (GetComponent<MeshFilter>() == null) gameObject.AddComponent<MeshFilter>();
 		if (GetComponent<MeshRenderer>() == null) gameObject.AddComponent<MeshRenderer>();
+		if (GetComponent<MeshRenderer>().sharedMaterial == null) GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("RageSpline/Basic"));
 		if (GetComponent<SFPolygon>() == null) gameObject.AddComponent<SFPolygon>();
 	}
 

@@ -16,7 +16,8 @@ namespace UnityEngine {
 			localPosition = t.localPosition; localRotation = t.localRotation; localScale = t.localScale;
 			parentField = t.parentField; children.AddRange(t.children);
 			foreach (var c in children) c.parentField = this;
-			if (parentField is not null) parentField.children[parentField.children.IndexOf(t)] = this;
+			var siblings = parentField?.children ?? Engine.RootTransforms(t.gameObject);
+			if (siblings.IndexOf(t) is int i && i >= 0) siblings[i] = this;
 		}
 
 		public Transform parent { get => parentField; set => SetParent(value, true); }
