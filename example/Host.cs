@@ -37,7 +37,7 @@ public static class Host {
 	static Vector3 Point(string x, string y) => new Vector3(float.Parse(x, Inv), float.Parse(y, Inv), 0f);
 
 	public static string Run(string line) {
-		var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		var a = System.Text.RegularExpressions.Regex.Matches(line.Trim(), "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
 		if (a.Length == 0 || a[0].StartsWith("#")) return null;
 		try {
 			switch (a[0]) {

@@ -40,13 +40,13 @@ public static class EditorScene {
 		B.Obj("Capsule", dm.PlayerBike, typeof(CapsuleCollider2D));
 		dm.PlayerBike.SetActive(false);
 		dm.Finish = Icon("Finish", "finish", new Vector3(10, 1, 0));
-		sp.Players = new[] { B.Obj("Player 0", dm.PlayerObj), B.Obj("Player 1", dm.PlayerObj) };
+		sp.Players = new[] { B.Obj("Player0", dm.PlayerObj), B.Obj("Player1", dm.PlayerObj) };
 		sp.Players[1].SetActive(false);
 		dm.Pogoda = B.Obj("Pogoda");
 		dm.Star = new GameObject("Star", typeof(ParticleSystem), typeof(ParticleSystemRenderer)).GetComponent<ParticleSystemRenderer>();
 		drag.Ramka = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
-			drag.Ramka[i] = new GameObject("Ramka " + i, typeof(LineRenderer));
+			drag.Ramka[i] = new GameObject("Ramka" + i, typeof(LineRenderer));
 			var lr = drag.Ramka[i].GetComponent<LineRenderer>();
 			lr.useWorldSpace = false;
 			lr.SetPosition(0, i < 2 ? new Vector3(-0.5f, 0, 0) : new Vector3(0, -0.5f, 0));

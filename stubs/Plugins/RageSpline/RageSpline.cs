@@ -180,11 +180,18 @@ public class RageSpline : MonoBehaviour {
 	}
 
 	public void RefreshMesh() {
+		UpdateMesh();
 		if (LockPhysicsToAppearence) RefreshPhysics();
+	}
+	// the mesh keeps the outline's points (nothing is drawn), so the renderer's bounds are the shape's
+	void UpdateMesh() {
+		var f = GetComponent<MeshFilter>();
+		if (f != null) f.mesh.vertices = System.Array.ConvertAll(Outline2D(), p => (Vector3)p);
 	}
 	public void RefreshMeshInEditor() => RefreshMeshInEditor(true, true, true);
 	public void RefreshMeshInEditor(bool forceRefresh, bool triangulation, bool precalcNormals) {
 		vertexCount = GetVertexCount();
+		UpdateMesh();
 		if (forceRefresh || LockPhysicsToAppearence) RefreshPhysics();
 	}
 

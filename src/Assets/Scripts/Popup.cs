@@ -1,0 +1,40 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The popup that the editor, Keyboard17, GameUI and Customize send "show_popup" to: a[0] the message, a[1] the left
+// button ("no"), a[2] the middle one ("okay"), a[3] the right one ("yes"); an empty label hides its button.
+// "yes" does what the question asks; closing takes the blur off.
+public class Popup : MonoBehaviour {
+	public GameObject PopupPanel;
+	public Text PopupText;
+	public Button[] PopupButtons = new Button[3];
+	string question;
+
+	void show_popup (object[] a) {
+		question = (string)a [0];
+		PopupText.text = question;
+		for (int i = 0; i < 3; i++) {
+			PopupButtons [i].gameObject.SetActive (!string.IsNullOrEmpty ((string)a [i + 1]));
+			PopupButtons [i].GetComponentInChildren<Text> ().text = (string)a [i + 1];
+		}
+		PopupPanel.SetActive (true);
+	}
+
+	public void popup_close () {
+		PopupPanel.SetActive (false);
+		SendMessage ("Delete_blur", SendMessageOptions.DontRequireReceiver);
+	}
+
+	public void popup_yes () {
+		popup_close ();
+		if (question.Contains ("remove this level")) {
+			File.Delete (Application.persistentDataPath + "/levels/" + GB.LevelName);
+			File.Delete (Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg");
+			SendMessage ("del_level");
+		}
+		if (question.Contains ("go to the store")) {
+			Application.OpenURL ("market://details?id=com.Melvavel.drawrider2plus");
+		}
+	}
+}
