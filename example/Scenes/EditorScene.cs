@@ -28,6 +28,7 @@ public static class EditorScene {
 		var col = cam.AddComponent<SliderColorHSV>();
 		var bg = cam.AddComponent<SliderBackgroundColor>();
 		cam.AddComponent<RapidBlurEffect>().enabled = false;
+		cam.AddComponent<PointMarkers>();
 		new GameObject("LeanTouch", typeof(LeanTouch));
 		dm.MainCamera = dm.inputCamera = drag.MainCamera = rig;
 
@@ -150,6 +151,14 @@ public static class EditorScene {
 		B.Button("ButtonOkText", dm.KeyboardTextGroup.transform, "OK").onClick.AddPersistentListener(dm, "enter_edit_text");
 		B.Button("ButtonCancelText", dm.KeyboardTextGroup.transform, "CANCEL").onClick.AddPersistentListener(dm, "closed_edit_text");
 
+		// the popup (show_popup is sent to the camera): buttons no, okay, yes
+		var pp = cam.AddComponent<Popup>();
+		pp.PopupPanel = Panel("Popup", canvas, false);
+		pp.PopupText = B.Text("PopupText", pp.PopupPanel.transform);
+		pp.PopupButtons = new[] { "No", "Okay", "Yes" }.Select(n => B.Button("Popup" + n, pp.PopupPanel.transform, n)).ToArray();
+		for (int i = 0; i < 3; i++) pp.PopupButtons[i].onClick.AddPersistentListener(pp, i == 2 ? "popup_yes" : "popup_close");
+		// line width panel (show_width / hide_width)
+		cam.AddComponent<SliderWidth>().SelectWidth = Panel("SelectWidth", canvas, false);
 		// other menus
 		dm.PauseMenu = Panel("PauseMenu", canvas, false);
 		dm.PauseMenuFon = Panel("PauseMenuFon", canvas, false);

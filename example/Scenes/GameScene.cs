@@ -6,6 +6,7 @@ using DigitalRuby.WeatherMaker;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 using B = Build;
 
 public static class GameScene {
@@ -19,7 +20,7 @@ public static class GameScene {
 
 	public static void Build() {
 		var cam = B.Obj("Main Camera", (Transform)null, typeof(Camera), typeof(Animator), typeof(AudioSource), typeof(Game_start),
-			typeof(GameUI), typeof(SelectPlayer), typeof(adsTimer));
+			typeof(GameUI), typeof(SelectPlayer), typeof(adsTimer), typeof(DayLight));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -20f);
 		foreach (var s in new[] { "idle", "buttonhide", "polos", "polos_b" }) cam.GetComponent<Animator>().DefineState(s);
@@ -40,6 +41,7 @@ public static class GameScene {
 		var sp = cam.GetComponent<SelectPlayer>();
 		sp.Players = new[] { Rider("player", null, blood), Rider("player2", null, blood) };
 		foreach (var p in sp.Players) p.SetActive(false);
+		sp.Players[1].GetComponent<hel_contr>().Player = 2;
 
 		var canvas = B.UI("Canvas", null, typeof(Animator), typeof(animstop), typeof(AudioSource)).transform;
 		foreach (var s in MainAnimStates) canvas.GetComponent<Animator>().DefineState(s);
@@ -78,6 +80,14 @@ public static class GameScene {
 		ui.ControlButtonsVeh = B.UI("ControlButtonsVeh", canvas);
 		ui.ControlButtonsHel = B.UI("ControlButtonsHel", canvas);
 		ui.im_btn = B.UI("im_btn", ui.ControlButtonsVeh.transform, typeof(Image)).GetComponent<Image>();
+		// on-screen controls (Standard Assets' ButtonHandler): pedal, lean, brake/jump; the fallen rider's joystick axes H and V
+		foreach (var (n, v) in new[] { ("Left", "left"), ("Right", "right"), ("Up", "up"), ("Down", "down"), ("Jump", "space"), ("Grab", "left shift") })
+			B.UI(n, ui.ControlButtonsVeh.transform, typeof(Image), typeof(ButtonHandler)).GetComponent<ButtonHandler>().Name = v;
+		foreach (var a in new[] { "H", "V" }) B.UI("Joystick" + a, ui.ControlButtonsHel.transform, typeof(ButtonHandler)).GetComponent<ButtonHandler>().Name = a;
+		var upal = B.UI("UpalScreen", canvas);
+		B.Text("Text", upal.transform, "Hold Shift to grab the bike");
+		upal.SetActive(false);
+		foreach (var p in sp.Players) p.GetComponent<join>().UpalScreen = upal;
 
 		// pause menus (their buttons are wired by name in GameUI.Start)
 		ui.MenuFon = B.UI("MenuFon", canvas, typeof(Image));
@@ -132,9 +142,20 @@ public static class GameScene {
 		B.Obj("LeanTouch", (Transform)null, typeof(Lean.LeanTouch));
 	}
 
+	/// The host's push (the physics is not rebuilt): `send player Push "PART X Y"` gives that body part the velocity (X, Y),
+	/// as a blow would; contacts then carry it and its joints' reaction forces follow from it.
+	public class Pusher : MonoBehaviour {
+		void Push(string v) {
+			var a = v.Split(' ');
+			float F(int i) => float.Parse(a[a.Length - i], System.Globalization.CultureInfo.InvariantCulture);
+			var name = string.Join(" ", a.Take(a.Length - 2));
+			GetComponentsInChildren<Transform>(true).First(t => t.name == name).GetComponent<Rigidbody2D>().velocity = new Vector2(F(2), F(1));
+		}
+	}
+
 	static GameObject Menu(string name, Transform parent, out Button[] buttons, params string[] names) {
 		var go = B.UI(name, parent, typeof(Image));
-		buttons = names.Select(n => B.Button(n, go.transform)).ToArray();
+		buttons = names.Select(n => { var b = B.Button(n, go.transform); b.gameObject.AddComponent<ButtonShake>(); return b; }).ToArray();
 		return go;
 	}
 	static void Wire(Button[] buttons, GameUI ui, params string[] methods) {
@@ -174,12 +195,14 @@ public static class GameScene {
 	/// A rider on the bike as SelectPlayer.Players holds them: hel_contr, join and cutting_anima on the root, the bike
 	/// (rama, the only CapsuleCollider2D, with wheels, sprocket and pedals) and the body parts with their joints.
 	public static GameObject Rider(string name, Transform parent, GameObject blood) {
-		var root = B.Obj(name, parent, typeof(hel_contr), typeof(join), typeof(cutting_anima), typeof(load_pose));
+		var root = B.Obj(name, parent, typeof(hel_contr), typeof(join), typeof(cutting_anima), typeof(load_pose), typeof(Pusher));
 		root.tag = "player";
 		var t = root.transform;
 		var rama = Part("rama", t, 0f, 0f, typeof(SpriteRenderer), typeof(CapsuleCollider2D));
+		rama.layer = LayerMask.NameToLayer("vehicle");
 		GameObject Bike(string n, float x, float y, params Type[] types) {
 			var go = Part(n, rama.transform, x, y, types.Append(typeof(SpriteRenderer)).ToArray());
+			go.layer = rama.layer;
 			Joint<HingeJoint2D>(go, rama);
 			return go;
 		}

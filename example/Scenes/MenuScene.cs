@@ -78,6 +78,7 @@ public static class MenuScene {
 		gs.TextCoin = B.Text("TextCoin", mm.transform);
 		gs.Weather = weather;
 		gs.Pogoda = Root("Pogoda");
+		gs.TestLev = Root("TestLev").AddComponent<LevelName>(); // the designer's level-list tool
 		sm.Buttons = Concat(sm.Buttons, Buttons(mm.transform, "ClosedMission", "PlayLevelStory"));
 
 		var options = B.UI("OptionsMenu", canvas).transform;
@@ -121,6 +122,7 @@ public static class MenuScene {
 		kb.field = Array.ConvertAll(new[] { "Name", "Mail", "Password", "Confirm" }, n => {
 			var f = B.UI(n, keys.transform, typeof(Image)).AddComponent<InputField>();
 			f.textComponent = B.Text("Text", f.transform);
+			Listen(B.Button("Select" + n, f.transform), kb, "SelectField", f);
 			return f;
 		});
 		B.UI("News", keys.transform, typeof(Image), typeof(Toggle));
@@ -134,10 +136,17 @@ public static class MenuScene {
 		keys.SetActive(false);
 
 		Customize(canvas, menu);
+		// the popup that Keyboard17, SelectMenu and Customise send show_popup to (buttons no, okay, yes)
+		var pp = menu.AddComponent<Popup>();
+		pp.PopupPanel = B.UI("Popup", canvas);
+		pp.PopupText = B.Text("PopupText", pp.PopupPanel.transform);
+		pp.PopupButtons = Array.ConvertAll(new[] { "No", "Okay", "Yes" }, n => Listen(B.Button("Popup" + n, pp.PopupPanel.transform, n), pp, n == "Yes" ? "popup_yes" : "popup_close").GetComponent<Button>());
+		pp.PopupPanel.SetActive(false);
 		var console = Root("Console").AddComponent<ErrorHandlePopUp>();
 		console.PopUp = B.UI("PopUp", canvas);
 		console.TextObj = B.Text("TextObj", console.PopUp.transform);
 		console.ifield = B.UI("ifield", console.PopUp.transform, typeof(Image)).AddComponent<InputField>();
+		Listen(B.Button("ConsoleEnter", console.PopUp.transform), console, "SetText", console.ifield); // the field's end-edit event
 		console.PopUp.SetActive(false);
 		sm.black_fon = B.UI("black_fon", canvas, typeof(Image));
 		B.Wire(sm, canvas);
@@ -180,7 +189,8 @@ public static class MenuScene {
 		B.Wire(cu, canvas);
 	}
 
-	static Button[] Buttons(Transform parent, params string[] names) => Array.ConvertAll(names, n => B.Button(n, parent, n.ToUpperInvariant(), n));
+	static Button[] Buttons(Transform parent, params string[] names) => Array.ConvertAll(names, n => Shakes(B.Button(n, parent, n.ToUpperInvariant(), n)));
+	static Button Shakes(Button b) { b.gameObject.AddComponent<ButtonShake>(); return b; }
 	static T[] Concat<T>(T[] a, T[] b) { var r = new T[a.Length + b.Length]; a.CopyTo(r, 0); b.CopyTo(r, a.Length); return r; }
 	static GameObject Root(string name, params Type[] components) => B.Obj(name, (Transform)null, components);
 	static GameObject Listen(Button b, UnityEngine.Object target, string method, object arg = null) {

@@ -46,7 +46,7 @@ public class Keyboard17 : MonoBehaviour {
 		foreach (string f in Directory.GetFiles(Application.persistentDataPath + "/levels")) {
 			string nn = Path.GetFileName (f);
 			if (!nn.Contains (".")) {
-				if (active_field.text == Path.GetFileName (f)) {
+				if (active_field.text.Replace (" ", "_") == Path.GetFileName (f)) {
 					print ("sovpalo");
 					ff = true;
 				}
@@ -323,7 +323,7 @@ public class Keyboard17 : MonoBehaviour {
 				string new_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string new_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";
 				File.Move (or_pach, new_pach);
-				File.Move (or_pach_img, new_pach_img);
+				if (File.Exists (or_pach_img)) File.Move (or_pach_img, new_pach_img);
 				Invoke ("CancelTextBlur", 0.2f);
 			}
 		}
@@ -339,7 +339,7 @@ public class Keyboard17 : MonoBehaviour {
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
 			bool ff = GetLevels ();
-			if (ff == true) {
+			if (ff == true && plus != GB.LevelName) {
 				SendMessage ("show_popup", new object[] {
 					"Are you sure want to overwrite level with the same name?",
 					"no",
@@ -349,7 +349,7 @@ public class Keyboard17 : MonoBehaviour {
 
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
-			if (ff == false) {
+			if (ff == false && plus != GB.LevelName) {
 				print ("duplicate");
 				string or_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string or_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";
@@ -357,7 +357,7 @@ public class Keyboard17 : MonoBehaviour {
 				string new_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string new_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";
 				File.Copy (or_pach, new_pach);
-				File.Copy (or_pach_img, new_pach_img);
+				if (File.Exists (or_pach_img)) File.Copy (or_pach_img, new_pach_img);
 				Invoke ("CancelTextBlur", 0.2f);
 			}
 		}

@@ -363,6 +363,7 @@ public class SelectLevel : MonoBehaviour
         Levels.Clear();
         str.Clear();
         LevelName.Clear();
+        LevelUser.Clear(); LevelRate.Clear(); LevelLike.Clear();
         n_scr = 0;
         count = 0;
         count_r = 0;
@@ -424,7 +425,7 @@ public class SelectLevel : MonoBehaviour
     }
         public void ADDPlayLEV(string[] n_lev)
     {
-        open_level = 0;
+        open_level = 0; op_l = 0;
         sav_l = GB.sav_openlev;
         if (GB.LevelMenu == "playgame")
         {
@@ -506,7 +507,7 @@ public class SelectLevel : MonoBehaviour
         }
         GB.sav_openlev = open_level;
         print("open_level " + open_level + " sav_l " + sav_l);
-        if ((sav_l != GB.sav_openlev)& (sav_l>0))
+        if ((sav_l != GB.sav_openlev)& (sav_l>0) & (op_l < Levels.Count))
         {
             Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true) as Image[];
             im1[1].gameObject.SetActive(true);

@@ -435,7 +435,7 @@ public class SelectMenu : MonoBehaviour
             source.PlayOneShot(sel_audio, 1);
 
         }
-        if (NoSoundButton) { MainAnim.Play("menu_challenge", 0, 1); }
+        if (NoSoundButton) { pos_camera = CameraStory; UnityEngine.Camera.main.transform.position = pos_camera; MainAnim.Play("menu_challenge", 0, 1); }
         else
         {
             pos_camera = CameraStory;
@@ -891,6 +891,7 @@ public class SelectMenu : MonoBehaviour
 
         }
 
+        LoadSoundsB(); LoadMusicB(); LoadBloodB();
         source = GetComponent<AudioSource>();
 
         b["PlayGame"].onClick.AddListener(PlayGame);
@@ -953,7 +954,7 @@ public class SelectMenu : MonoBehaviour
         int rand_rain = UnityEngine.Random.Range(0, 10);
         if (rand_rain == 5 | rand_rain == 8)
         {
-            SendMessage("Rain", UnityEngine.Random.Range(1f, 40f));
+            SendMessage("Rain", UnityEngine.Random.Range(1, 40));
 
         }
 

@@ -430,7 +430,7 @@ public partial class Draw_my : MonoBehaviour
 	    SaveJSON.p_rot = PlayerObj.transform.rotation.eulerAngles.z;
 	    SaveJSON.fin = new Vector2(Finish.transform.position.x, Finish.transform.position.y);
 	    SaveJSON.grid = GB.Grid;
-	    SaveJSON.light = GB.Light.ToString();
+	    SaveJSON.light = GB.Light.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	    SaveJSON.col = ColorButton.color;
 	    SaveJSON.b_col = new Vector3(Camera.main.backgroundColor.r,
 	        Camera.main.backgroundColor.g, Camera.main.backgroundColor.b);
@@ -442,7 +442,6 @@ public partial class Draw_my : MonoBehaviour
 	    
 
 	    string json = JsonUtility.ToJson(SaveJSON);
-	    string json1 = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => Math.Round(double.Parse(m.Groups[0].Value), 3).ToString());
 	    byte [] inputBytes = Encoding.UTF8.GetBytes(json);
 	    byte[] outputBytes = LZMAtools.CompressByteArrayToLZMAByteArray(inputBytes);
 	    File.WriteAllBytes(Application.persistentDataPath + "/levels/" + GB.LevelName, outputBytes);
@@ -467,7 +466,7 @@ public partial class Draw_my : MonoBehaviour
 	        PlayerStatic();
 	        if (!GBgame.load_level)
 	        {
-	            all_object.Clear();
+	            all_object.Clear(); all_group.Clear();
 	            load_obj(SaveJSON.obj);
 	            load_lights(SaveJSON.lig);
 	            load_text(SaveJSON.tex);
@@ -524,7 +523,7 @@ public partial class Draw_my : MonoBehaviour
 	        }
 	        else
 	        {
-	            GB.Light = float.Parse(SaveJSON.light);
+	            GB.Light = float.Parse(SaveJSON.light, System.Globalization.CultureInfo.InvariantCulture);
 	        }
 
 	        SendMessage("SetLight", GB.Light);
@@ -602,7 +601,7 @@ public partial class Draw_my : MonoBehaviour
 	
 	    if (GB.LevelName == null)
 	    {
-	        all_object.Clear();
+	        all_object.Clear(); all_group.Clear();
 	        PlayerStatic();
 	        GB.PLAYER = 0;
 	        GB.POSE = 0;

@@ -330,7 +330,7 @@ public class cutting_anima:MonoBehaviour
 		
 		if(j["arm_l_a"].reactionForce.x > ForceLArmA&& j["arm_l_a"].enabled == true)
 		{
-				joint_off("arm_l_a","arm_r_c");	
+				joint_off("arm_l_a","arm_l_c");	
 				Destroy(j["arm_l_a"].gameObject.GetComponent<SpringJoint2D>());
 				Destroy(j["arm_l_b"].gameObject.GetComponent<SpringJoint2D>());
 				Destroy(j["arm_l_c"].gameObject.GetComponent<SpringJoint2D>());
@@ -346,7 +346,7 @@ public class cutting_anima:MonoBehaviour
 		
 		if(j["arm_l_b"].reactionForce.x > ForceLArmB&& j["arm_l_b"].enabled == true)
 		{
-				Cutter("s_arm_l_b","s_arm_l_a","arm_l_b","arm_r_c");
+				Cutter("s_arm_l_b","s_arm_l_a","arm_l_b","arm_l_c");
 				Destroy(j["arm_l_b"].gameObject.GetComponent<SpringJoint2D>());
 				Destroy(j["arm_l_c"].gameObject.GetComponent<SpringJoint2D>());
 				
@@ -360,7 +360,7 @@ public class cutting_anima:MonoBehaviour
 		
 		if(j["arm_l_c"].reactionForce.x > ForceLArmC&& j["arm_l_c"].enabled == true)
 		{
-				Cutter("s_arm_l_c","s_arm_l_b","arm_l_c","arm_r_c");
+				Cutter("s_arm_l_c","s_arm_l_b","arm_l_c","arm_l_c");
 				Destroy(j["arm_l_c"].gameObject.GetComponent<SpringJoint2D>());
 		}
 

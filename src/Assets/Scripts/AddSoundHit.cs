@@ -7,7 +7,7 @@ public class AddSoundHit : MonoBehaviour {
 
 	void OnJointBreak2D(Joint2D brokenJoint) {
 		brokenJoint.tag="pl_dead";
-		player.SendMessage("hit_bmx_sound",1);
+		player.SendMessage("hit_bmx_sound",1f);
 	}
 
 	void OnCollisionEnter2D (Collision2D coll) {

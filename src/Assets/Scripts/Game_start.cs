@@ -70,7 +70,7 @@ public class Game_start : MonoBehaviour {
 		}
 		if (act == 0)
         {
-            Weather.SendMessage("IntRain", act);
+            Weather.SendMessage("IntRain", 0f);
         }
     }
     public void Lightning(int act)
@@ -82,7 +82,7 @@ public class Game_start : MonoBehaviour {
         }
         if (act == 0)
         {
-            Weather.SendMessage("IntLightning", act);
+            Weather.SendMessage("IntLightning", 0f);
             Weather.SendMessage("LightningToggleChanged", false);
         }
     }
@@ -1112,22 +1112,6 @@ public class Game_start : MonoBehaviour {
                 obj_load[riir].ch, obj_load[riir].w, obj_load[riir].f,
                 Special.transform, false, obj_load[riir].gr // куда
             );
-            //если на старте
-            if (!GBgame.load_level)
-            {
-                if (obj_load[riir].n == 0)
-                {
-                    nn_load++;
-                    GB.Rage.id = nn_load;
-                    Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
-                }
-                else
-                {
-                    nn_load++;
-                    GB.Rage.id = obj_load[riir].n;
-                    Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
-                }
-            }
         }
     }
     public void load_obj2(List<objects_prop> obj_load)

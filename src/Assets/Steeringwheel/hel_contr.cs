@@ -222,6 +222,7 @@ public class hel_contr : MonoBehaviour
             up_b = "w";
             down_b = "s";
             shift_b = "left shift";
+            brake_b = "space";
         }
 
     CrossPlatformInputManager.SetButtonUp(left_b);

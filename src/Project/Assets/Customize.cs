@@ -104,8 +104,8 @@ print("ALL COIN "+allcoin+"   SHOP COIN "+shopcoin);
 	if (gl.name == "accessory") {
 		foreach (Button btn in gr) {
 		
-	if (btn.name != "closed" & btn.name == "1" & PlayerPrefs.GetInt("p1_"+gl.name+"1",1) == 1) {
-	SetButton(btn);
+	if (btn.name != "closed" & btn.name == "1" & PlayerPrefs.GetInt("p1_"+gl.name+"1",0) == 1) {
+	accessory_n = int.Parse(btn.name); SetButton(btn);
 	} 
 	}
 	}

@@ -549,10 +549,10 @@ public partial class Draw_my : MonoBehaviour {
 	{
 		if (hitray.transform.parent.name == "Centr" && hitray.GetComponent<LineRenderer>() != null && addbeganBoxSel == true && drawingLine == true)
 		{
-			int g = object_sel[object_sel.Count-1].group;
+			int g = hitray.GetComponent<RageSpline>().group;
 			if (g > 0) 
 			{
-				object_sel.RemoveAt (object_sel.Count-1);
+				object_sel.Remove (hitray.GetComponent<RageSpline>());
 				foreach (int _n in all_group[g].g)
 				{
 					hitray = all_object[_n].gameObject;

@@ -3,11 +3,13 @@ using Lean;
 
 public partial class Draw_my : MonoBehaviour {
 
-	// finger / mouse in the world: mousePos on the grid (when it is on), mousePos_no_grid as it is
+	// finger / mouse on the drawing plane of the current depth (pos_z, where the camera rig's depth puts it):
+	// mousePos on the grid (when it is on), mousePos_no_grid as it is
 	void update_mouse()
 	{
-		Vector3 mouse_pos = new Vector3(0, 0, 0);
-		Plane plane = new Plane(new Vector3(0, 0, 1), Vector3.zero);
+		pos_z = GB.Depth;
+		Vector3 mouse_pos = new Vector3(0, 0, pos_z);
+		Plane plane = new Plane(new Vector3(0, 0, 1), new Vector3(0, 0, pos_z));
 		Ray ray_scene = Camera.main.ScreenPointToRay(Input.mousePosition);
 		float d = 0.0f;
 		if (plane.Raycast(ray_scene, out d)) { mouse_pos = ray_scene.GetPoint(d); }
@@ -108,6 +110,7 @@ public partial class Draw_my : MonoBehaviour {
 		obj.GetComponent<RageSpline>().RefreshMeshInEditor(true, true, true);
 		count = 0;
 		Draw = 0;
+		update_line_mes();
 	}
 
 	// mesh from the old point markers (GB.vert, around GB.Rage)

@@ -1,6 +1,5 @@
 // Stand-in for the weather asset's receivers (Weather Maker's configuration script with the project's IntRain and
-// IntLightning): keeps what the scripts send to the Weather object; no weather is drawn. The scripts send the
-// amounts as float, and 0 as int to switch off, so both are taken.
+// IntLightning): keeps what the scripts send to the Weather object; no weather is drawn. The amounts are floats.
 using UnityEngine;
 
 namespace DigitalRuby.WeatherMaker {
@@ -9,9 +8,7 @@ namespace DigitalRuby.WeatherMaker {
 		public bool lightningOn;
 
 		public void IntRain(float value) => rain = value;
-		public void IntRain(int value) => rain = value;
 		public void IntLightning(float value) => lightning = value;
-		public void IntLightning(int value) => lightning = value;
 		public void LightningToggleChanged(bool on) => lightningOn = on;
 		public void IntensitySliderChanged(float value) => intensity = value;
 	}

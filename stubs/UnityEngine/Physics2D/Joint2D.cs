@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's 2D joints and JointMotor2D (Unity engine, not rebuilt): not simulated, they keep what the
-// scripts set; RequireComponent gives a joint's object a Rigidbody2D.
+// scripts set; RequireComponent gives a joint's object a Rigidbody2D. reactionForce: the force on this body that stops
+// it moving off the connected body (or the world) in one physics step.
 namespace UnityEngine {
 	public struct JointMotor2D {
 		public float motorSpeed { get; set; }
@@ -10,7 +11,13 @@ namespace UnityEngine {
 	public class Joint2D : Behaviour {
 		public Rigidbody2D connectedBody { get; set; }
 		public bool enableCollision { get; set; }
-		public Vector2 reactionForce => Vector2.zero;
+		public Vector2 reactionForce {
+			get {
+				var rb = GetComponent<Rigidbody2D>();
+				if (!enabled || rb == null) return Vector2.zero;
+				return ((connectedBody != null ? connectedBody.velocity : Vector2.zero) - rb.velocity) * rb.mass / Time.fixedDeltaTime;
+			}
+		}
 	}
 
 	public class AnchoredJoint2D : Joint2D {

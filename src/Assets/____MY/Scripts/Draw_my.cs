@@ -536,7 +536,7 @@ Invoke("st_polygon_button",.1f);
 void add_point(){
 	showPoint++;
 	if(showPoint==1){
-	set_color(b["Button_addpoint"]);
+	GB.tool = "add point"; set_color(b["Button_addpoint"]);
 showPoint++;
 	
 				GB.tool = "add point";
