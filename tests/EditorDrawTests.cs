@@ -27,12 +27,6 @@ public class EditorDrawTests {
 		for (int i = 0; i < w.Length; i++) Near(w[i], r.transform.TransformPoint(r.spline.points[i].point));
 	}
 	static void Sel(params RageSpline[] r) => Assert.Equal(r.Select(x => x.id).OrderBy(i => i), Draw_my.object_sel.Select(x => x.id).OrderBy(i => i));
-	class Vec : System.Collections.Generic.IEqualityComparer<Vector3> {
-		readonly float e;
-		public Vec(float e) { this.e = e; }
-		public bool Equals(Vector3 a, Vector3 b) => (a - b).magnitude < e;
-		public int GetHashCode(Vector3 v) => 0;
-	}
 	static void NoErrors() => Assert.Empty(Debug.Errors.Where(e => !e.Contains("SetLight")));
 
 	[Fact]
@@ -186,7 +180,7 @@ public class EditorDrawTests {
 		var corner = W(401, 401);
 		TestHost.Run("tap 450 450", "down 450 450", "move 460 460", "move 550 450", "up", "tap 200 200");
 		Near(corner + (W(550, 450) - W(450, 450)), b[0].transform.TransformPoint(b[0].spline.points[0].point));
-		Near(W(401, 401), b[1].transform.TransformPoint(b[1].spline.points[0].point) - (W(700, 0) - W(400, 0)));
+		Near(W(701, 401), b[1].transform.TransformPoint(b[1].spline.points[0].point));
 		// the rider and the finish are dragged by their tags
 		var player = Host.Find("PlayerObj").transform;
 		TestHost.Run(Screen("down", player.position), Screen("move", player.position, 5), Screen("move", player.position, 100, 50), "up");
@@ -205,7 +199,7 @@ public class EditorDrawTests {
 		var handle = Host.Find("SizePoint 2").transform.position;
 		Near(W(1100, 500), handle);
 		TestHost.Run(Screen("down", handle), Screen("move", handle, 5, 5), Screen("move", handle, 50, 100), "up");
-		Assert.Equal(new Vector3(1.5f, 2f, 1f), GameObject.Find("Centr").transform.localScale, new Vec(0.02f));
+		Assert.InRange((GameObject.Find("Centr").transform.localScale - new Vector3(1.5f, 2f, 1f)).magnitude, 0f, 0.02f);
 		TestHost.Run("click Button_scale", "tap 200 200");
 		Assert.Null(GameObject.Find("SizePoint 2"));
 		Near(W(1150, 600), b[2].transform.TransformPoint(b[2].spline.points[2].point));

@@ -46,13 +46,15 @@ public static class EditorPrefabs {
 			tip.RefreshShownValue();
 			tip.onValueChanged.AddPersistentListener(am, "SelectTipMission");
 			am.TimeMission = Build.UI("TimeMission", go.transform);
-			Field("Time", am.TimeMission.transform);
+			var row = go.AddComponent<MissionRow>();
+			(row.Tip = tip).onValueChanged.AddPersistentListener(row, "SetTip");
+			(row.TimeField = Field("Time", am.TimeMission.transform)).onValueChanged.AddPersistentListener(row, "SetTime");
 			am.NMission = Build.UI("NMission", go.transform);
-			Field("N", am.NMission.transform);
+			(row.NField = Field("N", am.NMission.transform)).onValueChanged.AddPersistentListener(row, "SetN");
 			am.NMission.SetActive(false);
-			Field("Text", go.transform);
-			Field("Coins", go.transform);
-			Build.Button("Delete", go.transform, "X");
+			(row.TextField = Field("MissionText", go.transform)).onValueChanged.AddPersistentListener(row, "SetText");
+			(row.CoinsField = Field("Coins", go.transform)).onValueChanged.AddPersistentListener(row, "SetC");
+			Build.Button("Delete", go.transform, "X").onClick.AddPersistentListener(row, "Delete");
 			return go;
 		});
 	}

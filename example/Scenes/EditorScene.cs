@@ -29,6 +29,7 @@ public static class EditorScene {
 		var bg = cam.AddComponent<SliderBackgroundColor>();
 		cam.AddComponent<RapidBlurEffect>().enabled = false;
 		cam.AddComponent<PointMarkers>();
+		cam.AddComponent<DayLight>();
 		new GameObject("LeanTouch", typeof(LeanTouch));
 		dm.MainCamera = dm.inputCamera = drag.MainCamera = rig;
 
@@ -43,6 +44,8 @@ public static class EditorScene {
 		dm.Finish = Icon("Finish", "finish", new Vector3(10, 1, 0));
 		sp.Players = new[] { B.Obj("Player0", dm.PlayerObj), B.Obj("Player1", dm.PlayerObj) };
 		sp.Players[1].SetActive(false);
+		// the riders' bones that a pose (Resources p{PLAYER}_pos_{POSE}) places
+		foreach (var pl in sp.Players) { pl.AddComponent<load_pose>(); for (int i = 0; i < 15; i++) B.Obj("bone" + i, pl.transform, typeof(Anima2D.Bone2D)); }
 		dm.Pogoda = B.Obj("Pogoda");
 		dm.Star = new GameObject("Star", typeof(ParticleSystem), typeof(ParticleSystemRenderer)).GetComponent<ParticleSystemRenderer>();
 		drag.Ramka = new GameObject[4];
@@ -158,7 +161,9 @@ public static class EditorScene {
 		pp.PopupButtons = new[] { "No", "Okay", "Yes" }.Select(n => B.Button("Popup" + n, pp.PopupPanel.transform, n)).ToArray();
 		for (int i = 0; i < 3; i++) pp.PopupButtons[i].onClick.AddPersistentListener(pp, i == 2 ? "popup_yes" : "popup_close");
 		// line width panel (show_width / hide_width)
-		cam.AddComponent<SliderWidth>().SelectWidth = Panel("SelectWidth", canvas, false);
+		var sw = cam.AddComponent<SliderWidth>();
+		sw.SelectWidth = Panel("SelectWidth", canvas, false);
+		sw.WIDTH = Slider("LineWidth", sw.SelectWidth.transform, 0.05f, 1f, 0.1f);
 		// other menus
 		dm.PauseMenu = Panel("PauseMenu", canvas, false);
 		dm.PauseMenuFon = Panel("PauseMenuFon", canvas, false);

@@ -8,7 +8,7 @@ using B = Build;
 public static class MenuScene {
 	public static void Build() {
 		Root("EventSystem", typeof(EventSystem));
-		var cam = Root("Main Camera", typeof(Camera), typeof(SelectPlayer), typeof(RapidBlurEffect));
+		var cam = Root("Main Camera", typeof(Camera), typeof(SelectPlayer), typeof(RapidBlurEffect), typeof(DayLight));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		cam.GetComponent<RapidBlurEffect>().enabled = false;

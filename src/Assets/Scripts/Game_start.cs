@@ -70,7 +70,7 @@ public class Game_start : MonoBehaviour {
 		}
 		if (act == 0)
         {
-            Weather.SendMessage("IntRain", 0f);
+            Weather.SendMessage("IntRain", (float)act);
         }
     }
     public void Lightning(int act)
@@ -82,7 +82,7 @@ public class Game_start : MonoBehaviour {
         }
         if (act == 0)
         {
-            Weather.SendMessage("IntLightning", 0f);
+            Weather.SendMessage("IntLightning", (float)act);
             Weather.SendMessage("LightningToggleChanged", false);
         }
     }

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 // The popup that the editor, Keyboard17, GameUI and Customize send "show_popup" to: a[0] the message, a[1] the left
 // button ("no"), a[2] the middle one ("okay"), a[3] the right one ("yes"); an empty label hides its button.
-// "yes" does what the question asks (remove the level, overwrite it on rename/duplicate, go to the store); closing
+// "yes" does what the question asks (remove the level, overwrite it on rename/duplicate, go to the store; the game's
+// author menu: leave the community level as GameUI.Exit does, the code sends no removal request); closing
 // takes the blur off. nologin: the editor's upload without a login.
 public class Popup : MonoBehaviour {
 	public GameObject PopupPanel;
@@ -48,6 +49,9 @@ public class Popup : MonoBehaviour {
 				}
 			}
 			GB.LevelName = to;
+		}
+		if (question.Contains ("remove level from community")) {
+			SendMessage ("Exit");
 		}
 		if (question.Contains ("go to the store")) {
 			Application.OpenURL ("market://details?id=com.Melvavel.drawrider2plus");

@@ -116,57 +116,57 @@ public class SliderTrigger : MonoBehaviour
 		foreach (Button item in CameraButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in PhysicButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in ObjectButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in MissionButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}		
 		foreach (Button item in SoundButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in WeatherButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in FixButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in PlayerButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in LightButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in LayerButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		}
 		foreach (Button item in TextButtons)
 		{
 			item.GetComponent<Image> ().color = new Color(1,1,1);
-			item.GetComponentInChildren<Text> ().color = new Color(1,1,1);
+			item.GetComponentInChildren<Text> (true).color = new Color(1,1,1);
 		} 
 		ButtonSwitch.GetComponent<Image> ().color = new Color(1, 0.5f,0);
 		ButtonSwitch.GetComponentInChildren<Text> ().color = new Color (1, 0.5f, 0);
@@ -445,6 +445,8 @@ public class SliderTrigger : MonoBehaviour
 		SelectTriggerSound.SetActive (false);
 		SelectTriggerWeather.SetActive (false);
 		SelectTriggerLight.SetActive (false);		
+		SelectTriggerFix.SetActive (false);
+		SelectTriggerPlayer.SetActive (false);
 	}
 	
 	private void hide_trigger ()
@@ -1067,7 +1069,8 @@ public class SliderTrigger : MonoBehaviour
 		}	
 		if (n2 != -1 && (switchObj.o2 == n2 || switchObj.o1 == n2))
 		{
-			switchObj.o2 = 0;						
+			switchObj.o1 = switchObj.o2 = 0;						
+			Draw_my.all_object [n1].SwSpine.Remove (switchObj); Draw_my.all_object [n2].SwSpine.Remove (switchObj);
 			LineRenderer[] lines = switchObj.GetComponentsInChildren <LineRenderer> ();
 			lines [1].SetPosition (0, switchObj.transform.position);
 			lines [1].SetPosition (1, switchObj.transform.position);
@@ -1491,7 +1494,7 @@ public class SliderTrigger : MonoBehaviour
 					Camera.main.GetComponent<SelectPlayer>().Players[0].SetActive(false);
 					Camera.main.GetComponent<SelectPlayer>().Players[1].SetActive(false);
 					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SetActive(true);
-					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SendMessage ("pose_sel", "p"+GB.PLAYER+"_pos_"+GB.POSE);
+					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SendMessage ("LoadPos", "p"+GB.PLAYER+"_pos_"+GB.POSE);
 					}	
 				if (SelectSwitch == "POSE" && !load){						
 					GB.POSE = (int)SLIDER.value;						
@@ -1499,7 +1502,7 @@ public class SliderTrigger : MonoBehaviour
 					Camera.main.GetComponent<SelectPlayer>().Players[0].SetActive(false);
 					Camera.main.GetComponent<SelectPlayer>().Players[1].SetActive(false);
 					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SetActive(true);
-					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SendMessage ("pose_sel", "p"+GB.PLAYER+"_pos_"+GB.POSE);
+					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SendMessage ("LoadPos", "p"+GB.PLAYER+"_pos_"+GB.POSE);
 					if (GB.POSE == 2){
 						int b1 = 2;	
 						SendMessage("bike_connect", b1);						
@@ -1588,7 +1591,7 @@ public class SliderTrigger : MonoBehaviour
 					}					
 				if (SelectSwitch == "ALIGNMENT" && !load){
 					item.text_alignment = (int)SLIDER.value;
-					LightButtonsText [1].text = SLIDER.value.ToString("#0");
+					TextButtonsText [0].text = SLIDER.value.ToString("#0");
 					if(item.text_alignment == 0){item.gameObject.GetComponentInChildren<TextMesh>().alignment = TextAlignment.Left;}
 					if(item.text_alignment == 1){item.gameObject.GetComponentInChildren<TextMesh>().alignment = TextAlignment.Center;}
 					if(item.text_alignment == 2){item.gameObject.GetComponentInChildren<TextMesh>().alignment = TextAlignment.Right;}

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator (Unity engine, not rebuilt): remembers the state played on each layer and runs
 // its normalized time; the states (names, layers, speeds, lengths) are the ones the host defines, as the scene's
-// animator controller would. Nothing is animated.
+// animator controller would. As in Unity, a state played takes effect at the animator's next update. Nothing is animated.
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,7 @@ namespace UnityEngine {
 		List<int> stateLayers = new List<int>();
 		AnimatorStateInfo[] current = new AnimatorStateInfo[0];
 		bool[] played = new bool[0];
+		AnimatorStateInfo?[] next = new AnimatorStateInfo?[0];
 		public float speed { get; set; } = 1f;
 
 		// host API: a state of the controller; the first one defined on a layer is that layer's default state.
@@ -38,11 +39,10 @@ namespace UnityEngine {
 				layer = stateLayers[i];
 			}
 			if (layer < 0) layer = 0;
-			if (layer >= current.Length) { Array.Resize(ref current, layer + 1); Array.Resize(ref played, layer + 1); }
+			if (layer >= current.Length) { Array.Resize(ref current, layer + 1); Array.Resize(ref played, layer + 1); Array.Resize(ref next, layer + 1); }
 			bool same = played[layer] && current[layer].name == stateName;
 			state.normalizedTime = !float.IsNegativeInfinity(normalizedTime) ? normalizedTime : same ? current[layer].normalizedTime : 0f;
-			current[layer] = state;
-			played[layer] = true;
+			next[layer] = state;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
@@ -53,7 +53,8 @@ namespace UnityEngine {
 
 		void Update() {
 			for (int l = 0; l < current.Length; l++)
-				if (played[l] && current[l].length > 0f) current[l].normalizedTime += Time.deltaTime * speed * current[l].speed / current[l].length;
+				if (next[l] is AnimatorStateInfo s) { current[l] = s; played[l] = true; next[l] = null; }
+				else if (played[l] && current[l].length > 0f) current[l].normalizedTime += Time.deltaTime * speed * current[l].speed / current[l].length;
 		}
 	}
 }

@@ -91,10 +91,13 @@ namespace UnityEngine.UI {
 		[SerializeField] Text m_TextComponent;
 		[SerializeField] string m_Text = "";
 		[NonSerialized] bool focused;
+		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
+		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+		public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 		public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
 		public string text {
 			get => m_Text;
-			set { value ??= ""; if (m_Text == value) return; m_Text = value; if (m_TextComponent != null) m_TextComponent.text = value; }
+			set { value ??= ""; if (m_Text == value) return; m_Text = value; if (m_TextComponent != null) m_TextComponent.text = value; m_OnValueChanged.Invoke(value); }
 		}
 		public bool isFocused => focused;
 		public void ActivateInputField() { if (IsActive() && IsInteractable()) focused = true; }

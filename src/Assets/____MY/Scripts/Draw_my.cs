@@ -280,7 +280,7 @@ MenuPhoto.SetActive(true);
 CanvasMenu.SetActive(false);
 MenuCamera.SetActive(true);
 print("cam pos "+object_sel[0].tr_cam_pos);
-if(object_sel[0].tr_cam_pos==new Vector3(0,0,-10) ){
+if(object_sel[0].tr_cam_pos==new Vector3(0,0,-1) ){
 object_sel[0].tr_cam_pos = Camera.main.transform.position;
 }
 MainCamera.transform.localPosition=new Vector3(object_sel[0].tr_cam_pos.x,object_sel[0].tr_cam_pos.y,0);
@@ -308,7 +308,7 @@ object_sel[0].tr_cam_pos = Camera.main.transform.position;
 				
 Invoke ("ClosedCameraMenu", .4f);
 MainCamera.transform.localScale= new Vector3 (.2816901498480721f, .2816901498480721f, .2816901498480721f);
-object_sel[0].tr_cam_pos = new Vector3(0,0,-10);
+object_sel[0].tr_cam_pos = new Vector3(0,0,-1);
 }
 
 

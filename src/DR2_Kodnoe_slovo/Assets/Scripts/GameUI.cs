@@ -366,6 +366,7 @@ public class GameUI : MonoBehaviour
 
     public void NextLev()
     {
+        if (SelectLevel.LevelName.IndexOf(GB.LevelName) + 1 >= SelectLevel.LevelName.Count) { Exit(); return; }
         SendMessage("missionClear");
         ExitReset(false);
 
@@ -400,6 +401,7 @@ public class GameUI : MonoBehaviour
             int n = 0;
             foreach (rec_dat i in loadBest.res)
             {
+                if (n >= go.Length) break;
                 int min = Mathf.FloorToInt(i.time / 60f);
                 int sec = Mathf.FloorToInt(i.time % 60);
                 float milliseconds = (i.time * 1000) % 1000;
@@ -418,7 +420,7 @@ public class GameUI : MonoBehaviour
     }
     IEnumerator get_rec_fin(string url)
     {
-        string name_text = System.Text.RegularExpressions.Regex.Replace(GB.Login, " ", "_");
+        string name_text = System.Text.RegularExpressions.Regex.Replace(GB.Login ?? "", " ", "_");
         UnityWebRequest www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
         if (String.IsNullOrEmpty(www.error))
@@ -641,7 +643,7 @@ public class GameUI : MonoBehaviour
 
     public void Finish_level_start()
     {
-        SendMessage("MissionCompleteTime", 1);
+        SendMessage("MissionCompleteTime", 1f);
         ExitReset(false);
         GBgame.load_level = false;
         SendMessage("DeleteStatic");
@@ -779,24 +781,24 @@ public class GameUI : MonoBehaviour
         print("FINISSSS");
         if (GB.LevelName == "Wunomol")
         {
-            SendMessage("MissionCompleteTime", 1);
+            SendMessage("MissionCompleteTime", 1f);
             MainAnim.Play("backfade");
             Invoke("Finish_level_logo", 2f);
         }
         else if (GB.LevelName == "Ulifona")
         {
-            SendMessage("MissionCompleteTime", 1);
+            SendMessage("MissionCompleteTime", 1f);
             Invoke("Exit", 7f);
         }
         else if (GB.LevelName == "Yifreno")
         {
-            SendMessage("MissionCompleteTime", 1);
+            SendMessage("MissionCompleteTime", 1f);
             MainAnim.Play("backfade");
             Invoke("Exit", 2f);
         }
         else if (GB.LevelName == "Homalie" & PlayerPrefs.GetInt("rate", 0) == 0)
         {
-            SendMessage("MissionCompleteTime", 1);
+            SendMessage("MissionCompleteTime", 1f);
             RateMenu.SetActive(true);
         }
         else
@@ -807,7 +809,7 @@ public class GameUI : MonoBehaviour
             if (GB.Perehod == "community")
             {
                 MainAnim.Play("Fmenu_online_m");
-                string name_t = System.Text.RegularExpressions.Regex.Replace(GB.Login, " ", "_");
+                string name_t = System.Text.RegularExpressions.Regex.Replace(GB.Login ?? "", " ", "_");
                 StartCoroutine(get_rec_fin("http://levels.example/dr2/get_table_online.php?l=" + GB.LevelName + "&n=" + name_t + "&b=dr2_rec_online&s=ASC"));
             }
             else
@@ -951,7 +953,7 @@ public class GameUI : MonoBehaviour
     {
         if (sk_phone == true)
         {
-            SendMessage("MissionCompleteTime", 1);
+            SendMessage("MissionCompleteTime", 1f);
             MainAnim.Play("backfade");
             Invoke("Exit", 2f);
         }
@@ -984,7 +986,7 @@ public class GameUI : MonoBehaviour
             }
             if (Input.GetKeyDown(KeyCode.Space) & sc_b == 0)
             {
-                SendMessage("MissionCompleteTime", 1);
+                SendMessage("MissionCompleteTime", 1f);
                 MainAnim.Play("backfade");
                 Invoke("Exit", 2f);
                 sc_b = 1;

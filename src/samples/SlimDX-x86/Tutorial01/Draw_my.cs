@@ -102,7 +102,7 @@ public partial class Draw_my : MonoBehaviour {
 		text_DEPTH = DEPTH.transform.GetComponentsInChildren<Text>(true);
 		text_DEPTH [0].text = GB.Depth.ToString ("#0");
         text_ORDER = ORDER.transform.GetComponentsInChildren<Text>(true);
-        text_ORDER[0].text = GB.Depth.ToString("#0");
+        text_ORDER[0].text = GB.Order.ToString("#0");
         DontDestroyOnLoad(Objects);
         DontDestroyOnLoad(Special);
     }
