@@ -66,11 +66,7 @@ public class GameProgressTests {
 		Assert.Equal(level, GB.LevelName);
 		return dir;
 	}
-	// the example's commands; each must be done (a click on a hidden button fails)
-	static void Run(params string[] lines) {
-		foreach (var line in lines) Assert.True(Host.Run(line) == null, line);
-	}
-	static void Go() => Run("key right down", "frames 30", "key right up");
+	static void Go() => TestHost.Run("key right down", "frames 30", "key right up");
 	static GameObject O(int id) => Draw_my.all_object[id].gameObject;
 	static void Touch(GameObject o, string part = "head") {
 		Contacts2D.Send(Host.Find(part), o, "enter", true);
@@ -150,11 +146,11 @@ public class GameProgressTests {
 	public void CheckpointRestartsThereKeepingTheTimerAndCostsLivesInTheStory() {
 		TestHost.Fresh();
 		Community(Level(Sw(ch: new checkpoint_trigger())));
-		Run("frames 60");
+		TestHost.Run("frames 60");
 		Touch(O(10));
 		Assert.Equal(new Vector3(0, 5, 0), GB.savCheckpoint);
 		string time = Text("Times");
-		Run("click RestartB");
+		TestHost.Run("click RestartB");
 		Host.WaitScene("game");
 		Assert.Equal(new Vector3(0, 5, 0), Host.Find("player").transform.position);
 		Assert.Equal(time, Text("Times"));
@@ -164,14 +160,14 @@ public class GameProgressTests {
 		Go();
 		Camera.main.SendMessage("CheckpointComplete", new Vector3(4, 0, 0));
 		foreach (var life in new[] { "2", "1", "0" }) {
-			Run("click RestartB");
+			TestHost.Run("click RestartB");
 			Host.WaitScene("game");
 			Assert.Equal(life, Text("LifeText"));
 		}
-		Run("click RestartB", "frames 5");
+		TestHost.Run("click RestartB", "frames 5");
 		Assert.True(Shown("LifeMenu"));
 		Assert.Equal(-1, GB.life);
-		Assert.Contains("Appodeal.show(128): no ad", Logged(() => Run("click RestartAdsB")));
+		Assert.Contains("Appodeal.show(128): no ad", Logged(() => TestHost.Run("click RestartAdsB")));
 		Host.WaitScene("game");
 		Assert.Equal((3, new Vector3(4, 0, 0)), (GB.life, Host.Find("player").transform.position));
 		NoErrors();
@@ -191,7 +187,7 @@ public class GameProgressTests {
 			Assert.True(best > 0);
 			Assert.Equal(Text("Times"), Text("TimesEnd"));
 			Assert.Contains(requests, r => r.StartsWith("GET /dr2/add_time.php?l=Prog&n=emily&t=" + best + "&b=dr2_rec_online -> 200 true"));
-			Run("frames 10");
+			TestHost.Run("frames 10");
 			var rows = Host.Find("Leaderbords_fin_menu").GetComponentsInChildren<Outline>().Select(o => Row(o.gameObject)).ToArray();
 			Assert.Equal(new[] { "1:", Text("TimesEnd"), "emily" }, rows[0]);
 			Assert.Equal(new[] { "2:", "00:12:500", "maker" }, rows[1]);
@@ -200,12 +196,12 @@ public class GameProgressTests {
 			Assert.False(Shown("RestartB") || Shown("Pause"));
 			// slower: no new best, nothing sent; not logged in: the table without a name
 			GB.Login = null;
-			Run("click RestartF");
+			TestHost.Run("send \"Main Camera\" fin_b_show", "click RestartF");
 			Host.WaitScene("game");
-			Run("key right down", "frames 120");
+			TestHost.Run("key right down", "frames 120");
 			requests.Clear();
 			Touch(Host.Find("Finish"), "rama");
-			Run("frames 10");
+			TestHost.Run("frames 10");
 			Assert.Equal(best, Best(dir, "Prog").b);
 			Assert.Equal(new[] { "get_table_online.php?l=Prog&n=&b" }, requests.Select(r => r.Substring(9, 32)));
 		} finally { Environment.SetEnvironmentVariable("DR2_SERVER", null); }
@@ -216,19 +212,21 @@ public class GameProgressTests {
 	public void StoryEndingsAndChallengeMedals() {
 		// Wunomol: the cut-scene's end records it (1 s) and goes back to the story list after the logo
 		var dir = Story("Wunomol");
+		Assert.True(GB.music[1].isPlaying && GB.music[1].clip.name == "start" && GB.music[0].volume == 0f);
 		Go();
 		Touch(Host.Find("Finish"), "rama");
 		Assert.Equal(1f, Best(dir, "Wunomol").b);
 		Assert.True(Done(0));
-		Run("frames 150");
+		TestHost.Run("frames 150");
 		Assert.True(Camera.main.GetComponent<GameUI>().MainAnim.GetCurrentAnimatorStateInfo(0).IsName("backfade"));
+		Assert.True(GB.music[1].volume < 0.05f);
 		Host.WaitScene("menu");
 		Assert.Equal(("BackPlayGame", "playgame"), (GB.Perehod, SelectMenu.showMenu));
 		// Ulifona leaves after 7 s; Homalie asks to rate the app
 		Story("Ulifona");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		Run("frames 400");
+		TestHost.Run("frames 400");
 		Assert.Equal("game", SceneManager.GetActiveScene().name);
 		Host.WaitScene("menu");
 		Story("Homalie");
@@ -250,30 +248,31 @@ public class GameProgressTests {
 	public void PauseMenusResumeRestartExitEditAndNextLevel() {
 		// story: the pause menu stops the time and the music; resume, restart, exit to the story list
 		Story("Tualrito");
+		Assert.Equal((0.05f, 0f, false), (GB.music[0].volume, GB.music[2].volume, GB.music[1].isPlaying));
 		Go();
-		Run("click Pause");
+		TestHost.Run("click Pause");
 		Assert.True(Shown("PauseCommunityMenu") && AudioListener.pause);
 		Assert.Equal(0f, Time.timeScale);
-		Run("click ResumeComm");
+		TestHost.Run("click ResumeComm");
 		Assert.False(Shown("PauseCommunityMenu") || AudioListener.pause);
 		Assert.Equal(1f, Time.timeScale);
-		Run("click Pause", "click RestartComm");
+		TestHost.Run("click Pause", "click RestartComm");
 		Host.WaitScene("game");
 		Assert.True(Shown("MenuStart"));
-		Run("click Pause", "click ExitComm");
+		TestHost.Run("click Pause", "click ExitComm");
 		Host.WaitScene("menu");
 		Assert.Equal(("BackPlayGame", "playgame"), (GB.Perehod, SelectMenu.showMenu));
 		// the finish menu's next level; after the last challenge level it goes back to the list
 		Story("Tualrito");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		Run("send \"Main Camera\" nex_b_show", "click NextPG");
+		TestHost.Run("send \"Main Camera\" nex_b_show", "click NextPG");
 		Host.WaitScene("game");
 		Assert.Equal("Homalie", GB.LevelName);
 		Story("Katapi");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		Run("send \"Main Camera\" nex_b_show", "click NextPG");
+		TestHost.Run("send \"Main Camera\" nex_b_show", "click NextPG");
 		Host.WaitScene("menu");
 		Assert.Equal(("BackPlayChallenge", "challenge_select"), (GB.Perehod, SelectMenu.showMenu));
 		// an own level: Edit (pause) and the finish menu's exit go back to the editor
@@ -281,31 +280,31 @@ public class GameProgressTests {
 		Directory.CreateDirectory(Path.Combine(dir, "levels"));
 		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), Pack(JsonUtility.ToJson(Level())));
 		Host.Start("editor", "Hill");
-		Run("click Button_play");
+		TestHost.Run("click Button_play");
 		Host.WaitScene("game");
 		Go();
-		Run("click Pause");
+		TestHost.Run("click Pause");
 		Assert.True(Shown("PauseMenu"));
-		Run("click Edit");
+		TestHost.Run("click Edit");
 		Host.WaitScene("editor");
-		Run("click Button_play");
+		TestHost.Run("click Button_play");
 		Host.WaitScene("game");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		Run("send \"Main Camera\" fin_b_show", "click ExitF");
+		TestHost.Run("send \"Main Camera\" fin_b_show", "click ExitF");
 		Host.WaitScene("editor");
 		Assert.Equal("Hill", GB.LevelName);
 		// its author on a community level: remove it? no: stay; yes: back to the community list
 		TestHost.Fresh();
 		GB.Login = "maker";
 		Community(Level());
-		Run("click Pause");
+		TestHost.Run("click Pause");
 		Assert.True(Shown("PauseCommunityMenuLogin"));
-		Run("click DeleteCommLog");
+		TestHost.Run("click DeleteCommLog");
 		Assert.Equal("Are you sure want to remove level from community?", Text("PopupText"));
-		Run("click PopupNo");
+		TestHost.Run("click PopupNo");
 		Assert.False(Shown("Popup"));
-		Run("click DeleteCommLog", "click PopupYes");
+		TestHost.Run("click DeleteCommLog", "click PopupYes");
 		Host.WaitScene("menu");
 		Assert.Equal(("Backcommunity", "community"), (GB.Perehod, SelectMenu.showMenu));
 		NoErrors();
@@ -320,17 +319,17 @@ public class GameProgressTests {
 			GB.Login = "emily";
 			Community(Level());
 			Touch(Host.Find("Finish"), "rama");
-			Run("send \"Main Camera\" fin_b_show", "click LeaderboardF", "frames 10");
+			TestHost.Run("send \"Main Camera\" fin_b_show", "click LeaderboardF", "frames 10");
 			var rows = Host.Find("records").GetComponentsInChildren<Outline>().Select(o => Row(o.gameObject)).ToArray();
 			Assert.Equal(new[] { "1:", Text("TimesEnd"), "emily" }, rows[0]);
 			Assert.Equal(new[] { "2:", "00:12:500", "maker" }, rows[1]);
 			Assert.Equal(new[] { "3", "----:----:-----", "----------------" }, rows[2]);
-			Run("click LeaderboardF");
+			TestHost.Run("click LeaderboardF");
 			Assert.False(Shown("Leaderbords_menu"));
 			// four stars, saved on leaving: best/<level> "l" and add_rate.php
-			Run("click Star4");
+			TestHost.Run("click Star4");
 			Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), Host.Find("Star4").transform.localScale);
-			Run("click ExitF", "frames 10");
+			TestHost.Run("click ExitF", "frames 10");
 			Assert.Equal(4, Best(dir, "Prog").l);
 			Assert.Contains("GET /dr2/add_rate.php?n=Prog&r=4 -> 200 true", requests);
 			Assert.Contains("\"rate\": 4", File.ReadAllText(Path.Combine(dir, "server", "levels.json")));
@@ -338,7 +337,7 @@ public class GameProgressTests {
 			Host.WaitScene("menu");
 			Community(Level());
 			Touch(Host.Find("Finish"), "rama");
-			Run("send \"Main Camera\" fin_b_show", "send \"Main Camera\" Finish_level_end", "click Star2");
+			TestHost.Run("send \"Main Camera\" fin_b_show", "send \"Main Camera\" Finish_level_end", "click Star2");
 			Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), Host.Find("Star4").transform.localScale);
 			Assert.Equal(Vector3.one, Host.Find("Star2").transform.localScale);
 		} finally { Environment.SetEnvironmentVariable("DR2_SERVER", null); }
@@ -347,7 +346,7 @@ public class GameProgressTests {
 			Story("Homalie");
 			Go();
 			Touch(Host.Find("Finish"), "rama");
-			string log = Logged(() => Run("click " + button));
+			string log = Logged(() => TestHost.Run("click " + button));
 			Assert.Equal(button == "RateB", log.Contains("OpenURL: market://details?id=com.Melvavel.drawrider2plus"));
 			Assert.Equal(1, PlayerPrefs.GetInt("rate"));
 			Assert.False(Shown("RateMenu"));
@@ -361,13 +360,13 @@ public class GameProgressTests {
 		Story("Tualrito");
 		Go();
 		GBgame.ads_add = 17990;
-		Run("frames 10");
+		TestHost.Run("frames 10");
 		Assert.Equal(1, GBgame.ads_timer);
 		// death shows a banner; the restart asks for the interstitial (none comes) and the count starts again
-		string log = Logged(() => Run("send player Push \"head -1500 0\"", "frames 2"));
+		string log = Logged(() => TestHost.Run("send player Push \"head -1500 0\"", "frames 2"));
 		Assert.True(Shown("Dead"));
 		Assert.Contains("Appodeal.show(8): no ad", log);
-		Assert.Contains("Appodeal.show(131): no ad", Logged(() => Run("click RestartDead")));
+		Assert.Contains("Appodeal.show(131): no ad", Logged(() => TestHost.Run("click RestartDead")));
 		Host.WaitScene("game");
 		Assert.Equal(0, GBgame.ads_timer);
 		Assert.InRange(GBgame.ads_add, 1, 100);
@@ -388,17 +387,17 @@ public class GameProgressTests {
 		Assert.False(Shown("Subtitles"));
 		// Wunomol: space skips it (recorded as done, back to the list after 2 s)
 		var dir = Story("Wunomol");
-		Run("key space down", "key space up");
+		TestHost.Run("key space down", "key space up");
 		Assert.Equal(1f, Best(dir, "Wunomol").b);
-		Run("frames 100");
+		TestHost.Run("frames 100");
 		Host.WaitScene("menu");
 		// holding a finger for 3 s skips it; letting go before does not
 		Story("Wunomol");
-		Run("key right down", "key right up", "down 600 400");
+		TestHost.Run("key right down", "key right up", "down 600 400");
 		Assert.Equal((true, "Hold finger on the screen to skip"), (Shown("MenuStartPlayVideo"), Text("Text")));
-		Run("frames 60", "up", "frames 200", "down 600 400", "frames 170");
+		TestHost.Run("frames 60", "up", "frames 200", "down 600 400", "frames 170");
 		Assert.Equal("game", SceneManager.GetActiveScene().name);
-		Run("frames 20");
+		TestHost.Run("frames 20");
 		Assert.True(Camera.main.GetComponent<GameUI>().MainAnim.GetCurrentAnimatorStateInfo(0).IsName("backfade"));
 		Host.WaitScene("menu");
 		NoErrors();

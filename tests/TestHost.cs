@@ -52,7 +52,7 @@ public static class TestHost {
 	public static void Run(params string[] lines) {
 		foreach (var line in lines) {
 			var answer = Host.Run(line);
-			Assert.True(string.IsNullOrEmpty(answer) || !answer.StartsWith("error") && !answer.StartsWith("no "), line + ": " + answer);
+			Assert.True(string.IsNullOrEmpty(answer) || line.StartsWith("show "), line + ": " + answer);
 		}
 	}
 }
