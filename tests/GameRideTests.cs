@@ -365,6 +365,61 @@ public class GameRideTests {
 		NoErrors();
 	}
 
+	// the second rider: cutting on its root with its own rig (p_*), cutting_part on its body parts
+	static hel_contr Second() {
+		var lev = Level();
+		lev.p_sel = 1;
+		Play(lev);
+		return Rider;
+	}
+	static BoneWeight[] W(string mesh) => Part(mesh).GetComponent<SkinnedMeshRenderer>().sharedMesh.boneWeights;
+
+	[Fact]
+	public void CuttingCutsItsRigAndItsToolFillsIt() {
+		var c = Second().GetComponent<cutting>();
+		TestHost.Run("send player2 Push \"p_r_arm_c -1000 0\"", "frames 2");
+		Assert.True(c.FixedJoint[0].enabled);
+		// the hand at the wrist: it lets go of the bar, its bone leaves the skeleton, the weights move to the forearm's bones
+		TestHost.Run("send player2 Push \"p_r_arm_c -1500 0\"", "frames 2");
+		Assert.True(Part("p_r_arm_c").GetComponents<HingeJoint2D>().All(j => !j.enabled));
+		Assert.True(!c.FixedJoint[0].enabled && c.FixedJoint[1].enabled);
+		Assert.Same(c.transform, Part("r_arm_c_par").transform.parent);
+		Assert.True(Part("p_r_arm_b").transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal((1, 2), (W("r_arm_c")[0].boneIndex0, W("r_arm_c")[1].boneIndex1));
+		// the head: the rider lets go of the bike (Connect_false reaches join); this script sends no DeadShow
+		TestHost.Run("send player2 Push \"p_Head -1500 0\"", "frames 2");
+		Assert.False(Part("p_Head").GetComponent<HingeJoint2D>().enabled || c.Frictionjoint[0].enabled || c.FixedJoint[1].enabled);
+		Assert.False(Rider.bone.GetComponent<HingeJoint2D>().enabled);
+		Assert.True(c.obj_Tors_a.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal((3, 2), (W("hel_a")[5].boneIndex0, W("hel_b")[3].boneIndex3));
+		Assert.False(GB.dead);
+		// the designer's tool fills the arrays again from the rig's names
+		var (skin, joint, bone, tors) = (c.Skin, c.joint, c.Bone, c.obj_Tors_a);
+		(c.Skin, c.joint, c.Bone, c.obj_Tors_a) = (null, null, null, null);
+		TestHost.Run("send player2 AddObj");
+		Assert.True(skin.SequenceEqual(c.Skin) && joint.SequenceEqual(c.joint) && bone.SequenceEqual(c.Bone) && tors == c.obj_Tors_a);
+		NoErrors();
+	}
+
+	[Fact]
+	public void CuttingPartChopsTheBodyAtThePart() {
+		var h = Second();
+		TestHost.Run("send player2 Push \"arm_r_c -1000 0\"", "frames 2");
+		Assert.NotNull(Part("arm_r_c").GetComponent<FixedJoint2D>());
+		// the hand: its weld goes, the body mesh is chopped at it and hidden, the blood comes on; its hinge holds
+		TestHost.Run("send player2 Push \"arm_r_c -1500 0\"", "frames 2");
+		Assert.Null(Part("arm_r_c").GetComponent<FixedJoint2D>());
+		Assert.Same(Part("arm_r_c").transform, Part("player2_chop").transform.parent);
+		Assert.False(h.GetComponent<Anima2D.SpriteMeshInstance>().enabled);
+		Assert.Equal(2, h.GetComponentsInChildren<BloodCollision>().Length);
+		Assert.True(Part("arm_r_c").GetComponent<HingeJoint2D>().enabled);
+		// at the shoulder only the hinge lets go
+		TestHost.Run("send player2 Push \"arm_l_a -1500 0\"", "frames 2");
+		Assert.False(Part("arm_l_a").GetComponent<HingeJoint2D>().enabled);
+		Assert.NotNull(Part("arm_l_c").GetComponent<FixedJoint2D>());
+		NoErrors();
+	}
+
 	[Fact]
 	public void BikePartsFromThePrefsAndTheMenuBike() {
 		TestHost.Fresh();

@@ -198,12 +198,23 @@ public static class GameScene {
 		j.connectedBody = to.GetComponent<Rigidbody2D>();
 		return j;
 	}
+	// a skinned mesh on go: a material and ten vertices, vertex k on bone k
+	static SkinnedMeshRenderer Skin(GameObject go) {
+		var r = go.AddComponent<SkinnedMeshRenderer>();
+		r.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+		r.sharedMesh = new Mesh { vertices = new Vector3[10],
+			boneWeights = Enumerable.Range(0, 10).Select(k => new BoneWeight { boneIndex0 = k, boneIndex1 = k, boneIndex2 = k, boneIndex3 = k, weight0 = 1f }).ToArray() };
+		return r;
+	}
 	static AudioClip[] Clips(string path, int n) => Enumerable.Range(1, n).Select(i => Resources.Load<AudioClip>(path + i)).ToArray();
 
 	/// A rider on the bike as SelectPlayer.Players holds them: hel_contr, join and cutting_anima on the root, the bike
 	/// (rama, the only CapsuleCollider2D, with wheels, sprocket and pedals) and the body parts with their joints.
+	/// The second rider is cut by the other two scripts instead: cutting_part on its body parts (their mesh: the root's),
+	/// cutting on the root with the rig it names (Endless).
 	public static GameObject Rider(string name, Transform parent, GameObject blood) {
-		var root = B.Obj(name, parent, typeof(hel_contr), typeof(join), typeof(cutting_anima), typeof(load_pose), typeof(Pusher));
+		bool second = name == "player2";
+		var root = B.Obj(name, parent, typeof(hel_contr), typeof(join), second ? typeof(cutting) : typeof(cutting_anima), typeof(load_pose), typeof(Pusher));
 		root.tag = "player";
 		var t = root.transform;
 		var rama = Part("rama", t, 0f, 0f, typeof(SpriteRenderer), typeof(CapsuleCollider2D));
@@ -237,6 +248,8 @@ public static class GameScene {
 			p[i] = Part(Parts[i], t, PartXY[2 * i], PartXY[2 * i + 1], typeof(BoxCollider2D), typeof(Anima2D.Bone2D), typeof(AddBlood));
 			var ab = p[i].GetComponent<AddBlood>();
 			ab.blood = blood; ab.player = root; ab.Sensitivity = 25f;
+			// not on tors_a: cutting_part's tors_a cut destroys six SpringJoint2Ds under it (a nested rig); this one has two
+			if (second && Parts[i] != "tors_a") p[i].AddComponent<cutting_part>().Force = 50000f;
 		}
 		GameObject P(string n) => p[Array.IndexOf(Parts, n)];
 		var torsB = P("tors_b");
@@ -309,6 +322,13 @@ public static class GameScene {
 		h.speedhag = 200f; h.speedruk = 200f;
 		root.GetComponent<join>().centr = centr;
 		root.GetComponent<load_pose>().NamePos = "p0_pos_0";
+		if (second) {
+			Skin(root);
+			root.AddComponent<Anima2D.SpriteMeshInstance>();
+			for (int i = 0; i < 2; i++) B.Obj("BloodCollision", t, typeof(BloodCollision)).SetActive(false);
+			Endless(root.GetComponent<cutting>(), rama, ped, pedf);
+			return root;
+		}
 		var c = root.GetComponent<cutting_anima>();
 		c.Skin = meshes;
 		c.joint = Parts.Skip(1).Select(n => P(n).GetComponent<HingeJoint2D>()).ToArray();
@@ -318,5 +338,38 @@ public static class GameScene {
 		c.ForceHead = c.ForceTors = c.ForceRArmA = c.ForceLArmA = c.ForceRArmB = c.ForceLArmB = c.ForceRArmC = c.ForceLArmC = 50000f;
 		c.ForceRLegA = c.ForceLLegA = c.ForceRLegB = c.ForceLLegB = c.ForceRLegC = c.ForceLLegC = 50000f;
 		return root;
+	}
+
+	/// cutting's rig (RALDEREX_Endless' names). hel_contr's joint dictionary, join's <part>_off, the pose files and cutting_part
+	/// want the rider's parts named arm_r_c, head...; cutting keys the same parts as p_r_arm_c, p_Head...: so a rig of its own.
+	/// p_Tors_a (five hidden blood children), the hinged parts p_* (a hidden blood child each; hands also hinged to the bar),
+	/// hands and feet welded to bar and pedals, both torso parts on the bike by friction; the meshes, their bones <mesh>_par.
+	static void Endless(cutting c, GameObject rama, GameObject pedR, GameObject pedL) {
+		var rig = B.Obj("p_rig", c.transform).transform;
+		var tors = B.Obj("p_Tors_a", rig, typeof(Rigidbody2D));
+		for (int i = 0; i < 5; i++) B.Obj("blood", tors.transform).SetActive(false);
+		GameObject P(string n, GameObject to) {
+			var go = B.Obj("p_" + n, rig);
+			Joint<HingeJoint2D>(go, to);
+			B.Obj("blood", go.transform).SetActive(false);
+			return go;
+		}
+		P("Head", tors);
+		var torsB = P("Tors_b", tors);
+		c.Frictionjoint = new[] { Joint<FrictionJoint2D>(tors, rama), Joint<FrictionJoint2D>(torsB, rama) };
+		c.FixedJoint = new FixedJoint2D[4];
+		foreach (var (l, k) in new[] { ("l_arm", 1), ("r_arm", 0), ("l_leg", 3), ("r_leg", 2) }) {
+			var end = P(l + "_c", P(l + "_b", P(l + "_a", k < 2 ? tors : torsB)));
+			if (k < 2) Joint<HingeJoint2D>(end, rama);
+			c.FixedJoint[k] = Joint<FixedJoint2D>(end, k < 2 ? rama : k == 2 ? pedR : pedL);
+		}
+		c.joint = Enumerable.Range(1, rig.childCount - 1).Select(i => rig.GetChild(i).GetComponent<HingeJoint2D>()).ToArray();
+		c.obj_Tors_a = tors;
+		var meshes = B.Obj("p_meshes", c.transform).transform;
+		c.Skin = "hel_a hel_b hel_c l_arm_a l_arm_b l_arm_c r_arm_a r_arm_b r_arm_c l_leg_t l_leg_a l_leg_b l_leg_c r_leg_a r_leg_b r_leg_c volos rubaha"
+			.Split(' ').Select(n => Skin(B.Obj(n, meshes))).ToArray();
+		var bones = B.Obj("p_bones", c.transform).transform;
+		c.Bone = "l_arm_b l_arm_c r_arm_b r_arm_c l_leg_a l_leg_b l_leg_c r_leg_b r_leg_c Head Tors_a".Split(' ').Select(n => B.Obj(n + "_par", bones)).ToArray();
+		foreach (var f in typeof(cutting).GetFields().Where(f => f.Name.StartsWith("Force"))) f.SetValue(c, 50000f);
 	}
 }
