@@ -11,14 +11,10 @@ using Xunit;
 public class EditorLevelTests {
 	static string Lev(string name) => Path.Combine(Application.persistentDataPath, "levels", name);
 	static string PopupText => Host.Find("PopupText").GetComponent<Text>().text;
-	// Runs the example's commands; each must be carried out (a click on a hidden button is not).
-	static void Do(params string[] lines) {
-		foreach (var l in lines) Assert.Null(Host.Run(l));
-	}
 
 	// Opens the settings menu (its button toggles a counter that the level actions leave as it was).
 	static void Settings() {
-		for (int i = 0; i < 2 && !Host.Find("SettingMenu").activeSelf; i++) Do("click Button_setting");
+		for (int i = 0; i < 2 && !Host.Find("SettingMenu").activeSelf; i++) TestHost.Run("click Button_setting");
 		Assert.True(Host.Find("SettingMenu").activeSelf);
 	}
 
@@ -37,14 +33,10 @@ public class EditorLevelTests {
 		save.sw.Add(sw);
 		save.m.Add(new mission { m = 0, v = 25, t = "Fast", c = 3 });
 		Directory.CreateDirectory(Path.GetDirectoryName(Lev(name)));
-		File.WriteAllBytes(Lev(name), LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(JsonUtility.ToJson(save))));
+		File.WriteAllBytes(Lev(name), TestHost.Pack(save));
 	}
 
-	static SaveClass Read(string name) {
-		var s = new SaveClass();
-		JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(LZMAtools.DecompressLZMAByteArrayToByteArray(File.ReadAllBytes(Lev(name)))), s);
-		return s;
-	}
+	static SaveClass Read(string name) => TestHost.Unpack(Lev(name), new SaveClass());
 
 	// Runs the action in a culture that writes "0,6" (the level file must not depend on it).
 	static void InGerman(Action a) {
@@ -58,15 +50,15 @@ public class EditorLevelTests {
 		TestHost.Fresh();
 		Host.Start("editor");
 		Assert.True(Host.Find("KeyboardGroup").activeSelf);
-		Do("click H", "click I", "click OK");
+		TestHost.Run("click H", "click I", "click OK");
 		Assert.Equal("The level name must contain more than two characters", PopupText);
-		Do("click PopupOkay", "click DEL", "click DEL", "click SHIFT", "click H", "click SHIFT", "click I", "click L", "click L",
+		TestHost.Run("click PopupOkay", "click DEL", "click DEL", "click SHIFT", "click H", "click SHIFT", "click I", "click L", "click L",
 			"click \" \"", "click T", "click O", "click P", "click OK", "frames 20");
 		Assert.Equal("Hill_top", GB.LevelName);
 		Assert.False(Host.Find("KeyboardGroup").activeSelf);
 		Assert.True(Host.Find("MenuHelpMobile").activeSelf);
 		Assert.Contains("\"help_editor\":1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "settings")));
-		Do("send MainCamera Save");
+		TestHost.Run("send MainCamera Save");
 		Assert.Equal(new Vector2(10, 1), Read("Hill_top").fin);
 		Assert.Empty(Debug.Errors.Where(e => e.Contains("Exception")));
 	}
@@ -78,7 +70,7 @@ public class EditorLevelTests {
 		InGerman(() => {
 			Host.Start("editor", "Hill");
 			GB.Light = 0.25f;
-			Do("send MainCamera Save");
+			TestHost.Run("send MainCamera Save");
 		});
 		var s = Read("Hill");
 		Assert.Equal(new Vector3(5, 0, 0), s.obj.Single().p);
@@ -114,14 +106,14 @@ public class EditorLevelTests {
 		TestHost.Fresh();
 		Write("Hill");
 		Host.Start("editor", "Hill");
-		Do("click Button_foto", "frames 60");
+		TestHost.Run("click Button_foto", "frames 60");
 		var tex = new Texture2D(2, 2);
 		Assert.True(tex.LoadImage(File.ReadAllBytes(Lev("Hill.jpg"))));
 		Assert.Equal((640, 360), (tex.width, tex.height));
 		Assert.True(Host.Find("MenuPhoto").activeSelf);
 		Assert.NotNull(Host.Find("ImagePhoto").GetComponent<Image>().sprite);
 		Assert.False(Host.Find("Special").activeSelf);
-		Do("click Button_BackPhoto");
+		TestHost.Run("click Button_BackPhoto");
 		Assert.False(Host.Find("MenuPhoto").activeSelf);
 		Assert.True(Host.Find("Special").activeSelf && Host.Find("CanvasMenu").activeSelf);
 	}
@@ -132,12 +124,12 @@ public class EditorLevelTests {
 		Write("Hill");
 		Host.Start("editor", "Hill");
 		var ground = Draw_my.all_object[7];
-		Do("click Button_play");
+		TestHost.Run("click Button_play");
 		Host.WaitScene("game");
 		Assert.Equal(("GameEditor", true), (GB.Perehod, GBgame.load_level));
 		Assert.True(File.Exists(Lev("Hill.jpg")));
 		Assert.True(ground != null);
-		Do("click Pause", "click Edit");
+		TestHost.Run("click Pause", "click Edit");
 		Host.WaitScene("editor");
 		Assert.Same(ground, Draw_my.all_object[7]);
 		Assert.True(ground != null && ground.transform.parent.name == "Objects");
@@ -156,24 +148,24 @@ public class EditorLevelTests {
 		var bytes = File.ReadAllBytes(Lev("Hill"));
 		// rename a level without a picture
 		Settings();
-		Do("click Button_rename");
+		TestHost.Run("click Button_rename");
 		Assert.Equal("Hill", Host.Find("LevelNameField").GetComponent<InputField>().text);
-		Do("set LevelNameField Old hill", "click OK", "frames 20");
+		TestHost.Run("set LevelNameField Old hill", "click OK", "frames 20");
 		Assert.Equal("Old_hill", GB.LevelName);
 		Assert.False(File.Exists(Lev("Hill")));
 		Assert.Equal(bytes, File.ReadAllBytes(Lev("Old_hill")));
 		Assert.False(Host.Find("KeyboardGroup").activeSelf || Blur);
 		// duplicate under the same name: refused
 		Settings();
-		Do("click Button_duplicate", "click OK", "frames 20");
+		TestHost.Run("click Button_duplicate", "click OK", "frames 20");
 		Assert.Equal("You have not changed the name of the level", PopupText);
-		Do("click PopupOkay");
+		TestHost.Run("click PopupOkay");
 		// duplicate onto a taken name with a space: asks, then overwrites (level and picture)
 		File.WriteAllBytes(Lev("Old_hill.jpg"), new byte[] { 1 });
 		Settings();
-		Do("click Button_duplicate", "set LevelNameField Big hill", "click OK", "frames 20");
+		TestHost.Run("click Button_duplicate", "set LevelNameField Big hill", "click OK", "frames 20");
 		Assert.Equal("Are you sure want to overwrite level with the same name?", PopupText);
-		Do("click PopupYes", "frames 20");
+		TestHost.Run("click PopupYes", "frames 20");
 		Assert.Equal("Big_hill", GB.LevelName);
 		Assert.Equal(bytes, File.ReadAllBytes(Lev("Big_hill")));
 		Assert.True(File.Exists(Lev("Old_hill")) && File.Exists(Lev("Big_hill.jpg")));
@@ -187,10 +179,10 @@ public class EditorLevelTests {
 		File.WriteAllBytes(Lev("Hill.jpg"), new byte[] { 1 });
 		Host.Start("editor", "Hill");
 		Settings();
-		Do("click Button_delete");
+		TestHost.Run("click Button_delete");
 		Assert.Equal("Are you sure want to remove this level?", PopupText);
 		var ground = Draw_my.all_object[7];
-		Do("click PopupYes");
+		TestHost.Run("click PopupYes");
 		Assert.False(File.Exists(Lev("Hill")) || File.Exists(Lev("Hill.jpg")));
 		Assert.Equal(("BackGameEditor", null), (GB.Perehod, GB.LevelName));
 		Host.WaitScene("menu");
@@ -208,23 +200,23 @@ public class EditorLevelTests {
 			Host.Start("editor", "Hill");
 			GB.Login = "";
 			Settings();
-			Do("click Button_upload", "frames 30");
+			TestHost.Run("click Button_upload", "frames 30");
 			Assert.Equal("Log in to upload levels", PopupText);
 			GB.Login = "rider one";
-			Do("click Button_foto", "frames 200");
+			TestHost.Run("click Button_foto", "frames 200");
 			Settings();
-			Do("click Button_upload", "frames 5");
+			TestHost.Run("click Button_upload", "frames 5");
 			Assert.Equal("rider one", Host.Find("LevelUpload").GetComponentsInChildren<Text>()[2].text);
-			Do("click OkayUpload", "frames 30");
+			TestHost.Run("click OkayUpload", "frames 30");
 			Assert.Equal("Level Hill uploaded successfully", PopupText);
 			Assert.Equal(File.ReadAllBytes(Lev("Hill")), File.ReadAllBytes(Path.Combine(dir, "server", "lev", "Hill")));
 			Assert.Equal(File.ReadAllBytes(Lev("Hill.jpg")), File.ReadAllBytes(Path.Combine(dir, "server", "lev_im", "Hill.jpg")));
 			Settings();
-			Do("click Button_upload", "click OkayUpload", "frames 30");
+			TestHost.Run("click Button_upload", "click OkayUpload", "frames 30");
 			Assert.Equal("Error upload, level Hill already exists", PopupText);
 			server.Stop();
 			Settings();
-			Do("click Button_upload", "click OkayUpload", "frames 30");
+			TestHost.Run("click Button_upload", "click OkayUpload", "frames 30");
 			Assert.Equal("There was a problem communicating with servers. Try again later", PopupText);
 		} finally {
 			server.Stop();
@@ -237,19 +229,19 @@ public class EditorLevelTests {
 		TestHost.Fresh();
 		Write("Hill");
 		Host.Start("editor", "Hill");
-		Do("click Button_help");
+		TestHost.Run("click Button_help");
 		Assert.True(Host.Find("MenuHelpMobile").activeSelf && Blur);
-		Do("click ButtonClosedHelp");
+		TestHost.Run("click ButtonClosedHelp");
 		Assert.False(Host.Find("MenuHelpMobile").activeSelf || Blur);
-		Do("click Button_setting");
+		TestHost.Run("click Button_setting");
 		Assert.True(Host.Find("SettingMenu").activeSelf);
-		Do("click Button_setting");
+		TestHost.Run("click Button_setting");
 		Assert.False(Host.Find("SettingMenu").activeSelf);
 		Camera.main.GetComponent<RapidBlurEffect>().enabled = true;
-		Do("send MainCamera Delete_blur");
+		TestHost.Run("send MainCamera Delete_blur");
 		Assert.False(Blur);
 		var ground = Draw_my.all_object[7];
-		Do("click Button_exit");
+		TestHost.Run("click Button_exit");
 		Assert.Equal(("BackGameEditor", null), (GB.Perehod, GB.LevelName));
 		Host.WaitScene("menu");
 		Assert.True(ground == null);

@@ -12,16 +12,12 @@ public class EditorPanelTests {
 	static void Editor() {
 		TestHost.Fresh();
 		Host.Start("editor");
-		Do("frames 5");
+		TestHost.Run("frames 5");
 	}
 
-	// Runs the example's commands; each must be carried out.
-	static void Do(params string[] lines) {
-		foreach (var l in lines) Assert.Null(Host.Run(l));
-	}
 
 	// a box dragged from (x, y) to (x + 100, y + 100) with the box tool
-	static void Box(int x, int y) => Do("down " + x + " " + y, "move " + (x + 1) + " " + (y + 1), "move " + (x + 100) + " " + (y + 100), "up");
+	static void Box(int x, int y) => TestHost.Run("down " + x + " " + y, "move " + (x + 1) + " " + (y + 1), "move " + (x + 100) + " " + (y + 100), "up");
 	static string Tap(Vector3 world) {
 		var p = Camera.main.WorldToScreenPoint(world);
 		return Invariant($"tap {p.x} {p.y}");
@@ -36,13 +32,13 @@ public class EditorPanelTests {
 	[Fact]
 	public void PropertyPanelWritesTheChosenPropertyOnTheSelection() {
 		Editor();
-		Do("click Button_box");
+		TestHost.Run("click Button_box");
 		Box(400, 400);
 		Box(700, 400);
-		Do("click Button_text", "tap 600 650", "click Button_switch_object", "tap 300 200", "click Button_move", "tap 200 650");
-		Do("tap 450 450", "key LeftShift down", "tap 750 450", "key LeftShift up", "click Button_physic");
+		TestHost.Run("click Button_text", "tap 600 650", "click Button_switch_object", "tap 300 200", "click Button_move", "tap 200 650");
+		TestHost.Run("tap 450 450", "key LeftShift down", "tap 750 450", "key LeftShift up", "click Button_physic");
 		Assert.True(On("SelectPhysic"));
-		Do("click MASS", "set SLIDER 100", "click FRICTION", "set SLIDER 50");
+		TestHost.Run("click MASS", "set SLIDER 100", "click FRICTION", "set SLIDER 50");
 		Assert.Equal(100, Host.Find("SLIDER").GetComponent<Slider>().maxValue);
 		Assert.Equal("Friction", Label("text_slider"));
 		Assert.All(All("b"), r => {
@@ -52,15 +48,15 @@ public class EditorPanelTests {
 		});
 		Assert.Equal("50.5", Label("MASS"));
 		Assert.Equal(new Color(1, 0.5f, 0), Host.Find("FRICTION").GetComponent<Image>().color);
-		Do("tap 200 650");
+		TestHost.Run("tap 200 650");
 		Assert.False(On("SelectPhysic"));
 		// text: the alignment goes to the text and its own label, not to the light panel's
-		Do("tap 600 650", "click Button_physic", "click ALIGNMENT", "set SLIDER 2");
+		TestHost.Run("tap 600 650", "click Button_physic", "click ALIGNMENT", "set SLIDER 2");
 		Assert.Equal(TextAlignment.Right, R("t").GetComponentInChildren<TextMesh>().alignment);
 		Assert.Equal("Right", Label("ALIGNMENT"));
 		Assert.Equal("0", Label("WIDTH"));
 		// a switch: its settings
-		Do("tap 200 650", "tap 300 200", "click Button_physic", "click DELAY", "set SLIDER 15");
+		TestHost.Run("tap 200 650", "tap 300 200", "click Button_physic", "click DELAY", "set SLIDER 15");
 		Assert.True(On("SelectObject"));
 		Assert.Equal(1.5f, R("w").tr_delay);
 		Assert.Equal("1.5", Label("DELAY"));
@@ -70,19 +66,19 @@ public class EditorPanelTests {
 	[Fact]
 	public void LinkInvertAndUnlinkASwitchAndHearItsSound() {
 		Editor();
-		Do("click Button_box");
+		TestHost.Run("click Button_box");
 		Box(400, 400);
 		Box(700, 400);
-		Do("click Button_switch_object", "tap 600 200", "click Button_move", "tap 200 650");
+		TestHost.Run("click Button_switch_object", "tap 600 200", "click Button_move", "tap 200 650");
 		var b = All("b");
-		void SelectAll() => Do("tap 200 650", "tap 600 200", "key LeftShift down", "tap 450 450", "tap 750 450", "key LeftShift up", "click Button_physic");
+		void SelectAll() => TestHost.Run("tap 200 650", "tap 600 200", "key LeftShift down", "tap 450 450", "tap 750 450", "key LeftShift up", "click Button_physic");
 		SelectAll();
 		var w = R("w");
 		Assert.Equal((1, 2), (w.o1, w.o2));
 		Assert.All(b, r => Assert.Contains(w, r.SwSpine));
 		var line = w.GetComponentsInChildren<LineRenderer>()[1];
 		Assert.Equal(b[1].transform.position, line.GetPosition(2));
-		Do("tap 200 650", "tap 600 200", "click Button_physic", "click INVERT");
+		TestHost.Run("tap 200 650", "tap 600 200", "click Button_physic", "click INVERT");
 		Assert.Equal((2, 1, 1), (w.o1, w.o2, w.tr_invert));
 		Assert.Equal(b[0].transform.position, line.GetPosition(2));
 		// the same three again: unlinked from both
@@ -90,7 +86,7 @@ public class EditorPanelTests {
 		Assert.Equal((0, 0), (w.o1, w.o2));
 		Assert.All(b, r => Assert.DoesNotContain(w, r.SwSpine));
 		// a sound switch: volume and 3D go to the preview
-		Do("tap 200 650", "click Button_switch_sound", "tap 900 200", "click Button_move", "tap 200 650", "tap 900 200", "click Button_physic",
+		TestHost.Run("tap 200 650", "click Button_switch_sound", "tap 900 200", "click Button_move", "tap 200 650", "tap 900 200", "click Button_physic",
 			"click SW_SOUND_C", "set SLIDER 2", "click SW_SOUND_V", "set SLIDER 5", "click SW_SOUND_3D", "set SLIDER 3", "click TEST_SOUND");
 		Assert.Equal("Nature", Host.Find("SW_SOUND_C").GetComponentInChildren<Text>().text);
 		var a = Camera.main.GetComponent<AudioSource>();
@@ -101,12 +97,12 @@ public class EditorPanelTests {
 	[Fact]
 	public void ColourPresetAndPipette() {
 		Editor();
-		Do("click Button_box");
+		TestHost.Run("click Button_box");
 		Box(400, 400);
 		Box(700, 400);
-		Do("click Button_move", "tap 200 650", "tap 450 450", "click Button_color");
+		TestHost.Run("click Button_move", "tap 200 650", "tap 450 450", "click Button_color");
 		Assert.True(On("SelectColor"));
-		Do("set ColorS 1", "set ColorV 1", "set ColorH 0.5", "click Button_preset_c2");
+		TestHost.Run("set ColorS 1", "set ColorV 1", "set ColorH 0.5", "click Button_preset_c2");
 		var b = All("b");
 		var cyan = new Color(0, 1, 1);
 		Near(cyan, b[0].fillColor1);
@@ -114,7 +110,7 @@ public class EditorPanelTests {
 		Near(cyan, Host.Find("Button_preset_c2").GetComponent<Image>().color);
 		Assert.NotEqual(cyan, b[1].fillColor1);
 		// the pipette takes the other box's colour, and the sliders show it
-		Do("tap 200 650", "click Button_pipet", "tap 750 450");
+		TestHost.Run("tap 200 650", "click Button_pipet", "tap 750 450");
 		Near(b[1].fillColor1, Host.Find("Button_color").GetComponent<Image>().color);
 		Color.RGBToHSV(b[1].fillColor1, out _, out _, out float v);
 		Assert.Equal(v, Host.Find("ColorV").GetComponent<Slider>().value, 3);
@@ -128,21 +124,21 @@ public class EditorPanelTests {
 		GB.Order = 3;
 		Host.Start("editor");
 		Assert.Equal("3", Label("SliderORDER"));
-		Do("set SliderDEPTH 2", "set SliderORDER 7");
+		TestHost.Run("set SliderDEPTH 2", "set SliderORDER 7");
 		Assert.Equal((2f, 7), (GB.Depth, GB.Order));
 		Assert.Equal("7", Label("SliderORDER"));
-		Do("click Button_box");
+		TestHost.Run("click Button_box");
 		Box(400, 400);
-		Do("click Button_move", "tap 200 650", "tap 450 450", "click Button_layer");
+		TestHost.Run("click Button_move", "tap 200 650", "tap 450 450", "click Button_layer");
 		Assert.True(On("SelectLayerObj"));
-		Do("click DEPTH", "set SLIDER 10", "click ORDER", "set SLIDER 4");
+		TestHost.Run("click DEPTH", "set SLIDER 10", "click ORDER", "set SLIDER 4");
 		var b = R("b");
 		Assert.Equal((10, 5f, "z 10"), (b.layer, b.transform.position.z, b.GetComponent<Renderer>().sortingLayerName));
 		Assert.Equal(4, b.GetComponent<Renderer>().sortingOrder);
 		Assert.Equal(("10", "4"), (Label("DEPTH"), Label("ORDER")));
 		// a double tap on it (now further away) from another layer goes to its layer
 		var at = Tap(b.GetComponent<Collider2D>().bounds.center);
-		Do("tap 200 650", "frames 30", at, at);
+		TestHost.Run("tap 200 650", "frames 30", at, at);
 		Assert.Equal(10f, GB.Depth);
 		Assert.Equal(10f, Host.Find("SliderDEPTH").GetComponent<Slider>().value);
 		var rig = Host.Find("CameraRig").transform;
@@ -154,16 +150,16 @@ public class EditorPanelTests {
 	[Fact]
 	public void SettingsSetBackgroundGridLightAndLevelToggles() {
 		Editor();
-		Do("click Button_setting");
+		TestHost.Run("click Button_setting");
 		Assert.True(On("SettingMenu"));
-		Do("set BackS 1", "set BackV 1", "set BackH 0.5", "set SliderGrid 80", "set SliderLight 250", "set BACKGROUND on", "set START on", "set NOMUSIC on");
+		TestHost.Run("set BackS 1", "set BackV 1", "set BackH 0.5", "set SliderGrid 80", "set SliderLight 250", "set BACKGROUND on", "set START on", "set NOMUSIC on");
 		Assert.Equal(new Color(0, 1, 1), Camera.main.backgroundColor);
 		Assert.Equal((2f, 0.25f), (GB.Grid, GB.Light));
 		Assert.Equal(0.25f, Camera.main.GetComponent<DayLight>().time);
 		Assert.Equal("05:59:59", Label("SliderLight"));
 		Assert.Equal((true, true, true), (GB.b_col_on, GB.start_on, GB.no_music));
 		Assert.False(On("Pogoda"));
-		Do("set BACKGROUND off");
+		TestHost.Run("set BACKGROUND off");
 		Assert.True(On("Pogoda"));
 		NoErrors();
 	}
@@ -179,15 +175,15 @@ public class EditorPanelTests {
 		save.m.Add(new mission { m = 1, n = 4, t = "Many", c = 3 });
 		var file = Path.Combine(Application.persistentDataPath, "levels", "M");
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllBytes(file, LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(JsonUtility.ToJson(save))));
+		File.WriteAllBytes(file, TestHost.Pack(save));
 		Host.Start("editor", "M");
-		Do("frames 5");
+		TestHost.Run("frames 5");
 		Assert.Equal(new[] { "0", "4", "Many", "3" }, Fields(0).Select(f => f.text));
 		Assert.Equal("Count", Row(0).GetComponentInChildren<Dropdown>(true).captionText.text);
 		Assert.True(Row(0).Find("NMission").gameObject.activeSelf);
 		Assert.False(Row(0).Find("TimeMission").gameObject.activeSelf);
 		// a new row, then the fields of both
-		Do("click Button_setting", "click Button_add_mission");
+		TestHost.Run("click Button_setting", "click Button_add_mission");
 		Set(1, "Time", "25");
 		Set(1, "MissionText", "Fast");
 		Set(0, "Coins", "5");
@@ -197,14 +193,14 @@ public class EditorPanelTests {
 		Assert.Equal((0, 25f, "Fast"), (m[1].m, m[1].v, m[1].t));
 		Assert.True(Row(0).Find("TimeMission").gameObject.activeSelf);
 		// a mission switch names its mission
-		Do("click Button_switch_mission", "tap 600 200", "click Button_move", "tap 200 650", "tap 600 200",
+		TestHost.Run("click Button_switch_mission", "tap 600 200", "click Button_move", "tap 200 650", "tap 600 200",
 			"click Button_physic", "click SW_MISSION", "set SLIDER 1");
 		Assert.Equal((1, "Fast"), (R("w").mission_n, Label("SW_MISSION")));
 		// deleting the first row: the second is now the first
-		Do("tap 200 650");
-		for (int i = 0; i < 2 && !On("SettingMenu"); i++) Do("click Button_setting");
+		TestHost.Run("tap 200 650");
+		for (int i = 0; i < 2 && !On("SettingMenu"); i++) TestHost.Run("click Button_setting");
 		Row(0).GetComponentInChildren<Button>().Press();
-		Do("frames 1");
+		TestHost.Run("frames 1");
 		Set(0, "Coins", "2");
 		Assert.Equal(("Fast", 2), (m.Single().t, m[0].c));
 		NoErrors();
@@ -213,17 +209,17 @@ public class EditorPanelTests {
 	[Fact]
 	public void CameraSwitchTargetAcceptCancelReset() {
 		Editor();
-		Do("click Button_switch_camera", "tap 600 200", "click Button_move", "tap 200 650", "tap 600 200", "click Button_physic");
+		TestHost.Run("click Button_switch_camera", "tap 600 200", "click Button_move", "tap 200 650", "tap 600 200", "click Button_physic");
 		var w = R("w");
 		var rig = Host.Find("CameraRig").transform;
 		var start = rig.position;
-		void Open() => Do("click SET_CAMERA", "frames 20");
+		void Open() => TestHost.Run("click SET_CAMERA", "frames 20");
 		Open();
 		Assert.True(On("MenuCamera"));
 		Assert.False(On("CanvasMenu"));
 		Assert.Equal(start, rig.position);
 		rig.position = new Vector3(5, 3, rig.position.z);
-		Do("click ButtonAcceptCamera", "frames 20");
+		TestHost.Run("click ButtonAcceptCamera", "frames 20");
 		Assert.Equal(Camera.main.transform.position, w.tr_cam_pos);
 		Assert.Equal(new Vector2(5, 3), (Vector2)w.tr_cam_pos);
 		Assert.False(On("MenuCamera"));
@@ -232,10 +228,10 @@ public class EditorPanelTests {
 		Open();
 		Assert.Equal(new Vector2(5, 3), (Vector2)rig.position);
 		rig.position = new Vector3(1, 1, rig.position.z);
-		Do("click ButtonCancelCamera", "frames 20");
+		TestHost.Run("click ButtonCancelCamera", "frames 20");
 		Assert.Equal(new Vector2(5, 3), (Vector2)w.tr_cam_pos);
 		Open();
-		Do("click ButtonResetCamera", "frames 30");
+		TestHost.Run("click ButtonResetCamera", "frames 30");
 		Assert.Equal(new Vector3(0, 0, -1), w.tr_cam_pos);
 		Assert.True(On("CanvasMenu"));
 		NoErrors();
@@ -245,22 +241,22 @@ public class EditorPanelTests {
 	public void RiderPoseAttachesTheBike() {
 		Editor();
 		var player = Host.Find("PlayerObj");
-		Do("click Button_move", Tap(player.transform.position), "click Button_physic");
+		TestHost.Run("click Button_move", Tap(player.transform.position), "click Button_physic");
 		Assert.True(On("SelectTriggerPlayer"));
-		Do("click POSE", "set SLIDER 1");
+		TestHost.Run("click POSE", "set SLIDER 1");
 		Assert.Equal(1, GB.POSE);
 		Assert.True(On("PlayerBike"));
 		Assert.Equal("PlayerBike", Host.Find("Capsule").transform.parent.name);
 		var pose = JsonUtility.FromJson<SavePos>(Resources.Load<TextAsset>("p0_pos_1").text);
 		Assert.Equal(pose.pos[3], Host.Find("Player0").transform.Find("bone3").localPosition);
-		Do("set SLIDER 0");
+		TestHost.Run("set SLIDER 0");
 		Assert.False(On("PlayerBike"));
 		Assert.Equal("Player0", Host.Find("Capsule").transform.parent.name);
-		Do("click PLAYER", "set SLIDER 1");
+		TestHost.Run("click PLAYER", "set SLIDER 1");
 		Assert.Equal(1, GB.PLAYER);
 		Assert.True(On("Player1"));
 		Assert.False(On("Player0"));
-		Do("tap 200 650");
+		TestHost.Run("tap 200 650");
 		Assert.False(On("SelectTriggerPlayer"));
 		NoErrors();
 	}
@@ -268,12 +264,12 @@ public class EditorPanelTests {
 	[Fact]
 	public void LineWidthPanelSetsTheLinesWidth() {
 		Editor();
-		Do("click Button_line", "down 500 400", "move 520 420", "move 540 430", "up", "down 600 400", "move 620 420", "move 640 430", "up");
+		TestHost.Run("click Button_line", "down 500 400", "move 520 420", "move 540 430", "up", "down 600 400", "move 620 420", "move 640 430", "up");
 		Assert.True(On("SelectWidth"));
 		Assert.Equal(0.1f, Host.Find("LineWidth").GetComponent<Slider>().value, 3);
-		Do("set LineWidth 0.5");
+		TestHost.Run("set LineWidth 0.5");
 		Assert.Equal(0.5f, GB.Rage.OutlineWidth);
-		Do("click Button_box");
+		TestHost.Run("click Button_box");
 		Assert.False(On("SelectWidth"));
 		Assert.Equal(0.5f, R("l").OutlineWidth);
 		NoErrors();

@@ -16,12 +16,7 @@ public class GameProgressTests {
 		t = t, n = n, g = 3, f = 50, c = new Vector4(.3f, .3f, .3f, 1f), s = Vector2.one, p = new Vector3(x, y),
 		v = new[] { new Vector3(-w, -1), new Vector3(w, -1), new Vector3(w, 1), new Vector3(-w, 1) }.Select(p => new RageSplinePoint { point = p }).ToArray()
 	};
-	static byte[] Pack(string json) => LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(json));
-	static SaveBestClass Best(string dir, string level) {
-		var b = new SaveBestClass();
-		JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(LZMAtools.DecompressLZMAByteArrayToByteArray(File.ReadAllBytes(Path.Combine(dir, "best", level)))), b);
-		return b;
-	}
+	static SaveBestClass Best(string dir, string level) => TestHost.Unpack(Path.Combine(dir, "best", level), new SaveBestClass());
 	// ground 1, trigger areas 10+k (one switch each); missions: [0] 30 s (2 coins), [1] two boxes (5 coins)
 	static SaveClass Level(params switch_prop[] sw) {
 		var s = new SaveClass { player = new Vector2(0, -1), bike = new Vector2(0, -1), fin = new Vector2(18, -1), light = "0.7" };
@@ -49,7 +44,7 @@ public class GameProgressTests {
 	static void Community(SaveClass lev, string name = "Prog", string author = "maker") {
 		Host.Start();
 		(GB.LevelMenu, GB.Perehod, GB.LevelName, GB.LevUser) = ("community", "community", name, author);
-		GB.LoadLevel = Pack(JsonUtility.ToJson(lev));
+		GB.LoadLevel = TestHost.Pack(lev);
 		SceneManager.LoadScene("game");
 		Host.WaitScene("game");
 		Go();
@@ -61,7 +56,7 @@ public class GameProgressTests {
 		var list = new[] { "Wunomol", "Tualrito", "Homalie", "Yifreno", "Bugforr", "Ulifona", "Loraga", "laborato", "Hometi", "Firstes", "Rotania",
 			"Sawjup", "Bigst", "Slabox", "Kiballax", "Rampeano", "Elevaluma", "Errora", "Racacol", "Vedroto", "Spiko", "Monary", "Perifu", "Katapi" };
 		foreach (var l in list.Take(Array.IndexOf(list, level) + 1).Where(l => !File.Exists(Path.Combine(best, l))))
-			File.WriteAllBytes(Path.Combine(best, l), Pack("{\"b\":100}"));
+			File.WriteAllBytes(Path.Combine(best, l), TestHost.Pack("{\"b\":100}"));
 		Host.Start("game", level);
 		Assert.Equal(level, GB.LevelName);
 		return dir;
@@ -99,7 +94,7 @@ public class GameProgressTests {
 	public void StartShowsMissionsBestTimeCoinsAndName() {
 		var dir = TestHost.Fresh();
 		Directory.CreateDirectory(Path.Combine(dir, "best"));
-		File.WriteAllBytes(Path.Combine(dir, "best", "Tualrito"), Pack("{\"b\":75.5,\"lev_progress\":[{\"m\":0,\"n\":1},{\"m\":1,\"n\":2}]}"));
+		File.WriteAllBytes(Path.Combine(dir, "best", "Tualrito"), TestHost.Pack("{\"b\":75.5,\"lev_progress\":[{\"m\":0,\"n\":1},{\"m\":1,\"n\":2}]}"));
 		PlayerPrefs.SetInt("coin", 12);
 		Story("Tualrito", dir);
 		Assert.Equal(("Tualrito", "Tualrito", "01:15:500", "12"), (Text("LevelNameText"), Text("LevelNameStart"), Text("BestText"), Text("TextCoin")));
@@ -278,7 +273,7 @@ public class GameProgressTests {
 		// an own level: Edit (pause) and the finish menu's exit go back to the editor
 		var dir = TestHost.Fresh();
 		Directory.CreateDirectory(Path.Combine(dir, "levels"));
-		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), Pack(JsonUtility.ToJson(Level())));
+		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), TestHost.Pack(Level()));
 		Host.Start("editor", "Hill");
 		TestHost.Run("click Button_play");
 		Host.WaitScene("game");

@@ -11,7 +11,6 @@ public class GameRideTests {
 		t = t, n = n, g = 3, f = 50, c = new Vector4(.3f, .3f, .3f, 1f), s = Vector2.one, p = new Vector3(x, y),
 		v = new[] { new Vector3(-w, -h), new Vector3(w, -h), new Vector3(w, h), new Vector3(-w, h) }.Select(p => new RageSplinePoint { point = p }).ToArray()
 	};
-	static byte[] Pack(SaveClass s) => LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(JsonUtility.ToJson(s)));
 	// ground p(1), trigger area b(2), its target c(3), a text (6); the switches link them
 	static SaveClass Level(params switch_prop[] sw) {
 		var s = new SaveClass { player = new Vector2(0, -1), bike = new Vector2(0, -1), fin = new Vector2(18, -1), light = "0.7", b_col = new Vector3(.2f, .4f, .6f), b_col_on = true };
@@ -28,7 +27,7 @@ public class GameRideTests {
 	static string Play(SaveClass s) {
 		var dir = TestHost.Fresh();
 		Directory.CreateDirectory(Path.Combine(dir, "levels"));
-		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), Pack(s));
+		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), TestHost.Pack(s));
 		Host.Start("editor", "Hill");
 		Debug.Errors.Clear();
 		TestHost.Run("click Button_play");
@@ -50,7 +49,7 @@ public class GameRideTests {
 		foreach (var name in new[] { "Wunomol", "Tualrito" }) {
 			var dir = TestHost.Fresh();
 			File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "best")).FullName, "Wunomol"),
-				LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes("{\"b\":10}")));
+				TestHost.Pack("{\"b\":10}"));
 			Host.Start("game", name);
 			Assert.Equal(name, GB.LevelName);
 			Assert.Equal("p", Draw_my.all_object[1].name);
@@ -67,7 +66,7 @@ public class GameRideTests {
 		Host.Start();
 		GB.LevelMenu = GB.Perehod = "community";
 		GB.LevelName = "Net";
-		GB.LoadLevel = Pack(lev);
+		GB.LoadLevel = TestHost.Pack(lev);
 		SceneManager.LoadScene("game");
 		Host.WaitScene("game");
 		Assert.Equal(new Vector3(8, 0, 0), O(3).transform.position);

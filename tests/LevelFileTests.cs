@@ -16,7 +16,7 @@ public class LevelFileTests {
 		});
 		save.m.Add(new mission { m = 1, v = 20, t = "Fast" });
 		Directory.CreateDirectory(Path.Combine(dir, "levels"));
-		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(JsonUtility.ToJson(save))));
+		File.WriteAllBytes(Path.Combine(dir, "levels", "Hill"), TestHost.Pack(save));
 
 		Host.Start("editor", "Hill");
 

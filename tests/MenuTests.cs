@@ -17,7 +17,7 @@ public class MenuTests {
 		var s = new SaveBestClass { b = b, all_m = allM };
 		foreach (var m in ms) s.lev_progress.Add(new lev_p { m = m });
 		Directory.CreateDirectory(Path.Combine(dir, "best"));
-		File.WriteAllBytes(Path.Combine(dir, "best", name), LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(JsonUtility.ToJson(s))));
+		File.WriteAllBytes(Path.Combine(dir, "best", name), TestHost.Pack(s));
 	}
 	static GameObject Tile(int i) => Host.Find("L" + i);
 	static bool Locked(int i) => Tile(i).GetComponentsInChildren<Image>(true)[1].gameObject.activeSelf;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,14 @@ public static class TestHost {
 			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				f.SetValue(copy, Copy(f.GetValue(v), seen));
 		return copy;
+	}
+
+	/// A level or best-times file as the game writes it: LZMA of the UTF-8 JSON (an object goes through JsonUtility).
+	public static byte[] Pack(string json) => LZMAtools.CompressByteArrayToLZMAByteArray(Encoding.UTF8.GetBytes(json));
+	public static byte[] Pack(object data) => Pack(JsonUtility.ToJson(data));
+	public static T Unpack<T>(string file, T into) {
+		JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(LZMAtools.DecompressLZMAByteArrayToByteArray(File.ReadAllBytes(file))), into);
+		return into;
 	}
 
 	/// Runs the example's commands, one a line; fails on an answer that reports a problem.
