@@ -32,6 +32,24 @@ public static class Build {
 		return b;
 	}
 
+	/// The popup that scripts send show_popup to, on their object: a hidden panel, its text and the buttons no, okay, yes.
+	public static void Popup(GameObject receiver, Transform canvas) {
+		var pp = receiver.AddComponent<Popup>();
+		pp.PopupPanel = UI("Popup", canvas, typeof(Image));
+		pp.PopupText = Text("PopupText", pp.PopupPanel.transform);
+		pp.PopupButtons = Array.ConvertAll(new[] { "No", "Okay", "Yes" }, n => Button("Popup" + n, pp.PopupPanel.transform, n));
+		for (int i = 0; i < 3; i++) pp.PopupButtons[i].onClick.AddPersistentListener(pp, i == 2 ? "popup_yes" : "popup_close");
+		pp.PopupPanel.SetActive(false);
+	}
+
+	/// The on-screen keyboard's 43 keys, made by Keyboard17's own builders from the Sprites/ButtonKey* prefabs.
+	public static void Keys(Keyboard17 kb) {
+		for (int i = 0; i < 36; i++) kb.CreateButtons();
+		for (int i = 0; i < 2; i++) kb.CreateButtons2();
+		for (int i = 0; i < 3; i++) kb.CreateButtons3();
+		for (int i = 0; i < 2; i++) kb.CreateButtons4();
+	}
+
 	/// Gives each unset inspector field (GameObject or component reference) of the script a new object named after it.
 	public static void Wire(MonoBehaviour script, Transform parent) {
 		foreach (var f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {

@@ -147,7 +147,7 @@ public static class EditorScene {
 		kb.message = cam;
 		kb.field = new[] { EditorPrefabs.Field("LevelNameField", dm.KeyboardGroup.transform) };
 		kb.WeightHeight = new Vector2(120, 110);
-		Keys(kb);
+		B.Keys(kb);
 		dm.KeyboardGroup.SetActive(false);
 		dm.KeyboardTextGroup = Panel("KeyboardTextGroup", canvas, false);
 		dm.KeyboardText = EditorPrefabs.Field("KeyboardText", dm.KeyboardTextGroup.transform);
@@ -155,11 +155,7 @@ public static class EditorScene {
 		B.Button("ButtonCancelText", dm.KeyboardTextGroup.transform, "CANCEL").onClick.AddPersistentListener(dm, "closed_edit_text");
 
 		// the popup (show_popup is sent to the camera): buttons no, okay, yes
-		var pp = cam.AddComponent<Popup>();
-		pp.PopupPanel = Panel("Popup", canvas, false);
-		pp.PopupText = B.Text("PopupText", pp.PopupPanel.transform);
-		pp.PopupButtons = new[] { "No", "Okay", "Yes" }.Select(n => B.Button("Popup" + n, pp.PopupPanel.transform, n)).ToArray();
-		for (int i = 0; i < 3; i++) pp.PopupButtons[i].onClick.AddPersistentListener(pp, i == 2 ? "popup_yes" : "popup_close");
+		B.Popup(cam, canvas);
 		// line width panel (show_width / hide_width)
 		var sw = cam.AddComponent<SliderWidth>();
 		sw.SelectWidth = Panel("SelectWidth", canvas, false);
@@ -228,13 +224,6 @@ public static class EditorScene {
 			B.Button(a[0], p.transform, "0").onClick.AddPersistentListener(st, a.Length > 1 ? a[1] : "SetSwitch");
 		}
 		return p;
-	}
-
-	// The 43 keys, made by Keyboard17's own builders from the Sprites/ButtonKey* prefabs (the menu's prefabs).
-	static void Keys(Keyboard17 kb) {
-		if (Resources.Load("Sprites/ButtonKey") == null) { Debug.LogError("editor: no prefab Sprites/ButtonKey"); return; }
-		for (int i = 0; i < 43; i++)
-			if (i < 36) kb.CreateButtons(); else if (i < 38) kb.CreateButtons2(); else if (i < 41) kb.CreateButtons3(); else kb.CreateButtons4();
 	}
 
 	// Rider, bike and finish markers: RageSpline icons the editor drags by their tag.

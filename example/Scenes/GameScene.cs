@@ -139,12 +139,7 @@ public static class GameScene {
 			g.SetActive(false);
 
 		// the popup GameUI asks its question in (Delete: the author's "remove level from community?")
-		var pp = cam.AddComponent<Popup>();
-		pp.PopupPanel = B.UI("Popup", canvas, typeof(Image));
-		pp.PopupText = B.Text("PopupText", pp.PopupPanel.transform);
-		pp.PopupButtons = new[] { "No", "Okay", "Yes" }.Select(n => B.Button("Popup" + n, pp.PopupPanel.transform, n)).ToArray();
-		for (int i = 0; i < 3; i++) pp.PopupButtons[i].onClick.AddPersistentListener(pp, i == 2 ? "popup_yes" : "popup_close");
-		pp.PopupPanel.SetActive(false);
+		B.Popup(cam, canvas);
 
 		B.Obj("EventSystem", (Transform)null, typeof(EventSystem));
 		B.Obj("LeanTouch", (Transform)null, typeof(Lean.LeanTouch));

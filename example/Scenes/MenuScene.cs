@@ -128,20 +128,13 @@ public static class MenuScene {
 		B.UI("News", keys.transform, typeof(Image), typeof(Toggle));
 		kb.PosStart = new Vector2(-660f, 0f);
 		kb.WeightHeight = new Vector2(120f, 100f);
-		for (int i = 0; i < 36; i++) kb.CreateButtons();
-		for (int i = 0; i < 2; i++) kb.CreateButtons2();
-		for (int i = 0; i < 3; i++) kb.CreateButtons3();
-		for (int i = 0; i < 2; i++) kb.CreateButtons4();
+		B.Keys(kb);
 		kb.active_field = kb.field[0];
 		keys.SetActive(false);
 
 		Customize(canvas, menu);
 		// the popup that Keyboard17, SelectMenu and Customise send show_popup to (buttons no, okay, yes)
-		var pp = menu.AddComponent<Popup>();
-		pp.PopupPanel = B.UI("Popup", canvas);
-		pp.PopupText = B.Text("PopupText", pp.PopupPanel.transform);
-		pp.PopupButtons = Array.ConvertAll(new[] { "No", "Okay", "Yes" }, n => Listen(B.Button("Popup" + n, pp.PopupPanel.transform, n), pp, n == "Yes" ? "popup_yes" : "popup_close").GetComponent<Button>());
-		pp.PopupPanel.SetActive(false);
+		B.Popup(menu, canvas);
 		var console = Root("Console").AddComponent<ErrorHandlePopUp>();
 		console.PopUp = B.UI("PopUp", canvas);
 		console.TextObj = B.Text("TextObj", console.PopUp.transform);
