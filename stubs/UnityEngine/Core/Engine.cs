@@ -41,7 +41,6 @@ namespace UnityEngine {
 		internal static IEnumerable<Object> Live() => All().Where(g => g.activeInHierarchy).SelectMany(g => new Object[] { g }.Concat(g.components.Where(c => !c.destroyed)));
 
 		// lifecycle
-		internal static GameObject Snapshot(GameObject go) => go;
 		internal static void Added(Component c) {
 			if (c.gameObject.isAsset || c is Transform || c.registered) return;
 			c.registered = true;

@@ -32,9 +32,8 @@ namespace UnityEngine {
 
 		public void SetActive(bool value) {
 			if (activeField == value) return;
-			var before = Engine.Snapshot(this);
 			activeField = value;
-			Engine.Refresh(before);
+			Engine.Refresh(this);
 		}
 
 		internal void Attach(Component c) {

@@ -31,7 +31,6 @@ namespace UnityEngine {
 		public void SetParent(Transform p, bool worldPositionStays) {
 			if (ReferenceEquals(p, parentField)) return;
 			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
-			var before = Engine.Snapshot(gameObject);
 			if (parentField is not null) parentField.children.Remove(this); else Engine.RemoveRoot(gameObject);
 			parentField = p;
 			if (p is not null) p.children.Add(this); else Engine.AddRoot(gameObject);
@@ -40,7 +39,7 @@ namespace UnityEngine {
 				var ps = p is null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
-			Engine.Refresh(before);
+			Engine.Refresh(gameObject);
 		}
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
