@@ -164,7 +164,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (var g in Roots().ToList()) DestroyNow(g);
 			objects.Clear(); roots.Clear(); components.Clear(); pending.Clear(); toDestroy.Clear(); timedDestroy.Clear();
-			sceneToLoad = null; activeScene = default; QuitRequested = false; defer = 0;
+			sceneToLoad = null; activeScene = default; QuitRequested = false; defer = 0; fixedAccumulator = 0f;
 			Coroutines.Clear(); Invokes.Clear(); Time.Reset(); Debug.Clear(); Input.Reset(); Screen.Reset(); Physics2D.queriesHitTriggers = true;
 		}
 	}
