@@ -138,6 +138,20 @@ public class GameProgressTests {
 	}
 
 	[Fact]
+	public void StoryLevelsHoldTheirMissionsAndACheckpoint() {
+		// the cut-scenes run without a key; each level's areas complete its count missions, the last one is its checkpoint
+		foreach (var level in new[] { "Wunomol", "Tualrito", "Homalie", "Yifreno", "Bugforr", "Ulifona" }) {
+			Story(level);
+			Assert.Equal(level is "Wunomol" or "Yifreno", Time.timeScale == 1f);
+			Go();
+			foreach (var k in Draw_my.all_object.Keys.Where(k => k >= 10).ToArray()) Touch(O(k));
+			Assert.All(Enumerable.Range(0, Gs.SaveJSON.m.Count).Where(i => Gs.SaveJSON.m[i].m == 1), i => Assert.True(Done(i)));
+			Assert.Equal(Draw_my.all_object.Keys.Max(), Draw_my.all_object.Single(o => o.Value.transform.position == GB.savCheckpoint).Key);
+		}
+		NoErrors();
+	}
+
+	[Fact]
 	public void CheckpointRestartsThereKeepingTheTimerAndCostsLivesInTheStory() {
 		TestHost.Fresh();
 		Community(Level(Sw(ch: new checkpoint_trigger())));
@@ -153,7 +167,7 @@ public class GameProgressTests {
 		// story: each restart at a checkpoint costs a life; none left: LifeMenu, and the rewarded restart (no ad comes) gives three
 		Story("Wunomol");
 		Go();
-		Camera.main.SendMessage("CheckpointComplete", new Vector3(4, 0, 0));
+		Touch(O(10));
 		foreach (var life in new[] { "2", "1", "0" }) {
 			TestHost.Run("click RestartB");
 			Host.WaitScene("game");
@@ -164,7 +178,7 @@ public class GameProgressTests {
 		Assert.Equal(-1, GB.life);
 		Assert.Contains("Appodeal.show(128): no ad", Logged(() => TestHost.Run("click RestartAdsB")));
 		Host.WaitScene("game");
-		Assert.Equal((3, new Vector3(4, 0, 0)), (GB.life, Host.Find("player").transform.position));
+		Assert.Equal((3, new Vector3(22, -1, 0)), (GB.life, Host.Find("player").transform.position));
 		NoErrors();
 	}
 
@@ -191,7 +205,7 @@ public class GameProgressTests {
 			Assert.False(Shown("RestartB") || Shown("Pause"));
 			// slower: no new best, nothing sent; not logged in: the table without a name
 			GB.Login = null;
-			TestHost.Run("send \"Main Camera\" fin_b_show", "click RestartF");
+			TestHost.Run("frames 130", "click RestartF");
 			Host.WaitScene("game");
 			TestHost.Run("key right down", "frames 120");
 			requests.Clear();
@@ -224,10 +238,11 @@ public class GameProgressTests {
 		TestHost.Run("frames 400");
 		Assert.Equal("game", SceneManager.GetActiveScene().name);
 		Host.WaitScene("menu");
-		Story("Homalie");
+		dir = Story("Homalie");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
 		Assert.True(Shown("RateMenu"));
+		Assert.InRange(Best(dir, "Homalie").b, 0.4f, 0.6f);
 		// challenge: all three time missions give the gold medal
 		dir = Story("Hometi");
 		Go();
@@ -261,13 +276,13 @@ public class GameProgressTests {
 		Story("Tualrito");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		TestHost.Run("send \"Main Camera\" nex_b_show", "click NextPG");
+		TestHost.Run("frames 130", "click NextPG");
 		Host.WaitScene("game");
 		Assert.Equal("Homalie", GB.LevelName);
 		Story("Katapi");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		TestHost.Run("send \"Main Camera\" nex_b_show", "click NextPG");
+		TestHost.Run("frames 130", "click NextPG");
 		Host.WaitScene("menu");
 		Assert.Equal(("BackPlayChallenge", "challenge_select"), (GB.Perehod, SelectMenu.showMenu));
 		// an own level: Edit (pause) and the finish menu's exit go back to the editor
@@ -286,7 +301,7 @@ public class GameProgressTests {
 		Host.WaitScene("game");
 		Go();
 		Touch(Host.Find("Finish"), "rama");
-		TestHost.Run("send \"Main Camera\" fin_b_show", "click ExitF");
+		TestHost.Run("frames 130", "click ExitPG");
 		Host.WaitScene("editor");
 		Assert.Equal("Hill", GB.LevelName);
 		// its author on a community level: remove it? no: stay; yes: back to the community list
@@ -314,7 +329,7 @@ public class GameProgressTests {
 			GB.Login = "emily";
 			Community(Level());
 			Touch(Host.Find("Finish"), "rama");
-			TestHost.Run("send \"Main Camera\" fin_b_show", "click LeaderboardF", "frames 10");
+			TestHost.Run("frames 130", "click LeaderboardF", "frames 10");
 			var rows = Host.Find("records").GetComponentsInChildren<Outline>().Select(o => Row(o.gameObject)).ToArray();
 			Assert.Equal(new[] { "1:", Text("TimesEnd"), "emily" }, rows[0]);
 			Assert.Equal(new[] { "2:", "00:12:500", "maker" }, rows[1]);
@@ -332,7 +347,7 @@ public class GameProgressTests {
 			Host.WaitScene("menu");
 			Community(Level());
 			Touch(Host.Find("Finish"), "rama");
-			TestHost.Run("send \"Main Camera\" fin_b_show", "send \"Main Camera\" Finish_level_end", "click Star2");
+			TestHost.Run("frames 130", "click Star2");
 			Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), Host.Find("Star4").transform.localScale);
 			Assert.Equal(Vector3.one, Host.Find("Star2").transform.localScale);
 		} finally { Environment.SetEnvironmentVariable("DR2_SERVER", null); }

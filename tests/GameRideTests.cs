@@ -98,6 +98,11 @@ public class GameRideTests {
 		Host.WaitScene("game");
 		Assert.True(Draw_my.all_object[3].Visible);
 		Assert.False(Draw_my.all_object[4].Visible);
+		// the rider off the bike (pose 1): the bike is taken from the inactive rider and put at its place
+		lev = Level();
+		(lev.p_pos, lev.bike) = (1, new Vector2(3, -1));
+		Play(lev);
+		Assert.Equal((null, new Vector3(3, -1, 0)), (Host.Find("rama").transform.parent, Host.Find("rama").transform.position));
 		NoErrors();
 	}
 

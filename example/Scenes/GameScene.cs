@@ -23,7 +23,15 @@ public static class GameScene {
 			typeof(GameUI), typeof(SelectPlayer), typeof(adsTimer), typeof(DayLight));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -20f);
-		foreach (var s in new[] { "idle", "buttonhide", "polos", "polos_b" }) cam.GetComponent<Animator>().DefineState(s);
+		// one animator: the UI's states (GameUI.MainAnim) on layer 0, the camera's own on layer 1; the finish clips' events:
+		// halfway the buttons of the finish menu (nex_b_show, fin_b_show on a community level), at the end Finish_level_end
+		var anim = cam.GetComponent<Animator>();
+		foreach (var s in MainAnimStates) anim.DefineState(s);
+		foreach (var s in new[] { "idle", "buttonhide", "polos", "polos_b" }) anim.DefineState(s, 1);
+		foreach (var (s, e) in new[] { ("Fmenu", "nex_b_show"), ("Fmenu_online_m", "fin_b_show") }) {
+			anim.DefineEvent(s, 0.5f, e);
+			anim.DefineEvent(s, 1f, "Finish_level_end");
+		}
 		var gs = cam.GetComponent<Game_start>();
 		var ui = cam.GetComponent<GameUI>();
 		gs.Objects = B.Obj("Objects");
@@ -43,9 +51,8 @@ public static class GameScene {
 		foreach (var p in sp.Players) p.SetActive(false);
 		sp.Players[1].GetComponent<hel_contr>().Player = 2;
 
-		var canvas = B.UI("Canvas", null, typeof(Animator), typeof(animstop), typeof(AudioSource)).transform;
-		foreach (var s in MainAnimStates) canvas.GetComponent<Animator>().DefineState(s);
-		ui.MainAnim = canvas.GetComponent<Animator>();
+		var canvas = B.UI("Canvas", null, typeof(AudioSource)).transform;
+		ui.MainAnim = anim;
 		ui.source = canvas.GetComponent<AudioSource>();
 		ui.swype_audio = Resources.Load<AudioClip>("Sounds/swype");
 		ui.PolosCam = B.UI("PolosCam", canvas, typeof(mob_polos_sdvig));
@@ -105,7 +112,7 @@ public static class GameScene {
 		gs.Text_medal_finEnd = Medal("Text_medal_finEnd", fin);
 		ui.FinishMenuPlayGame = Menu("FinishMenuPlayGame", fin, out var nextButtons, "NextPG", "RestartPG", "ExitPG");
 		ui.MainButtons = new[] { pause, nextButtons[0] };
-		Wire(nextButtons, ui, "NextLev", "Restart", "Exit");
+		Wire(nextButtons, ui, "NextLev", "Restart", "ExitB");
 		ui.FinishMenuCommunity = Menu("FinishMenuCommunity", fin, out var finButtons, "RestartF", "ExitF", "LeaderboardF");
 		Wire(finButtons, ui, "Restart", "ExitB", "Leaderboard");
 		ui.TextRate = B.UI("TextRate", ui.FinishMenuCommunity.transform);

@@ -220,7 +220,11 @@ public static class MenuScene {
 		Say(Host.Run("click PlayGame"));
 		Say(Host.Run("click Story"));
 		Engine.Frames(10);
-		if (!SelectLevel.LevelName.Contains(level)) { Say(Host.Run("click Challenge")); Engine.Frames(10); }
+		if (!SelectLevel.LevelName.Contains(level)) {
+			Say(Host.Run("click BackStory"));
+			Say(Host.Run("click Challenge"));
+			Engine.Frames(10);
+		}
 		if (!Tile(level)) return;
 		Engine.Frames(10);
 		if (GB.LevelName != level) { Say("level " + level + " is locked"); return; }

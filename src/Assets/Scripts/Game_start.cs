@@ -311,7 +311,7 @@ public class Game_start : MonoBehaviour {
 				//Byke
 				if(GB.POSE>0)
 				{
-					GameObject plrs = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>().gameObject;
+					GameObject plrs = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>(true).gameObject;
 					plrs.transform.parent = null;
 					plrs.transform.position = SaveJSON.bike;
 					if(MainMenu)

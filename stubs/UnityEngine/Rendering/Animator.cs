@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animator (Unity engine, not rebuilt): remembers the state played on each layer and runs
-// its normalized time; the states (names, layers, speeds, lengths) are the ones the host defines, as the scene's
-// animator controller would. As in Unity, a state played takes effect at the animator's next update. Nothing is animated.
+// its normalized time; the states (names, layers, speeds, lengths) and their clips' animation events are the ones the host
+// defines, as the scene's animator controller would. As in Unity, a state played takes effect at the animator's next update,
+// and an event is sent to the animator's object when the state's normalized time passes it. Nothing is animated.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +20,7 @@ namespace UnityEngine {
 		AnimatorStateInfo[] current = new AnimatorStateInfo[0];
 		bool[] played = new bool[0];
 		AnimatorStateInfo?[] next = new AnimatorStateInfo?[0];
+		List<(string state, float time, string method)> events = new List<(string, float, string)>();
 		public float speed { get; set; } = 1f;
 
 		// host API: a state of the controller; the first one defined on a layer is that layer's default state.
@@ -26,6 +28,8 @@ namespace UnityEngine {
 			states.Add(new AnimatorStateInfo { name = name, speed = speed, length = length });
 			stateLayers.Add(layer);
 		}
+		// host API: an animation event of the state's clip: the method, sent when the state's normalized time passes this time.
+		public void DefineEvent(string state, float normalizedTime, string method) => events.Add((state, normalizedTime, method));
 
 		public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
 		public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
@@ -54,7 +58,12 @@ namespace UnityEngine {
 		void Update() {
 			for (int l = 0; l < current.Length; l++)
 				if (next[l] is AnimatorStateInfo s) { current[l] = s; played[l] = true; next[l] = null; }
-				else if (played[l] && current[l].length > 0f) current[l].normalizedTime += Time.deltaTime * speed * current[l].speed / current[l].length;
+				else if (played[l] && current[l].length > 0f) {
+					float from = current[l].normalizedTime;
+					current[l].normalizedTime += Time.deltaTime * speed * current[l].speed / current[l].length;
+					foreach (var e in events)
+						if (e.state == current[l].name && from < e.time && e.time <= current[l].normalizedTime) SendMessage(e.method);
+				}
 		}
 	}
 }

@@ -798,7 +798,7 @@ public class GameUI : MonoBehaviour
         }
         else if (GB.LevelName == "Homalie" & PlayerPrefs.GetInt("rate", 0) == 0)
         {
-            SendMessage("MissionCompleteTime", 1f);
+            SendMessage("MissionCompleteTime", timer);
             RateMenu.SetActive(true);
         }
         else
