@@ -4,10 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using DrawRider2.Server;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,20 +26,6 @@ public class MenuAccountTests : IDisposable {
 	public void Dispose() {
 		server?.Stop();
 		Environment.SetEnvironmentVariable("DR2_SERVER", null);
-	}
-
-	// a one-request server that answers this body
-	static string Answering(string body) {
-		var t = new TcpListener(IPAddress.Loopback, 0);
-		t.Start();
-		Task.Run(() => {
-			using var c = t.AcceptTcpClient();
-			var s = c.GetStream();
-			s.Read(new byte[4096]);
-			s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body));
-			t.Stop();
-		});
-		return "http://127.0.0.1:" + ((IPEndPoint)t.LocalEndpoint).Port;
 	}
 
 	// picks the field, then presses the on-screen keys
@@ -111,14 +93,15 @@ public class MenuAccountTests : IDisposable {
 
 	[Fact]
 	public void LogInRefusalsShowTheirPopups() {
-		Serve(TestHost.Fresh(), "accounts.json", Zoe);
+		var data = Serve(TestHost.Fresh(), "accounts.json", Zoe);
 		var url = server.Url;
 		Host.Start();
 		TestHost.Run("click LoginButton", "set Name zoe", "set Mail wrong");
-		foreach (var (at, popup) in new[] {
-			(url, "Invalid Login. Try again..."),
-			(Answering("17"), "You will not be able to use the online features, please update the game"),
-			("http://127.0.0.1:1", "There was a problem communicating with servers. Try again later") }) {
+		foreach (var (version, at, popup) in new[] {
+			("16", url, "Invalid Login. Try again..."),
+			("17", url, "You will not be able to use the online features, please update the game"),
+			("17", "http://127.0.0.1:1", "There was a problem communicating with servers. Try again later") }) {
+			File.WriteAllText(Path.Combine(data, "version"), version);
 			Environment.SetEnvironmentVariable("DR2_SERVER", at);
 			TestHost.Run("click OK", "frames 3");
 			Assert.Equal(popup, Shown("PopupText"));
