@@ -11,7 +11,6 @@ public static class Build {
 		return go;
 	}
 	public static GameObject Obj(string name, GameObject parent, params Type[] components) => Obj(name, parent?.transform, components);
-	public static T Add<T>(string name, Transform parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
 
 	public static GameObject UI(string name, Transform parent, params Type[] components) {
 		var go = Obj(name, parent);

@@ -336,7 +336,8 @@ public partial class Draw_my : MonoBehaviour
             } else osel.gameObject.transform.parent = null;
             Destroy(osel.gameObject.GetComponent<LineRenderer>());
         }
-        Centr.transform.localScale = new Vector3(1f, 1f, 1f); Centr.transform.localRotation = Quaternion.identity;
+        Centr.transform.localScale = new Vector3(1f, 1f, 1f);
+        Centr.transform.localRotation = Quaternion.identity;
         object_sel.Clear();
         CancelSelect();
         if (hidemenu) CanvasMenu.GetComponent<Animator>().Play("down_menu_show_b",2,1);  //СЛУЧАЙНО НАЙДЕННЫЙ КОСТЫЛЬ. ПРЯТАЮ КНОПКИ MOTOR
@@ -368,7 +369,8 @@ public partial class Draw_my : MonoBehaviour
                             } else osel.gameObject.transform.parent = null;
                             DestroyImmediate(osel.gameObject.GetComponent<LineRenderer>());
                         }
-                        Centr.transform.localScale = new Vector3(1f, 1f, 1f); Centr.transform.localRotation = Quaternion.identity;
+                        Centr.transform.localScale = new Vector3(1f, 1f, 1f);
+                        Centr.transform.localRotation = Quaternion.identity;
                         object_sel.Clear();                
                     }
                     CancelSelect();

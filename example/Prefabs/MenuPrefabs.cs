@@ -18,7 +18,7 @@ public static class MenuPrefabs {
 		// Tile: Text [0] name, [1] author, [2] percent; RawImage [0] picture, [1] rating (2 Texts), [2] missions left,
 		// [3] video; Image [0] itself, [1] lock overlay (CanvasGroup), [2] lock icon.
 		Resources.RegisterPrefab("Sprites/LevelSelect", () => {
-			var tile = Build.UI("LevelSelect", null, typeof(Image), typeof(Button), typeof(ButtonShake));
+			var tile = Build.UI("LevelSelect", null, typeof(Image), typeof(Button));
 			tile.GetComponent<Button>().targetGraphic = tile.GetComponent<Image>();
 			Build.UI("Picture", tile.transform, typeof(RawImage));
 			Build.Text("Name", tile.transform);

@@ -165,7 +165,7 @@ public static class GameScene {
 
 	static GameObject Menu(string name, Transform parent, out Button[] buttons, params string[] names) {
 		var go = B.UI(name, parent, typeof(Image));
-		buttons = names.Select(n => { var b = B.Button(n, go.transform); b.gameObject.AddComponent<ButtonShake>(); return b; }).ToArray();
+		buttons = names.Select(n => B.Button(n, go.transform)).ToArray();
 		return go;
 	}
 	static void Wire(Button[] buttons, GameUI ui, params string[] methods) {

@@ -182,8 +182,7 @@ public static class MenuScene {
 		B.Wire(cu, canvas);
 	}
 
-	static Button[] Buttons(Transform parent, params string[] names) => Array.ConvertAll(names, n => Shakes(B.Button(n, parent, n.ToUpperInvariant(), n)));
-	static Button Shakes(Button b) { b.gameObject.AddComponent<ButtonShake>(); return b; }
+	static Button[] Buttons(Transform parent, params string[] names) => Array.ConvertAll(names, n => B.Button(n, parent, n.ToUpperInvariant(), n));
 	static T[] Concat<T>(T[] a, T[] b) { var r = new T[a.Length + b.Length]; a.CopyTo(r, 0); b.CopyTo(r, a.Length); return r; }
 	static GameObject Root(string name, params Type[] components) => B.Obj(name, (Transform)null, components);
 	static GameObject Listen(Button b, UnityEngine.Object target, string method, object arg = null) {

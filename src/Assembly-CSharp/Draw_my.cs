@@ -63,7 +63,10 @@ public partial class Draw_my : MonoBehaviour
 							if (object_sel [t].locked == 0) {
 									RageSpline new_del = object_sel [t].gameObject.GetComponent<RageSpline> ();
 									Destroy (object_sel [t].gameObject);
-									all_object.Remove (object_sel [t].id); if (new_del.group > 0 && all_group [new_del.group].g.Remove (new_del.id) && all_group [new_del.group].g.Count == 0) all_group.Remove (new_del.group);
+									all_object.Remove (object_sel [t].id);
+									if (new_del.group > 0 && all_group [new_del.group].g.Remove (new_del.id) && all_group [new_del.group].g.Count == 0) {
+										all_group.Remove (new_del.group);
+									}
 									object_sel.Remove (new_del);
 									if (new_del.name == "w") {
 											if (new_del.o1 != 0) {

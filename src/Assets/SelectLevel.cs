@@ -363,7 +363,9 @@ public class SelectLevel : MonoBehaviour
         Levels.Clear();
         str.Clear();
         LevelName.Clear();
-        LevelUser.Clear(); LevelRate.Clear(); LevelLike.Clear();
+        LevelUser.Clear();
+        LevelRate.Clear();
+        LevelLike.Clear();
         n_scr = 0;
         count = 0;
         count_r = 0;
@@ -425,7 +427,8 @@ public class SelectLevel : MonoBehaviour
     }
         public void ADDPlayLEV(string[] n_lev)
     {
-        open_level = 0; op_l = 0;
+        open_level = 0;
+        op_l = 0;
         sav_l = GB.sav_openlev;
         if (GB.LevelMenu == "playgame")
         {

@@ -435,7 +435,11 @@ public class SelectMenu : MonoBehaviour
             source.PlayOneShot(sel_audio, 1);
 
         }
-        if (NoSoundButton) { pos_camera = CameraStory; UnityEngine.Camera.main.transform.position = pos_camera; MainAnim.Play("menu_challenge", 0, 1); }
+        if (NoSoundButton) {
+            pos_camera = CameraStory;
+            UnityEngine.Camera.main.transform.position = pos_camera;
+            MainAnim.Play("menu_challenge", 0, 1);
+        }
         else
         {
             pos_camera = CameraStory;
@@ -891,7 +895,9 @@ public class SelectMenu : MonoBehaviour
 
         }
 
-        LoadSoundsB(); LoadMusicB(); LoadBloodB();
+        LoadSoundsB();
+        LoadMusicB();
+        LoadBloodB();
         source = GetComponent<AudioSource>();
 
         b["PlayGame"].onClick.AddListener(PlayGame);

@@ -466,7 +466,8 @@ public partial class Draw_my : MonoBehaviour
 	        PlayerStatic();
 	        if (!GBgame.load_level)
 	        {
-	            all_object.Clear(); all_group.Clear();
+	            all_object.Clear();
+	            all_group.Clear();
 	            load_obj(SaveJSON.obj);
 	            load_lights(SaveJSON.lig);
 	            load_text(SaveJSON.tex);
@@ -601,7 +602,8 @@ public partial class Draw_my : MonoBehaviour
 	
 	    if (GB.LevelName == null)
 	    {
-	        all_object.Clear(); all_group.Clear();
+	        all_object.Clear();
+	        all_group.Clear();
 	        PlayerStatic();
 	        GB.PLAYER = 0;
 	        GB.POSE = 0;

@@ -105,7 +105,8 @@ print("ALL COIN "+allcoin+"   SHOP COIN "+shopcoin);
 		foreach (Button btn in gr) {
 		
 	if (btn.name != "closed" & btn.name == "1" & PlayerPrefs.GetInt("p1_"+gl.name+"1",0) == 1) {
-	accessory_n = int.Parse(btn.name); SetButton(btn);
+	accessory_n = int.Parse(btn.name);
+	SetButton(btn);
 	} 
 	}
 	}

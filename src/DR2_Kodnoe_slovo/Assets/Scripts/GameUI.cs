@@ -366,7 +366,11 @@ public class GameUI : MonoBehaviour
 
     public void NextLev()
     {
-        if (SelectLevel.LevelName.IndexOf(GB.LevelName) + 1 >= SelectLevel.LevelName.Count) { Exit(); return; }
+        if (SelectLevel.LevelName.IndexOf(GB.LevelName) + 1 >= SelectLevel.LevelName.Count)
+        {
+            Exit();
+            return;
+        }
         SendMessage("missionClear");
         ExitReset(false);
 
@@ -401,7 +405,6 @@ public class GameUI : MonoBehaviour
             int n = 0;
             foreach (rec_dat i in loadBest.res)
             {
-                if (n >= go.Length) break;
                 int min = Mathf.FloorToInt(i.time / 60f);
                 int sec = Mathf.FloorToInt(i.time % 60);
                 float milliseconds = (i.time * 1000) % 1000;
