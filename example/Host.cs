@@ -70,7 +70,7 @@ public static class Host {
 					if (go == null) return "no control " + a[1];
 					if (go.GetComponent<Slider>() is Slider sl) sl.value = float.Parse(v, Inv);
 					else if (go.GetComponent<Toggle>() is Toggle t) t.isOn = v == "1" || v == "true" || v == "on";
-					else if (go.GetComponent<InputField>() is InputField f) f.text = v;
+					else if (go.GetComponent<InputField>() is InputField f) { f.text = v; f.onEndEdit.Invoke(f.text); } // typed, then Enter: the edit ends
 					else if (go.GetComponent<Dropdown>() is Dropdown d) d.value = int.Parse(v);
 					else return "no control " + a[1];
 					Engine.Frame();
@@ -95,13 +95,14 @@ public static class Host {
 		return v;
 	}
 
-	/// What the object shows: active state, position, texts and its scripts' public fields.
+	/// What the object shows: active state, position, texts, sprite meshes and its scripts' public fields.
 	public static string Show(GameObject go, string name) {
 		if (go == null) return "no object " + name;
 		var sb = new StringBuilder();
 		sb.AppendLine(go.name + " active=" + go.activeInHierarchy + " position=" + go.transform.position);
 		foreach (var t in go.GetComponentsInChildren<Text>(true)) sb.AppendLine("  text " + t.name + ": " + t.text);
 		foreach (var t in go.GetComponentsInChildren<TextMesh>(true)) sb.AppendLine("  textmesh " + t.name + ": " + t.text);
+		foreach (var m in go.GetComponentsInChildren<Anima2D.SpriteMeshInstance>(true)) if (m.spriteMesh != null) sb.AppendLine("  spritemesh " + m.name + ": " + m.spriteMesh.name);
 		foreach (var c in go.GetComponents<MonoBehaviour>())
 			foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic && (f.FieldType.IsPrimitive || f.FieldType == typeof(string) || f.FieldType.IsEnum)))
 				sb.AppendLine("  " + c.GetType().Name + "." + f.Name + " = " + f.GetValue(c));

@@ -129,6 +129,7 @@ public class EditorPanelTests {
 		Assert.Equal("7", Label("SliderORDER"));
 		TestHost.Run("click Button_box");
 		Box(400, 400);
+		Assert.Equal(1f, R("b").transform.position.z); // drawn on layer 2's plane, z = 2/2 as DEPTH puts it
 		TestHost.Run("click Button_move", "tap 200 650", "tap 450 450", "click Button_layer");
 		Assert.True(On("SelectLayerObj"));
 		TestHost.Run("click DEPTH", "set SLIDER 10", "click ORDER", "set SLIDER 4");

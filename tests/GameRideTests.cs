@@ -422,7 +422,7 @@ public class GameRideTests {
 	[Fact]
 	public void BikePartsFromThePrefsAndTheMenuBike() {
 		TestHost.Fresh();
-		foreach (var (k, v) in new[] { ("p1_frame", 3), ("p1_wheel", 2), ("p1_sprocket", 4), ("p1_pedals", 2), ("p1_accessory1", 1), ("p1_skin", 5) }) PlayerPrefs.SetInt(k, v);
+		foreach (var (k, v) in new[] { ("p1_frame", 3), ("p1_wheel", 2), ("p1_sprocket", 4), ("p1_pedals", 2), ("p1_accessory1", 1), ("p1_skin", 2) }) PlayerPrefs.SetInt(k, v);
 		Host.Start();
 		Assert.Equal(new Vector3(139.76f, 13.9f, 0), GameObject.Find("ObjectsMainMenu").transform.position);
 		Assert.NotEmpty(GameObject.Find("ObjectsMainMenu").GetComponentsInChildren<RageSpline>());
@@ -433,7 +433,7 @@ public class GameRideTests {
 		var h = Rider;
 		Assert.Equal("frame3 wheel2 sprocket4 pedals2", string.Join(" ", new[] { h.rama, h.coleso_per, h.zve, h.ped2 }.Select(g => g.GetComponent<SpriteRenderer>().sprite.name)));
 		Assert.True(h.backpack.activeSelf);
-		Assert.Equal(5, GB.frame);
+		Assert.Equal(2, GB.frame);
 		TestHost.Run("send player Set_accessory_false 1", "send player Set_wheel 1");
 		Assert.False(h.backpack.activeSelf);
 		Assert.Equal("wheel1", h.coleso_zad.GetComponent<SpriteRenderer>().sprite.name);

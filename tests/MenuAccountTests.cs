@@ -179,6 +179,16 @@ public class MenuAccountTests : IDisposable {
 	}
 
 	[Fact]
+	public void ChosenSkinShowsOnThePreviewAndTheGamesRider() {
+		TestHost.Fresh();
+		Host.Start();
+		TestHost.Run("click Character", "click " + C + "skin/1");
+		Assert.Equal("skin1/s_head", Host.Find("s_head").GetComponent<Anima2D.SpriteMeshInstance>().spriteMesh.name);
+		Host.Start("game", "Wunomol");
+		Assert.All(Host.Find("player").GetComponentsInChildren<skin_frame>(true), s => Assert.Equal("skin1/" + s.name, s.GetComponent<Anima2D.SpriteMeshInstance>().spriteMesh.name));
+	}
+
+	[Fact]
 	public void SwitchingRiderAppliesTheSavedPose() {
 		TestHost.Fresh();
 		PlayerPrefs.SetInt("p1_accessory1", 1);

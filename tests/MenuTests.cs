@@ -296,12 +296,13 @@ public class MenuTests {
 		Host.Start();
 		Best(dir, "Homalie", 5f);
 		Best(dir, "menu", 5f);
-		Host.Find("PopUp").SetActive(true); // F1 in a debug build
-		foreach (var command in new[] { "coin 250", "coinall 900", "clear mission Homalie", "clear mission" }) TestHost.Run("set ifield " + command, "click ConsoleEnter");
+		TestHost.Run("key f1 down", "key f1 up"); // the tests run the Debug build: a debug build
+		Assert.True(Host.Find("PopUp").activeSelf);
+		foreach (var command in new[] { "coin 250", "coinall 900", "clear mission Homalie", "clear mission" }) TestHost.Run("set ifield " + command);
 		Assert.Equal((250, 900), (PlayerPrefs.GetInt("coin"), PlayerPrefs.GetInt("coin_all")));
 		Assert.False(File.Exists(Path.Combine(dir, "best", "Homalie")) || File.Exists(Path.Combine(dir, "best", "menu")));
 		Assert.Contains("Command accepted! Clear Mission Homalie", Host.Find("TextObj").GetComponent<Text>().text);
-		TestHost.Run("set ifield deleteall", "click ConsoleEnter");
+		TestHost.Run("set ifield deleteall");
 		Assert.Equal(0, PlayerPrefs.GetInt("coin"));
 		Assert.Equal("", Host.Find("ifield").GetComponent<InputField>().text);
 	}

@@ -287,7 +287,9 @@ public static class GameScene {
 		var meshes = new[] { "s_head", "s_neck", "s_tors_a", "s_tors_b", "s_arm_r_a", "s_arm_r_b", "s_arm_r_c", "s_arm_l_a", "s_arm_l_b",
 			"s_arm_l_c", "s_leg_r_a", "s_leg_r_b", "s_leg_r_c", "s_leg_l_a", "s_leg_l_b", "s_leg_l_c", "s_cl_tors_a", "s_cl_tors_b", "s_cl_tors_c", "s_cl_tors_d" }
 			.Select(n => {
-				var r = B.Obj(n, skin.transform, typeof(SkinnedMeshRenderer), typeof(Anima2D.SpriteMeshInstance)).GetComponent<SkinnedMeshRenderer>();
+				var r = B.Obj(n, skin.transform, typeof(SkinnedMeshRenderer), typeof(Anima2D.SpriteMeshInstance), typeof(skin_frame)).GetComponent<SkinnedMeshRenderer>();
+				// the part in each of the menu's three skins (no art: named placeholders)
+				r.GetComponent<skin_frame>().frames = Enumerable.Range(0, 3).Select(k => new Anima2D.SpriteMesh { name = "skin" + k + "/" + n }).ToArray();
 				r.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
 				r.sharedMesh = new Mesh();
 				return r;

@@ -139,7 +139,7 @@ public static class MenuScene {
 		console.PopUp = B.UI("PopUp", canvas);
 		console.TextObj = B.Text("TextObj", console.PopUp.transform);
 		console.ifield = B.UI("ifield", console.PopUp.transform, typeof(Image)).AddComponent<InputField>();
-		Listen(B.Button("ConsoleEnter", console.PopUp.transform), console, "SetText", console.ifield); // the field's end-edit event
+		console.ifield.onEndEdit.AddPersistentListener(console, "SetText", console.ifield); // the field's end-edit event
 		console.PopUp.SetActive(false);
 		sm.black_fon = B.UI("black_fon", canvas, typeof(Image));
 		B.Wire(sm, canvas);

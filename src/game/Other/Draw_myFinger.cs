@@ -3,11 +3,11 @@ using Lean;
 
 public partial class Draw_my : MonoBehaviour {
 
-	// finger / mouse on the drawing plane of the current depth (pos_z, where the camera rig's depth puts it):
-	// mousePos on the grid (when it is on), mousePos_no_grid as it is
+	// finger / mouse on the drawing plane of the current depth (pos_z: layer L at z = L/2, as the text tool and the
+	// DEPTH slider put it): mousePos on the grid (when it is on), mousePos_no_grid as it is
 	void update_mouse()
 	{
-		pos_z = GB.Depth;
+		pos_z = GB.Depth / 2f;
 		Vector3 mouse_pos = new Vector3(0, 0, pos_z);
 		Plane plane = new Plane(new Vector3(0, 0, 1), new Vector3(0, 0, pos_z));
 		Ray ray_scene = Camera.main.ScreenPointToRay(Input.mousePosition);

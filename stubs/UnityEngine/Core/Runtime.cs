@@ -29,7 +29,12 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static readonly List<string> Errors = new List<string>();
+		// Unity's development build: this stand-in built in the Debug configuration
+#if DEBUG
+		public static bool isDebugBuild => true;
+#else
 		public static bool isDebugBuild => false;
+#endif
 		public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
 		public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString() ?? "Null");
 		public static void LogError(object message) => Write(LogType.Error, message?.ToString() ?? "Null");

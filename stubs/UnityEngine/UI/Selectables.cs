@@ -1,5 +1,6 @@
 // Stand-in for the UnityEngine.UI controls (Unity engine, not rebuilt): Button, Toggle, Slider, InputField and
-// Dropdown keep their values and raise their events as Unity does; Selectable.Press is the host's click.
+// Dropdown keep their values and raise their events as Unity does; Selectable.Press is the host's click, and the host
+// raises InputField.onEndEdit when its `set` ends an edit.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -94,6 +95,9 @@ namespace UnityEngine.UI {
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 		public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+		[Serializable] public class SubmitEvent : UnityEvent<string> { }
+		[SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+		public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
 		public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
 		public string text {
 			get => m_Text;
