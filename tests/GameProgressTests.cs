@@ -291,8 +291,8 @@ public class GameProgressTests {
 		Assert.Equal("Hill", GB.LevelName);
 		// its author on a community level: remove it? no: stay; yes: back to the community list
 		TestHost.Fresh();
-		GB.Login = "maker";
-		Community(Level());
+		GB.Login = "torraNex"; // a debug build gives the author's menu to this login only
+		Community(Level(), author: GB.Login);
 		TestHost.Run("click Pause");
 		Assert.True(Shown("PauseCommunityMenuLogin"));
 		TestHost.Run("click DeleteCommLog");
