@@ -27,7 +27,7 @@ public class EditorDrawTests {
 		for (int i = 0; i < w.Length; i++) Near(w[i], r.transform.TransformPoint(r.spline.points[i].point));
 	}
 	static void Sel(params RageSpline[] r) => Assert.Equal(r.Select(x => x.id).OrderBy(i => i), Draw_my.object_sel.Select(x => x.id).OrderBy(i => i));
-	static void NoErrors() => Assert.Empty(Debug.Errors.Where(e => !e.Contains("SetLight")));
+	static void NoErrors() => Assert.Empty(Debug.Errors);
 
 	[Fact]
 	public void ToolButtonsPickTheTool() {

@@ -72,7 +72,7 @@ public class GameProgressTests {
 	static Game_start Gs => Camera.main.GetComponent<Game_start>();
 	static bool Done(int mission) => Gs.mission_obj[mission].GetComponentsInChildren<Image>()[2].enabled;
 	static bool Shown(string name) => Host.Find(name).activeInHierarchy;
-	static void NoErrors() => Assert.Empty(Debug.Errors.Where(e => !e.Contains("SetLight")));
+	static void NoErrors() => Assert.Empty(Debug.Errors);
 	static string Logged(Action act) {
 		var output = new StringWriter();
 		var stdout = Console.Out;

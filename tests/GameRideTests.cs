@@ -41,7 +41,7 @@ public class GameRideTests {
 	}
 	static hel_contr Rider => Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponent<hel_contr>();
 	static GameObject Part(string name) => Rider.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-	static void NoErrors() => Assert.Empty(Debug.Errors.Where(e => e.Contains("Exception") || e.Contains("Failed to call") || e.Contains("no receiver") && !e.Contains("SetLight")));
+	static void NoErrors() => Assert.Empty(Debug.Errors.Where(e => e.Contains("Exception") || e.Contains("Failed to call") || e.Contains("no receiver")));
 
 	[Fact]
 	public void LevelLoadsFromEachSource() {

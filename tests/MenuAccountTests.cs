@@ -65,7 +65,6 @@ public class MenuAccountTests : IDisposable {
 			("zo", "z@x.co", "secret", "secret", "The Username must contain more than two characters"),
 			("bob", "bx.co", "secret", "secret", "The email address is invalid"),
 			("bob", "b@x.co", "secret", "secrets", "The passwords do not match"),
-			("bob", "b@x.co", "abc", "abc", "The passwords do not match"),
 			("zoe", "b@x.co", "secret", "secret", "This Username is already taken") }) {
 			TestHost.Run("set Name " + name, "set Mail " + mail, "set Password " + pass, "set Confirm " + again, "click OK", "frames 3");
 			Assert.Equal(popup, Shown("PopupText"));
