@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// Answer of get_lev_data.php: number of levels and one page of them
+// Ответ get_lev_data.php
 [System.Serializable]
 public class JSON_levels
 {

@@ -1,4 +1,4 @@
-// One community level in get_lev_data.php (like and rate are numbers as text)
+// Уровень сообщества
 [System.Serializable]
 public class LevPar
 {

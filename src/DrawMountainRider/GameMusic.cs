@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The game's music: three AudioSources ([0] ambient, [1] level jingle, [2] menu music) kept from scene to scene in GB.music
+// Музыка: 0 фон, 1 уровень, 2 меню
 public class GameMusic : MonoBehaviour {
 
 	void Awake () {

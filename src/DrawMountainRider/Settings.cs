@@ -1,8 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-// On the menu object: the first start makes the data folders and the settings file, the login kept there is restored
-// and checked (Keyboard17.LoginStart); SaveSetting keeps the login in the settings file
+// Папки, настройки и вход при старте
 public class Settings : MonoBehaviour {
 
 	void Awake () {

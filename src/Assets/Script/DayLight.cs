@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// On the camera: the time of day (0..1 of 24 h) that the level's light (SetLight) or a weather trigger (SetTime) sets;
-// it runs on at GB.speed_time (0 = stands still; 1 = a minute of the day a second).
+// Время суток (0..1 = 24 ч)
 public class DayLight : MonoBehaviour {
 	public float time;
 

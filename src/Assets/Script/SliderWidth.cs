@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The line width panel, on Draw_my's object: show_width when a line is drawn or edited, hide_width when the
-// editor's panels close; its slider sets the width of that line.
+// Ширина линии
 public class SliderWidth : MonoBehaviour
 {
     public GameObject SelectWidth;

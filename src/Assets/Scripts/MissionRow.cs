@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// A mission row of the level settings (prefab Sprites/NewMission, beside AddMission): shows a mission that Draw_my loads
-// and hands the edits to Draw_my's set_mission_* and delete_mission for the mission at the row's place in the list.
+// Строка миссии в настройках уровня
 public class MissionRow : MonoBehaviour {
 	public Dropdown Tip;
 	public InputField TimeField, NField, TextField, CoinsField;

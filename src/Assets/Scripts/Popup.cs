@@ -2,11 +2,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The popup that the editor, Keyboard17, GameUI and Customize send "show_popup" to: a[0] the message, a[1] the left
-// button ("no"), a[2] the middle one ("okay"), a[3] the right one ("yes"); an empty label hides its button.
-// "yes" does what the question asks (remove the level, overwrite it on rename/duplicate, go to the store; the game's
-// author menu: leave the community level as GameUI.Exit does, the code sends no removal request); closing
-// takes the blur off. nologin: the editor's upload without a login.
+// Окно: текст и кнопки нет, ок, да
 public class Popup : MonoBehaviour {
 	public GameObject PopupPanel;
 	public Text PopupText;

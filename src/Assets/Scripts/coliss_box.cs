@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// On the rubber-band rectangle "sel_box" (Draw_my.beganBoxSel): objects entering it are selected,
-// objects leaving it are let go, by Draw_my.select_object_box / cancel_object_box.
+// Рамка выделения
 public class coliss_box : MonoBehaviour {
 	Draw_my draw;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-// Added by TriggerAct: turns and moves the object's Rigidbody2D every physics step.
-// rotationSpeed: x100 degrees a second (as TriggerAct's hinge motor), moveSpeed_x/y: units a second,
-// relative: move along the object's own axes.
+// От переключателя, поворот x100 град/с
 public class obj_trig_rot : MonoBehaviour {
 	public float rotationSpeed;
 	public float moveSpeed_x;

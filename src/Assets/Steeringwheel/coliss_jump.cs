@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// On the front wheel: isGrounded while the wheel touches something (hel_contr.JumpF)
+// Переднее колесо (прыжок)
 public class coliss_jump : MonoBehaviour {
 	public static bool isGrounded;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// On the rear wheel: isGrounded_zad while the wheel touches something (hel_contr.JumpF)
+// Заднее колесо (прыжок)
 public class coliss_jump_zad : MonoBehaviour {
 	public static bool isGrounded_zad;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// On the front wheel: isColl = 1 while the wheel touches something (hel_contr: engine sound)
+// Переднее колесо (звук мотора)
 public class colission : MonoBehaviour {
 	public static int isColl;
 

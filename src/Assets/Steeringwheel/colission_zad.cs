@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// On the rear wheel: isColl = 1 while the wheel touches something (hel_contr: engine sound)
+// Заднее колесо (звук мотора)
 public class colission_zad : MonoBehaviour {
 	public static int isColl;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// On the player root: has the rider fallen off (upal), is the torso cut (tors), camera target (centr).
-// Holds the rider on the bike: hands and feet welded (FixedJoint2D), the seat (tors_b's first hinge, springs, friction).
+// Крепление гонщика к велосипеду
 public class join : MonoBehaviour {
 	public static bool upal;
 	public static bool tors;
@@ -24,7 +23,6 @@ public class join : MonoBehaviour {
 		GB.distance_tors = Vector2.Distance (h.tors_a.transform.position, (h.leg_rc.transform.position + h.leg_lc.transform.position) * 0.5f);
 	}
 
-	// the rider lets go of the bike
 	void Connect_false () {
 		connected = false;
 		foreach (FixedJoint2D f in GetComponentsInChildren<FixedJoint2D> ()) f.enabled = false;
@@ -33,7 +31,7 @@ public class join : MonoBehaviour {
 		if (h.bone.GetComponent<FrictionJoint2D> ()) h.bone.GetComponent<FrictionJoint2D> ().enabled = false;
 	}
 
-	// the rider stands still (main-menu pose off the bike)
+	// Поза в главном меню
 	void player_static () {
 		foreach (Rigidbody2D r in GetComponentsInChildren<Rigidbody2D> ()) {
 			r.velocity = Vector2.zero;
@@ -46,12 +44,11 @@ public class join : MonoBehaviour {
 		if (UpalScreen) UpalScreen.SetActive (false);
 	}
 
-	// the player jumps off the bike
 	void EJECT () {
 		upal = true;
 	}
 
-	// pedalling puts the feet back on the pedals
+	// Ноги на педали
 	void post_nog () {
 		foreach (GameObject leg in new GameObject[] { h.leg_rc, h.leg_lc }) {
 			FixedJoint2D f = leg.GetComponent<FixedJoint2D> ();
@@ -59,14 +56,13 @@ public class join : MonoBehaviour {
 		}
 	}
 
-	// the frame was mirrored: mirror the anchors of the joints on it
 	void FlipHinge () {
 		Rigidbody2D frame = h.rama.GetComponent<Rigidbody2D> ();
 		foreach (AnchoredJoint2D a in GetComponentsInChildren<AnchoredJoint2D> (true))
 			if (a.connectedBody == frame) a.connectedAnchor = new Vector2 (-a.connectedAnchor.x, a.connectedAnchor.y);
 	}
 
-	// a kill object takes the limb off: its joints let go; without a head the rider is dead
+	// Отрыв части тела
 	void Off (string part) {
 		foreach (Transform t in GetComponentsInChildren<Transform> (true)) {
 			if (t.name != part) continue;

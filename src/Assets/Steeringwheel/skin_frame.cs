@@ -1,7 +1,7 @@
 using Anima2D;
 using UnityEngine;
 
-// На частях скина гонщика: показывает скин GB.frame (сетка frames[GB.frame])
+// На частях скина гонщика
 public class skin_frame : MonoBehaviour
 {
     public SpriteMesh[] frames;

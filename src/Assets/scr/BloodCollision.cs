@@ -1,5 +1,5 @@
 using UnityEngine;
 
-// Marks the blood effect objects of a body part; cutting_part turns them on when the part is cut
+// Метка крови части тела
 public class BloodCollision : MonoBehaviour {
 }

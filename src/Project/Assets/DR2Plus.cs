@@ -1,5 +1,5 @@
 using UnityEngine;
 
-// Marks the customisation buttons of items that only Draw Rider 2 Plus has (Customize)
+// Метка предметов Draw Rider 2 Plus
 public class DR2Plus : MonoBehaviour {
 }

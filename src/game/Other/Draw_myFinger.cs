@@ -3,8 +3,7 @@ using Lean;
 
 public partial class Draw_my : MonoBehaviour {
 
-	// finger / mouse on the drawing plane of the current depth (pos_z: layer L at z = L/2, as the text tool and the
-	// DEPTH slider put it): mousePos on the grid (when it is on), mousePos_no_grid as it is
+	// Мышь на плоскости слоя
 	void update_mouse()
 	{
 		pos_z = GB.Depth / 2f;
@@ -25,7 +24,7 @@ public partial class Draw_my : MonoBehaviour {
 	void Update()
 	{
 		update_mouse();
-		// outlines of the selected objects keep their width at any zoom (select_object sets it to 0)
+		// Обводка не зависит от зума
 		foreach (RageSpline osel in object_sel)
 		{
 			LineRenderer lr = osel.GetComponent<LineRenderer>();
@@ -41,12 +40,11 @@ public partial class Draw_my : MonoBehaviour {
 	public void OnFingerDown(LeanFinger finger)
 	{
 		update_mouse();
-		if (LeanTouch.Fingers.Count > 1) fingersCount = 1; // two fingers: camera, no editing until all are up
+		if (LeanTouch.Fingers.Count > 1) fingersCount = 1; // Два пальца - камера
 		draw_line = !finger.IsOverGui;
 		drag = 0;
 		if (finger.IsOverGui || fingersCount != 0) return;
 
-		// rotation goes on from the angle that Centr has now
 		if (GB.tool == "rotate")
 		{
 			Vector3 targetPosition = Camera.main.WorldToScreenPoint(Centr.transform.position);
@@ -54,7 +52,6 @@ public partial class Draw_my : MonoBehaviour {
 			baseAngle = Mathf.Atan2(targetPosition.y, targetPosition.x) * Mathf.Rad2Deg - Centr.transform.localEulerAngles.z;
 		}
 
-		// new light / text / switch under the finger (OnFingerDrag moves it while Draw == 1)
 		if (AddPoint == 1)
 		{
 			if (GB.tool == "light") beganLight();
@@ -74,14 +71,11 @@ public partial class Draw_my : MonoBehaviour {
 		if (LeanTouch.Fingers.Count <= 1) fingersCount = 0;
 		if (Draw == 1)
 		{
-			// a box / circle is done when the finger is lifted
 			if (GB.Rage != null && (GB.Rage.name == "b_edit" || GB.Rage.name == "c_edit")) add_obj(GB.Rage.name.Substring(0, 1));
-			// a point of a polygon / line placed with a drag: the next one gets the next number
 			if (CreateObj == 1 && (GB.tool == "polygon" || GB.tool == "line")) count = count + 1;
 		}
 		Draw = 0;
 
-		// end of the selection box
 		drawingLine = false;
 		if (addbeganBoxSel)
 		{
@@ -90,12 +84,11 @@ public partial class Draw_my : MonoBehaviour {
 			count = 0;
 		}
 
-		// end of the lasso
 		pointsList.Clear();
 		lineDraw.positionCount = 0;
 	}
 
-	// the object being drawn or edited ("p_edit", "b_edit", "c_edit", "l_edit") becomes a level object
+	// Фигура становится объектом уровня
 	public void add_obj(string tip)
 	{
 		GameObject obj = GameObject.Find(tip + "_edit");
@@ -113,7 +106,6 @@ public partial class Draw_my : MonoBehaviour {
 		update_line_mes();
 	}
 
-	// mesh from the old point markers (GB.vert, around GB.Rage)
 	void CreateMesh()
 	{
 		if (GB.vert.Count < 3) return;
@@ -133,7 +125,6 @@ public partial class Draw_my : MonoBehaviour {
 		GB.Rage.GetComponent<MeshFilter>().mesh = mesh;
 	}
 
-	// smallest free group id (the caller adds the group)
 	public int GetIdGroup(RageSpline rs)
 	{
 		int id_gr = 1;

@@ -1,9 +1,7 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
 
-// Markers of the shape being drawn or edited (GB.Rage), on Draw_my's object: "Point n" on each spline point,
-// "HandleIn n" / "HandleOut n" on its control handles, tagged "point" (Drag moves them, Draw_my finds them by name).
-// A corner point (handles on the point) has a square marker and hidden handles; a smooth one a round marker.
+// Маркеры точек и ручек фигуры
 public class PointMarkers : MonoBehaviour {
 	Draw_my draw;
 
@@ -11,7 +9,7 @@ public class PointMarkers : MonoBehaviour {
 		draw = GetComponent<Draw_my> ();
 	}
 
-	// 1: a new shape, markers of its first point; 2: a shape opened for editing, markers of every point
+	// 1 - новая фигура, 2 - правка
 	void StartObj (int mode) {
 		for (int i = 0; i < (mode == 1 ? 1 : GB.Rage.GetPointCount ()); i++) {
 			RageSplinePoint p = GB.Rage.spline.points [i];
@@ -19,12 +17,11 @@ public class PointMarkers : MonoBehaviour {
 		}
 	}
 
-	// markers of the point just added (Draw_my.count)
 	void addPoint (bool handles) {
 		Markers (draw.count, handles);
 	}
 
-	// a marker was moved: the spline takes its place, the handles follow their point
+	// Маркер передвинут
 	void refreshEdit (Transform t) {
 		RageSpline rs = GB.Rage;
 		int n = int.Parse (Regex.Replace (t.name, "[^0-9]", string.Empty));
@@ -40,7 +37,6 @@ public class PointMarkers : MonoBehaviour {
 		SendMessage ("update_line_mes");
 	}
 
-	// point markers back to their colours (SelectPoint then marks the selected one)
 	void clear_point () {
 		foreach (GameObject m in GameObject.FindGameObjectsWithTag ("point")) {
 			if (m.name.StartsWith ("Point")) Colour (m.GetComponent<RageSpline> (), Color.white);

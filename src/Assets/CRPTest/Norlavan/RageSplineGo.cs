@@ -1,8 +1,7 @@
 using UnityEngine;
 
-// Helpers for the spline being edited
 public static class RageSplineGo {
-	// puts the markers "HandleIn n" / "HandleOut n" on the control handles of point n
+	// Ручки к точке n
 	public static void ToPoint (RageSpline rs, int n) {
 		RageSplinePoint p = rs.spline.points [n];
 		GameObject hIn = GameObject.Find ("HandleIn " + n);

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// Answer of get_highscores_online.php / get_table_online.php
+// Ответ таблицы рекордов
 [System.Serializable]
 public class LoadBestClass
 {

@@ -1,4 +1,4 @@
-// One record of the online table: time in seconds, player name, place
+// Рекорд (время в секундах)
 [System.Serializable]
 public class rec_dat
 {
