@@ -21,13 +21,12 @@ namespace UnityStandardAssets.CrossPlatformInput {
 
 namespace UnityStandardAssets.CrossPlatformInput {
 	// Stand-in for Standard Assets' ButtonHandler: an on-screen button (its pointer events call these) presses the
-	// virtual button Name, or sets the virtual axis Name to 1, 0 or -1.
+	// virtual button Name, or sets the virtual axis Name to 1 or 0.
 	public class ButtonHandler : MonoBehaviour {
 		public string Name;
 		public void SetDownState() => CrossPlatformInputManager.SetButtonDown(Name);
 		public void SetUpState() => CrossPlatformInputManager.SetButtonUp(Name);
 		public void SetAxisPositiveState() => CrossPlatformInputManager.SetAxis(Name, 1f);
 		public void SetAxisNeutralState() => CrossPlatformInputManager.SetAxis(Name, 0f);
-		public void SetAxisNegativeState() => CrossPlatformInputManager.SetAxis(Name, -1f);
 	}
 }

@@ -16,7 +16,6 @@ public class ScrollSnapRect : MonoBehaviour {
 		SetPage(startingPage);
 	}
 	public void NextScreen() => SetPage(_currentPage + 1);
-	public void PreviousScreen() => SetPage(_currentPage - 1);
 
 	void SetPage(int page) {
 		var pages = Pages;

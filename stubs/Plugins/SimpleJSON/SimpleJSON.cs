@@ -1,6 +1,4 @@
-// Stand-in for SimpleJSON (public JSON parser): the scripts only import the namespace; JSON.Parse is handed on to System.Text.Json.
+// Stand-in for SimpleJSON (public JSON parser): the scripts only import the namespace, which this type provides.
 namespace SimpleJSON {
-	public static class JSON {
-		public static System.Text.Json.Nodes.JsonNode Parse(string aJSON) => System.Text.Json.Nodes.JsonNode.Parse(aJSON);
-	}
+	public static class JSON {}
 }

@@ -13,5 +13,5 @@ namespace UnityEngine {
 	}
 }
 namespace UnityEngine.Serialization {
-	[AttributeUsage(AttributeTargets.Field)] public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class FormerlySerializedAsAttribute : Attribute { }
 }

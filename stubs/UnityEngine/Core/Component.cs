@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public bool CompareTag(string t) => gameObjectField.tag == t;
 		internal virtual bool IsEnabled => true;
 
-		public Component GetComponent(Type type) => gameObjectField.GetComponent(type);
 		public T GetComponent<T>() => gameObjectField.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObjectField.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObjectField.GetComponentInChildren<T>();
@@ -27,12 +26,7 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName) => gameObjectField.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => gameObjectField.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectField.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => gameObjectField.SendMessage(methodName, options);
-		public void BroadcastMessage(string methodName) => gameObjectField.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object parameter) => gameObjectField.BroadcastMessage(methodName, parameter);
-		public void SendMessageUpwards(string methodName) => gameObjectField.SendMessageUpwards(methodName);
-		public void SendMessageUpwards(string methodName, object value) => gameObjectField.SendMessageUpwards(methodName, value);
 	}
 
 	public class Behaviour : Component {
@@ -46,7 +40,6 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout { get; set; } = true;
 		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
@@ -55,16 +48,7 @@ namespace UnityEngine {
 			var m = Messages.Find(GetType(), methodName, value != null ? 1 : 0);
 			return m == null ? null : Coroutines.Start(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
 		}
-		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
-		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-		public void StopCoroutine(string methodName) => Coroutines.Stop(this, methodName);
-		public void StopAllCoroutines() => Coroutines.Stop(this, (object)null);
 
 		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Invokes.Cancel(this, null);
-		public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-		public bool IsInvoking() => Invokes.Pending(this, null);
-		public bool IsInvoking(string methodName) => Invokes.Pending(this, methodName);
 	}
 }

@@ -7,11 +7,6 @@ using System.Linq;
 namespace UnityEngine {
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction {
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
 	public class WaitForSecondsRealtime : CustomYieldInstruction {
 		float until;
 		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
@@ -23,15 +18,8 @@ namespace UnityEngine {
 		public bool MoveNext() => keepWaiting;
 		public void Reset() { }
 	}
-	public class WaitUntil : CustomYieldInstruction {
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
-	}
 	public class AsyncOperation : YieldInstruction {
 		public virtual bool isDone { get; internal set; }
-		public float progress => isDone ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
 		public event Action<AsyncOperation> completed;
 		internal void Complete() { isDone = true; completed?.Invoke(this); }
 	}
@@ -41,7 +29,6 @@ namespace UnityEngine {
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal IEnumerator routine;
 		internal object wait;
-		internal float resumeAt;
 		internal bool done;
 	}
 
@@ -66,7 +53,6 @@ namespace UnityEngine {
 		static bool Ready(Coroutine co, bool endOfFrame) {
 			switch (co.wait) {
 				case WaitForEndOfFrame _: return endOfFrame;
-				case WaitForSeconds _: return !endOfFrame && Time.time >= co.resumeAt;
 				case Coroutine c: return !endOfFrame && c.done;
 				case AsyncOperation op: return !endOfFrame && op.isDone;
 				case IEnumerator e: return !endOfFrame && !e.MoveNext();
@@ -91,7 +77,6 @@ namespace UnityEngine {
 				var y = top.Current;
 				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
 				co.wait = y;
-				if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 				return;
 			}
 		}

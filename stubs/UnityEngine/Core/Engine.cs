@@ -155,7 +155,6 @@ namespace UnityEngine {
 			foreach (var g in Roots().Where(g => !g.keep).ToList()) DestroyNow(g);
 			if (old.name != null) SceneManager.RaiseUnloaded(old);
 			activeScene = new Scene(name);
-			Time.LevelLoaded();
 			BeginDefer();
 			try { build(); } finally { EndDefer(); }
 			SceneManager.RaiseLoaded(activeScene);

@@ -60,7 +60,6 @@ namespace UnityEngine {
 			entries.Add(new Entry { owner = owner, name = name, at = Time.time + time, repeat = repeat });
 		}
 		internal static void Cancel(MonoBehaviour owner, string name) => entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
-		internal static bool Pending(MonoBehaviour owner, string name) => entries.Any(e => e.owner == (object)owner && (name == null || e.name == name));
 		internal static void Step() {
 			foreach (var e in entries.Where(e => e.at <= Time.time).OrderBy(e => e.at).ToList()) {
 				if (!entries.Contains(e)) continue;

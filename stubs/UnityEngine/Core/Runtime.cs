@@ -11,18 +11,15 @@ namespace UnityEngine {
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		static float levelLoadTime;
 		internal static void Advance(float dt) {
 			unscaledDeltaTime = dt; unscaledTime += dt;
 			deltaTime = dt * timeScale; time += deltaTime;
 			frameCount++;
 		}
-		internal static void LevelLoaded() => levelLoadTime = time;
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f; timeScale = 1f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; timeScale = 1f; frameCount = 0; }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }

@@ -6,7 +6,6 @@ namespace UnityEngine.SceneManagement {
 	public struct Scene {
 		internal Scene(string name) { this.name = name; }
 		public string name { get; }
-		public bool isLoaded => name != null && name == Engine.activeScene.name;
 	}
 	public enum LoadSceneMode { Single, Additive }
 
@@ -17,7 +16,6 @@ namespace UnityEngine.SceneManagement {
 		internal static void RaiseLoaded(Scene s) => sceneLoaded?.Invoke(s, LoadSceneMode.Single);
 		public static Scene GetActiveScene() => Engine.activeScene;
 		public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-		public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
 		public static AsyncOperation LoadSceneAsync(string sceneName) {
 			var op = new AsyncOperation();

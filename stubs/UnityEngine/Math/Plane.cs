@@ -5,9 +5,7 @@ namespace UnityEngine {
 
 		public Plane(Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; distance = -Vector3.Dot(m_Normal, inPoint); }
 
-		public Vector3 normal { get => m_Normal; set => m_Normal = value; }
 		public float distance { get; set; }
-		public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_Normal, point) + distance;
 
 		public bool Raycast(Ray ray, out float enter) {
 			float vdot = Vector3.Dot(ray.direction, m_Normal);

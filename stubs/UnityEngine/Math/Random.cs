@@ -3,8 +3,6 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random rng = new System.Random();
 
-		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static float value => (float)rng.NextDouble();
 		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * (float)rng.NextDouble();
 		public static int Range(int minInclusive, int maxExclusive) =>
 			minInclusive < maxExclusive ? rng.Next(minInclusive, maxExclusive) :

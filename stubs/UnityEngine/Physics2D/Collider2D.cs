@@ -25,18 +25,6 @@ namespace UnityEngine {
 			get => paths.Count > 0 ? (Vector2[])paths[0].Clone() : new Vector2[0];
 			set { paths.Clear(); paths.Add((Vector2[])value.Clone()); }
 		}
-		public int pathCount {
-			get => paths.Count;
-			set {
-				while (paths.Count < value) paths.Add(new Vector2[0]);
-				paths.RemoveRange(Math.Max(value, 0), paths.Count - Math.Max(value, 0));
-			}
-		}
-		public Vector2[] GetPath(int index) => (Vector2[])paths[index].Clone();
-		public void SetPath(int index, Vector2[] points) {
-			if (index >= pathCount) pathCount = index + 1;
-			paths[index] = (Vector2[])points.Clone();
-		}
 		internal override void Build(Shape2D s) { foreach (var p in paths) if (p.Length > 2) s.loops.Add(World(p)); }
 	}
 
@@ -73,22 +61,15 @@ namespace UnityEngine {
 		}
 	}
 
-	public class EdgeCollider2D : Collider2D {
-		Vector2[] edge = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-		public Vector2[] points { get => (Vector2[])edge.Clone(); set => edge = (Vector2[])value.Clone(); }
-		internal override void Build(Shape2D s) => s.lines.Add(World(edge));
-	}
-
 	public class PhysicsMaterial2D : Object {
 		public PhysicsMaterial2D() { }
-		public PhysicsMaterial2D(string name) { this.name = name; }
 		public float friction { get; set; } = 0.4f;
 		public float bounciness { get; set; }
 	}
 
-	// A collider's shape in world space: closed paths (even-odd inside), circles, open polylines (no inside).
+	// A collider's shape in world space: closed paths (even-odd inside) and circles.
 	sealed class Shape2D {
-		internal readonly List<Vector2[]> loops = new List<Vector2[]>(), lines = new List<Vector2[]>();
+		internal readonly List<Vector2[]> loops = new List<Vector2[]>();
 		internal readonly List<(Vector2 c, float r)> circles = new List<(Vector2, float)>();
 
 		internal bool Contains(Vector2 p) {
@@ -100,41 +81,8 @@ namespace UnityEngine {
 			return inside;
 		}
 
-		IEnumerable<(Vector2 a, Vector2 b)> Segments() {
-			foreach (var l in loops) for (int i = 0; i < l.Length; i++) yield return (l[i], l[(i + 1) % l.Length]);
-			foreach (var l in lines) for (int i = 0; i + 1 < l.Length; i++) yield return (l[i], l[i + 1]);
-		}
-		static float Cross(Vector2 a, Vector2 b) => a.x * b.y - a.y * b.x;
-
-		// First point where the ray (dir normalized) enters the shape: distance 0 when it starts inside.
-		internal bool Ray(Vector2 o, Vector2 dir, float max, out float t, out Vector2 normal) {
-			t = 0f; normal = -dir;
-			if (Contains(o)) return true;
-			t = float.PositiveInfinity;
-			foreach (var (a, b) in Segments()) {
-				Vector2 e = b - a, ao = a - o;
-				float den = Cross(dir, e);
-				if (Math.Abs(den) < 1e-9f) continue;
-				float d = Cross(ao, e) / den, u = Cross(ao, dir) / den;
-				if (d < 0f || d >= t || u < 0f || u > 1f) continue;
-				t = d;
-				normal = new Vector2(-e.y, e.x).normalized;
-				if (Vector2.Dot(normal, dir) > 0f) normal = -normal;
-			}
-			foreach (var (c, r) in circles) {
-				Vector2 m = o - c;
-				float b = Vector2.Dot(m, dir), disc = b * b - (m.sqrMagnitude - r * r);
-				if (disc < 0f) continue;
-				float d = -b - (float)Math.Sqrt(disc);
-				if (d < 0f || d >= t) continue;
-				t = d;
-				normal = (o + dir * d - c).normalized;
-			}
-			return t <= max;
-		}
-
 		internal Bounds Bounds(float z) {
-			var pts = loops.Concat(lines).SelectMany(l => l).Select(p => (Vector3)p)
+			var pts = loops.SelectMany(l => l).Select(p => (Vector3)p)
 				.Concat(circles.SelectMany(c => new Vector3[] { c.c - Vector2.one * c.r, c.c + Vector2.one * c.r })).ToList();
 			if (pts.Count == 0) return default;
 			var b = new Bounds(new Vector3(pts[0].x, pts[0].y, z), Vector3.zero);
@@ -142,6 +90,6 @@ namespace UnityEngine {
 			return b;
 		}
 
-		internal IEnumerable<Vector2> Vertices() => loops.Concat(lines).SelectMany(l => l);
+		internal IEnumerable<Vector2> Vertices() => loops.SelectMany(l => l);
 	}
 }

@@ -12,15 +12,6 @@ namespace UnityEngine {
 		static IEnumerable<Collider2D> Candidates(int layerMask) => Object.FindObjectsOfType<Collider2D>()
 			.Where(c => c.enabled && (queriesHitTriggers || !c.isTrigger) && (layerMask & (1 << c.gameObject.layer)) != 0);
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			var dir = direction.normalized;
-			var hits = new List<RaycastHit2D>();
-			foreach (var c in Candidates(layerMask))
-				if (c.Shape().Ray(origin, dir, distance, out var t, out var n))
-					hits.Add(new RaycastHit2D(c, origin + dir * t, n, t));
-			return hits.OrderBy(h => h.distance).FirstOrDefault();
-		}
-
 		// As Unity: each collider is taken to lie in the plane z = its transform's world z.
 		public static RaycastHit2D GetRayIntersection(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
 			GetRayIntersectionAll(ray, distance, layerMask).FirstOrDefault();
@@ -36,8 +27,6 @@ namespace UnityEngine {
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => Candidates(layerMask).FirstOrDefault(c => c.Shape().Contains(point));
 	}
 
 	public struct RaycastHit2D {
@@ -51,24 +40,14 @@ namespace UnityEngine {
 		public float distance { get; set; }
 		public Rigidbody2D rigidbody => hitCollider != null ? hitCollider.attachedRigidbody : null;
 		public Transform transform { get { var r = rigidbody; return r != null ? r.transform : hitCollider != null ? hitCollider.transform : null; } }
-		public static implicit operator bool(RaycastHit2D hit) => hit.hitCollider != null;
 	}
 
 	// 3D hit: the scripts only declare fields of this type.
 	public struct RaycastHit { }
 
 	public struct LayerMask {
-		int mask;
 		// Unity's built-in layers and the project's own layers (named by the scripts).
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "vehicle", "player only", "objects only" };
-		public int value { get => mask; set => mask = value; }
-		public static implicit operator int(LayerMask m) => m.mask;
-		public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-		public static int GetMask(params string[] layerNames) {
-			int m = 0;
-			foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, KeyCode and Touch (Unity engine, not rebuilt): input state set by the host;
-// Down/Up edges last one frame (Engine.Frame calls EndFrame), axes follow the arrow keys and a/d/w/s.
+// Down/Up edges last one frame (Engine.Frame calls EndFrame).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,8 +23,6 @@ namespace UnityEngine {
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -63,23 +61,9 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static bool GetKey(string name) => GetKey(Key(name));
 		public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
-		public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
 		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 		public static int touchCount => touchList.Length;
-		public static Touch[] touches => (Touch[])touchList.Clone();
 		public static Touch GetTouch(int index) => touchList[index];
-
-		public static float GetAxisRaw(string axisName) {
-			switch (axisName) {
-				case "Horizontal": return Axis(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A);
-				case "Vertical": return Axis(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
-			}
-			throw new ArgumentException("Input Axis " + axisName + " is not setup.");
-		}
-		public static float GetAxis(string axisName) => GetAxisRaw(axisName);
-		static float Axis(KeyCode plus, KeyCode plus2, KeyCode minus, KeyCode minus2) =>
-			(GetKey(plus) || GetKey(plus2) ? 1f : 0f) - (GetKey(minus) || GetKey(minus2) ? 1f : 0f);
 
 		// host API
 		public static void SetKey(KeyCode key, bool isDown) {
@@ -91,8 +75,6 @@ namespace UnityEngine {
 			SetKey(names.TryGetValue(name, out var k) ? k : (KeyCode)Enum.Parse(typeof(KeyCode), name, true), isDown);
 		public static void SetMouseButton(int button, bool isDown) => SetKey(KeyCode.Mouse0 + button, isDown);
 		public static void SetMousePosition(Vector3 position) => mousePosition = position;
-		// Touches stay until changed: after each frame Began/Moved become Stationary and Ended/Canceled ones go.
-		public static void SetTouches(params Touch[] list) => touchList = (Touch[])(list ?? new Touch[0]).Clone();
 		public static void ClearTouches() => touchList = new Touch[0];
 		public static void Reset() {
 			held.Clear(); down.Clear(); up.Clear();

@@ -9,7 +9,6 @@ using System.Text;
 namespace UnityEngine.Networking {
 	public class DownloadHandler {
 		internal byte[] bytes;
-		public byte[] data => bytes;
 		public string text => bytes == null ? null : Http.Text(bytes);
 	}
 
@@ -25,11 +24,9 @@ namespace UnityEngine.Networking {
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public bool isNetworkError { get; private set; }
-		public bool isHttpError => responseCode >= 400;
 
 		UnityWebRequest(string url, string method, WWWForm form) { this.url = url; this.method = method; this.form = form; }
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", null);
-		public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest(uri, "POST", formData);
 
 		public UnityWebRequestAsyncOperation SendWebRequest() {
 			var op = new UnityWebRequestAsyncOperation { webRequest = this };

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static int width { get; private set; } = 1366;
 		public static int height { get; private set; } = 768;
 		public static bool fullScreen { get; set; } = true;
-		public static float dpi => 96f;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
 		public static Resolution[] resolutions {
 			get {

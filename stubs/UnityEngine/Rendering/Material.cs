@@ -20,9 +20,6 @@ namespace UnityEngine {
 		public void SetFloat(string name, float value) => props[name] = value;
 		public void SetInt(string name, int value) => props[name] = (float)value;
 		public void SetColor(string name, Color value) => props[name] = value;
-		public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
-		public int GetInt(string name) => (int)GetFloat(name);
-		public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : Color.clear;
 	}
 
 	public sealed class Shader : Object {

@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public Color color { get; set; } = Color.white;
 		public TextAlignment alignment { get; set; }
 		public int fontSize { get; set; }
-		public Font font { get; set; }
 		// As Unity's RequireComponent: a text mesh draws through a MeshRenderer.
 		void Awake() { if (GetComponent<MeshRenderer>() == null) gameObject.AddComponent<MeshRenderer>(); }
 	}
@@ -19,7 +18,6 @@ namespace UnityEngine {
 
 	public sealed class Font : Object {
 		public Font() { }
-		public Font(string name) { this.name = name; }
 		// Size 0 is the default size 14; a space is about a quarter em, capitals and digits 0.65 em, others half an em.
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) {
 			if (size <= 0) size = 14;

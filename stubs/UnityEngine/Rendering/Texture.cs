@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Texture, Texture2D, RenderTexture, Sprite and ImageConversion (Unity engine, not
-// rebuilt): a Texture2D holds real pixels (row 0 at the bottom, as Unity); PNG/JPG encode and decode are handed on
+// rebuilt): a Texture2D holds real pixels (row 0 at the bottom, as Unity); JPG encode and PNG/JPG decode are handed on
 // to StbImageWriteSharp and StbImageSharp; a render or screen read gives blank pixels.
 using System;
 using System.IO;
@@ -37,7 +37,6 @@ namespace UnityEngine {
 			if (!HasAlpha) c.a = 255;
 			pixels[y * w + x] = c;
 		}
-		public Color[] GetPixels() => GetPixels(0, 0, w, h);
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) {
 			var block = new Color[blockWidth * blockHeight];
 			for (int j = 0; j < blockHeight; j++)
@@ -77,12 +76,6 @@ namespace UnityEngine {
 	}
 
 	public static class ImageConversion {
-		public static byte[] EncodeToPNG(this Texture2D tex) {
-			int comps = tex.HasAlpha ? 4 : 3;
-			using var s = new MemoryStream();
-			new ImageWriter().WritePng(tex.Bytes(comps), tex.width, tex.height, comps == 4 ? StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha : StbImageWriteSharp.ColorComponents.RedGreenBlue, s);
-			return s.ToArray();
-		}
 		public static byte[] EncodeToJPG(this Texture2D tex) => EncodeToJPG(tex, 75);
 		public static byte[] EncodeToJPG(this Texture2D tex, int quality) {
 			using var s = new MemoryStream();

@@ -12,8 +12,6 @@ namespace UnityEngine.Events {
 		[NonSerialized] List<Delegate> m_Calls = new List<Delegate>();
 
 		protected void Add(Delegate call) { if (call != null) m_Calls.Add(call); }
-		protected void Remove(Delegate call) => m_Calls.RemoveAll(c => c.Equals(call));
-		public void RemoveAllListeners() => m_Calls.Clear();
 
 		// Host: what the inspector wires. No argument: the method takes the event's arguments, or none.
 		public void AddPersistentListener(Object target, string methodName) =>
@@ -61,14 +59,12 @@ namespace UnityEngine.Events {
 	[Serializable]
 	public class UnityEvent : UnityEventBase {
 		public void AddListener(UnityAction call) => Add(call);
-		public void RemoveListener(UnityAction call) => Remove(call);
 		public void Invoke() => InvokeAll(new object[0], d => ((UnityAction)d)());
 	}
 
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase {
 		public void AddListener(UnityAction<T0> call) => Add(call);
-		public void RemoveListener(UnityAction<T0> call) => Remove(call);
 		public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 }, d => ((UnityAction<T0>)d)(arg0));
 	}
 }
