@@ -49,6 +49,6 @@ namespace UnityEngine {
 			return m == null ? null : Coroutines.Start(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
 		}
 
-		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
+		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time);
 	}
 }

@@ -42,8 +42,8 @@ namespace UnityEngine {
 			Run(co);
 			return co;
 		}
-		internal static void Stop(MonoBehaviour owner, object what) {
-			foreach (var co in running.Where(c => c.owner == (object)owner && (what == null || what == c || what == c.routine || what is string s && c.routine.GetType().Name.Contains("<" + s + ">"))).ToList()) {
+		internal static void Stop(MonoBehaviour owner) {
+			foreach (var co in running.Where(c => c.owner == (object)owner).ToList()) {
 				co.done = true;
 				running.Remove(co);
 			}

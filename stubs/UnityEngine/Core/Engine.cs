@@ -64,7 +64,7 @@ namespace UnityEngine {
 			bool live = active && c.IsEnabled;
 			if (live == c.live) return;
 			c.live = live;
-			if (!active && c is MonoBehaviour mb) Coroutines.Stop(mb, (object)null);
+			if (!active && c is MonoBehaviour mb) Coroutines.Stop(mb);
 			Call(c, live ? "OnEnable" : "OnDisable");
 		}
 		public static void BeginDefer() => defer++;
@@ -142,7 +142,7 @@ namespace UnityEngine {
 			} else obj.destroyed = true;
 		}
 		static void Disable(Component c) {
-			if (c is MonoBehaviour mb) { Coroutines.Stop(mb, (object)null); Invokes.Cancel(mb, null); }
+			if (c is MonoBehaviour mb) { Coroutines.Stop(mb); Invokes.Cancel(mb); }
 			if (c.live) { c.live = false; Call(c, "OnDisable"); }
 		}
 

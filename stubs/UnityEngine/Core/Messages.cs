@@ -53,18 +53,18 @@ namespace UnityEngine {
 	}
 
 	static class Invokes {
-		class Entry { public MonoBehaviour owner; public string name; public float at, repeat; }
+		class Entry { public MonoBehaviour owner; public string name; public float at; }
 		static readonly List<Entry> entries = new List<Entry>();
-		internal static void Add(MonoBehaviour owner, string name, float time, float repeat) {
+		internal static void Add(MonoBehaviour owner, string name, float time) {
 			if (Messages.Find(owner.GetType(), name, 0) == null) { Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called."); return; }
-			entries.Add(new Entry { owner = owner, name = name, at = Time.time + time, repeat = repeat });
+			entries.Add(new Entry { owner = owner, name = name, at = Time.time + time });
 		}
-		internal static void Cancel(MonoBehaviour owner, string name) => entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
+		internal static void Cancel(MonoBehaviour owner) => entries.RemoveAll(e => e.owner == (object)owner);
 		internal static void Step() {
 			foreach (var e in entries.Where(e => e.at <= Time.time).OrderBy(e => e.at).ToList()) {
 				if (!entries.Contains(e)) continue;
 				if (e.owner.destroyed) { entries.Remove(e); continue; }
-				if (e.repeat > 0f) e.at += e.repeat; else entries.Remove(e);
+				entries.Remove(e);
 				Engine.Call(e.owner, e.name);
 			}
 		}

@@ -17,20 +17,18 @@ namespace UnityEngine.Networking {
 	}
 
 	public class UnityWebRequest : IDisposable {
-		readonly WWWForm form;
-		readonly string method;
 		public string url { get; set; }
 		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public bool isNetworkError { get; private set; }
 
-		UnityWebRequest(string url, string method, WWWForm form) { this.url = url; this.method = method; this.form = form; }
-		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", null);
+		UnityWebRequest(string url) { this.url = url; }
+		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
 
 		public UnityWebRequestAsyncOperation SendWebRequest() {
 			var op = new UnityWebRequestAsyncOperation { webRequest = this };
-			var r = Http.Fetch(url, method, form);
+			var r = Http.Fetch(url, "GET", null);
 			responseCode = r.code;
 			isNetworkError = r.networkError != null;
 			error = r.networkError ?? (r.code >= 400 ? "HTTP/1.1 " + r.code + " " + r.reason : null);
