@@ -41,6 +41,8 @@ public class MenuAccountTests : IDisposable {
 	public void RegisterThenLogInAgainstTheServer() {
 		var dir = TestHost.Fresh();
 		var data = Serve(dir);
+		var asked = new List<string>();
+		server.Log = asked.Add;
 		Host.Start();
 		TestHost.Run("click CreateAccount", "click News");
 		Type("Name", "zoe");
@@ -53,6 +55,7 @@ public class MenuAccountTests : IDisposable {
 		Assert.Equal("zoe", Shown("Welcome"));
 		Assert.False(Host.Find("Keyboard").activeSelf);
 		Assert.Contains("\"login\":\"zoe\"", Settings(dir));
+		Assert.DoesNotContain(asked, r => r.Contains("secret") || r.Contains("z@x.co")); // in the form, not in the address
 		Assert.DoesNotContain(Debug.Errors, e => e.Contains("Exception"));
 	}
 

@@ -49,7 +49,7 @@ public class MenuTests {
 		try {
 			Host.Start();
 		} finally { Environment.SetEnvironmentVariable("DR2_SERVER", null); }
-		Assert.Contains("GET /dr2/login.php?n=emily&p=pw -> 200 true", requests);
+		Assert.Contains("POST /dr2/login.php -> 200 true", requests); // the name and password in the form, not in the address
 		Assert.Equal("emily", GB.Login);
 		Assert.True(Host.Find("Welcome").activeSelf);
 		Assert.Equal("emily", Host.Find("Welcome").GetComponent<Text>().text);
@@ -220,7 +220,11 @@ public class MenuTests {
 			Assert.Equal("s4", Raw(0)[1].texture.name);
 			Assert.False(Raw(2)[1].gameObject.activeSelf);
 			Assert.Equal(4, Raw(0)[0].material.mainTexture.width);
-			TestHost.Run("send LevelList NextScreen", "send LevelList NextScreen", "frames 20");
+			// the next page fails once: it loads when the server answers again
+			Environment.SetEnvironmentVariable("DR2_SERVER", "http://127.0.0.1:1");
+			TestHost.Run("send LevelList NextScreen", "send LevelList NextScreen", "frames 5");
+			Environment.SetEnvironmentVariable("DR2_SERVER", server.Url);
+			TestHost.Run("frames 20");
 			Assert.Equal(30, SelectLevel.LevelName.Count);
 			Assert.Equal("Hill 0", Texts(29)[0]);
 			// a level added meanwhile: the second visit shows it with its own author
@@ -228,6 +232,11 @@ public class MenuTests {
 			new System.Net.Http.HttpClient().GetStringAsync(server.Url + "/dr2/new_lev.php?l=New_one&n=newbie&v=0&s=0").Wait();
 			TestHost.Run("click Back", "click Community", "frames 20");
 			Assert.Equal(new[] { "New one", "newbie" }, Texts(0).Take(2));
+			// a failed download stays in the menu
+			Environment.SetEnvironmentVariable("DR2_SERVER", "http://127.0.0.1:1");
+			TestHost.Run("click L0", "frames 30");
+			Assert.Equal("menu", SceneManager.GetActiveScene().name);
+			Environment.SetEnvironmentVariable("DR2_SERVER", server.Url);
 			TestHost.Run("click L0");
 			Host.WaitScene("game");
 		} finally { Environment.SetEnvironmentVariable("DR2_SERVER", null); }

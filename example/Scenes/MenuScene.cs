@@ -133,7 +133,7 @@ public static class MenuScene {
 		keys.SetActive(false);
 
 		Customize(canvas, menu);
-		// the popup that Keyboard17, SelectMenu and Customise send show_popup to (buttons no, okay, yes)
+		// the popup that Keyboard17, SelectMenu and Customize send show_popup to (buttons no, okay, yes)
 		B.Popup(menu, canvas);
 		var console = Root("Console").AddComponent<ErrorHandlePopUp>();
 		console.PopUp = B.UI("PopUp", canvas);
@@ -147,10 +147,10 @@ public static class MenuScene {
 		B.Wire(sl, canvas);
 	}
 
-	// The character screen (Customise): groups named by category (GridLayoutGroup + ContentSizeFitter), items named by
+	// The character screen (Customize): groups named by category (GridLayoutGroup + ContentSizeFitter), items named by
 	// number with a label; a locked item has a "closed" button whose Text "Coin" is the price.
 	static void Customize(Transform canvas, GameObject menu) {
-		var cu = Root("Customize").AddComponent<Customise>();
+		var cu = Root("Customize").AddComponent<Customize>();
 		cu.UIMAN = menu;
 		cu.CustomizeMenu = B.UI("CustomizeMenu", canvas);
 		var groups = new (string name, string handler, int first, int count, int locked)[] {

@@ -61,8 +61,8 @@ public class Keyboard17 : MonoBehaviour {
 		KeyboardGroup.SetActive (false);
 	}
 
-	IEnumerator name_log (string url) {
-		WWW www = new WWW (url);
+	IEnumerator name_log (string url, WWWForm form) {
+		WWW www = new WWW (url, form);
 		yield return www;
 		
 		if (www.error == null) {
@@ -109,8 +109,15 @@ public class Keyboard17 : MonoBehaviour {
 	}
 			
 
-	IEnumerator name_reg (string url) {
-		WWW www = new WWW (url);
+	WWWForm LoginForm (string n, string p) { // имя и пароль — в теле запроса, не в адресе
+		WWWForm form = new WWWForm ();
+		form.AddField ("n", n);
+		form.AddField ("p", p);
+		return form;
+	}
+
+	IEnumerator name_reg (string url, WWWForm form) {
+		WWW www = new WWW (url, form);
 		yield return www;
 
 		if (www.error == null) {
@@ -121,7 +128,7 @@ public class Keyboard17 : MonoBehaviour {
 				GB.password = field [2].text;
 				string nnn = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
 				string bbb = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
-				StartCoroutine (name_log ("http://gameserver.example/dr2/login.php?n=" + nnn + "&p=" + bbb));
+				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (nnn, bbb)));
 			}
 			if (www.text == "true") {
 				print ("Reg false");
@@ -183,7 +190,7 @@ public class Keyboard17 : MonoBehaviour {
 			if(vv<=16) {
 				string nnn = System.Text.RegularExpressions.Regex.Replace (GB.Login, " ", "_");
 				string bbb = System.Text.RegularExpressions.Regex.Replace (GB.password, " ", "_");
-				StartCoroutine (name_log ("http://gameserver.example/dr2/login.php?n=" + nnn + "&p=" + bbb));
+				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (nnn, bbb)));
 			}
 			else {
 				GB.Login = string.Empty;
@@ -237,7 +244,10 @@ public class Keyboard17 : MonoBehaviour {
 						}
 						string nnn = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
 						string bbb = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
-						StartCoroutine (name_reg ("http://gameserver.example/dr2/nick_r.php?n=" + nnn + "&m=" + field [1].text + "&p=" + bbb + "&t=" + SRint));
+						WWWForm form = LoginForm (nnn, bbb);
+						form.AddField ("m", field [1].text);
+						form.AddField ("t", SRint);
+						StartCoroutine (name_reg ("https://gameserver.example/dr2/nick_r.php", form));
 					}
 					else {
 						SendMessage ("show_popup", new object[] {

@@ -71,6 +71,11 @@ public class SelectLevel : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
+        if (www.error != null)
+        {
+            Debug.Log("ERROR: " + www.error);
+            yield break;
+        }
         GB.LoadLevel = www.bytes;
         GB.Perehod = "community";
         d_levels.lev.Clear();
@@ -177,6 +182,8 @@ public class SelectLevel : MonoBehaviour
         else
         {
             Debug.Log("ERROR: " + www.error);
+            LOAD = false;
+            level_sdv--;
         }
     }
     public static Texture2D LoadPNG(string filePath)

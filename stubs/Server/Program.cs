@@ -15,7 +15,7 @@ namespace DrawRider2.Server {
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine($"Draw Rider 2 stand-in server on {server.Url} (any host name, by path), data in {server.DataDir}");
-			Console.WriteLine("  getv.php  login.php?n&p  nick_r.php?n&m&p&t  get_lev_data.php?s&n  lev/<name>  lev_im/<name>.jpg");
+			Console.WriteLine("  getv.php  login.php (form n, p)  nick_r.php (form n, m, p, t)  get_lev_data.php?s&n  lev/<name>  lev_im/<name>.jpg");
 			Console.WriteLine("  new_lev.php?l&n&v&s  upload_lev.php  upload_img.php (multipart theFile)  add_time.php?l&n&t&b");
 			Console.WriteLine("  add_rate.php?n&r  get_highscores_online.php?l&b&s  get_table_online.php?l&n&b&s");
 			Console.WriteLine("Set DR2_SERVER=" + server.Url + " for the game.");

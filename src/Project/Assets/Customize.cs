@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine.Networking;
 using System.Text.RegularExpressions;
 
-public class Customise : MonoBehaviour {
+public class Customize : MonoBehaviour {
 
 public GameObject UIMAN;
 public GameObject PlayerPos;

@@ -40,6 +40,9 @@ namespace UnityEngine {
 		readonly string boundary = "----DR2" + Guid.NewGuid().ToString("N");
 		bool multipart;
 
+		public void AddField(string fieldName, string value) => fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
+		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) {
 			multipart = true;
 			fields.Add((fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));

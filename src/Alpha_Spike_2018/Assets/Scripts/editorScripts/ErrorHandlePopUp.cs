@@ -43,7 +43,7 @@ public class ErrorHandlePopUp : MonoBehaviour
 
     void HandleLog(string logString, string stackTrace, LogType type)
     {
-        if (type == LogType.Error)
+        if (type == LogType.Error | type == LogType.Exception)
         {
             error += "\n" + DateTime.Now.ToShortTimeString() + "   " + SceneManager.GetActiveScene().name + "   " + logString;
             TextObj.text = error;
@@ -63,12 +63,12 @@ public class ErrorHandlePopUp : MonoBehaviour
             {
                 int coin;
                 string numbersOnly = Regex.Replace(t.text, "[^0-9]", string.Empty);
-                int.TryParse(numbersOnly, out coin);
-
+                if (int.TryParse(numbersOnly, out coin))
+                {
                     PlayerPrefs.SetInt("coin", coin);
                     print("Set coin " + coin);
                     TextObj.text += "\n<color=#00ffffff>Command accepted! Set coin " + coin + "</color>";
-                
+                }
                 
                 
 
@@ -82,12 +82,12 @@ public class ErrorHandlePopUp : MonoBehaviour
             {
                 int coin;
                 string numbersOnly = Regex.Replace(t.text, "[^0-9]", string.Empty);
-                int.TryParse(numbersOnly, out coin);
-
+                if (int.TryParse(numbersOnly, out coin))
+                {
                 PlayerPrefs.SetInt("coin_all", coin);
                 print("Set coin " + coin);
                 TextObj.text += "\n<color=#00ffffff>Command accepted! Set coin all " + coin + "</color>";
-
+                }
             }
         }
 
