@@ -198,6 +198,7 @@ public class EditorDrawTests {
 		TestHost.Run("tap 1050 450", "click Button_scale");
 		var handle = Host.Find("SizePoint 2").transform.position;
 		Near(W(1100, 500), handle);
+		TestHost.Run("frames 30", Screen("tap", handle), Screen("tap", handle), "frames 30"); // a double tap on a handle: no spline point
 		TestHost.Run(Screen("down", handle), Screen("move", handle, 5, 5), Screen("move", handle, 50, 100), "up");
 		Assert.InRange((GameObject.Find("Centr").transform.localScale - new Vector3(1.5f, 2f, 1f)).magnitude, 0f, 0.02f);
 		TestHost.Run("click Button_scale", "tap 200 200");

@@ -344,7 +344,7 @@ public partial class Draw_my : MonoBehaviour
 					if (GB.Rage.name == "t") {
 							GB.Rage.SetPhysics (RageSpline.Physics.Text);
 					}
-					if (GB.Rage.name == "l") {
+					else if (GB.Rage.name == "l") {
 							GB.Rage.SetOutline (RageSpline.Outline.Free); 
 							GB.Rage.fill = RageSpline.Fill.None;
 							GB.Rage.SetPhysics (RageSpline.Physics.Line);

@@ -24,7 +24,7 @@ public class SliderText: MonoBehaviour {
 		});
 
 		text_ALIGNMENT = ALIGNMENT.transform.GetComponentsInChildren<Text>(true);
-		text_ALIGNMENT[0].text = ((ALIGNMENT.value*(255))).ToString("#0");
+		UpdateChangeText();
 
 
 		SIZE.onValueChanged.AddListener(delegate {
@@ -32,7 +32,7 @@ public class SliderText: MonoBehaviour {
 		});
 
 		text_SIZE = SIZE.transform.GetComponentsInChildren<Text>(true);
-		text_SIZE[0].text = ((SIZE.value*(255))).ToString("#0");
+		text_SIZE[0].text = ((SIZE.value)).ToString("#0");
 
 	}
 

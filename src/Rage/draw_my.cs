@@ -152,7 +152,7 @@ public partial class Draw_my : MonoBehaviour
 	    
 	    List<int> tr_id = new List<int>();
 	    
-	    for (int i = 0; i < trigger_obj.Length - 1; i++)
+	    for (int i = 0; i < trigger_obj.Length; i++)
 	    {
 	        if (trigger_obj[i].tg != 0)
 	        {

@@ -47,19 +47,20 @@ public class SliderBackgroundColor : MonoBehaviour
         col_v[0].material.SetColor("_BottomColor", Color.white);
 
         text_h = (SliderH.transform).GetComponentsInChildren<Text>(true);
-        text_h[0].text = ((SliderH.value) * 255).ToString("#0");
+        text_h[0].text = ((SliderH.value) * 100).ToString("#0");
 
         text_s = (SliderS.transform).GetComponentsInChildren<Text>(true);
-        text_s[0].text = ((SliderS.value) * 255).ToString("#0");
+        text_s[0].text = ((SliderS.value) * 100).ToString("#0");
 
         text_v = (SliderV.transform).GetComponentsInChildren<Text>(true);
-        text_v[0].text = ((SliderV.value) * 255).ToString("#0");
+        text_v[0].text = ((SliderV.value) * 100).ToString("#0");
 
         text_srid = (SliderGrid.transform).GetComponentsInChildren<Text>(true);
         text_srid[0].text = ((SliderGrid.value) * 1).ToString("#0");
 
         text_light = (SliderLight.transform).GetComponentsInChildren<Text>(true);
-        text_light[0].text = ((SliderLight.value) * 1).ToString("#0");
+        TimeSpan time = TimeSpan.FromSeconds((SliderLight.value / 1000) * 86399);
+        text_light[0].text = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
     }
     void show_setting()
     {

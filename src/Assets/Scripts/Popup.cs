@@ -37,6 +37,7 @@ public class Popup : MonoBehaviour {
 		}
 		if (question.Contains ("overwrite level")) {
 			string dir = Application.persistentDataPath + "/levels/", to = GetComponent<Keyboard17> ().active_field.text.Replace (" ", "_");
+			if (to == GB.LevelName) return; // тот же файл: не удалять
 			foreach (string e in new[] { "", ".jpg" }) {
 				File.Delete (dir + to + e);
 				if (File.Exists (dir + GB.LevelName + e)) {

@@ -956,7 +956,7 @@ public class SliderTrigger : MonoBehaviour
 						}
 				}
 			}
-			if ((n1 == -1 || n2 == -1) && new_tr) 
+			if ((n1 != -1 && n2 == -1) && new_tr) 
 			{					
 				Vector3 crd1 = new Vector3(switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
 				Vector3 crd2 = new Vector3(switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);

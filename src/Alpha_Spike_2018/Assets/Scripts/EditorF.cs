@@ -389,9 +389,9 @@ public class editorF
 			elapsedTime = Time.time - startTime;
 			float percentage = 1f / (duration / elapsedTime); //this will go from 0 to 1 in "duration" time
 			if (startAlpha > endAlpha) {
-				canvas.alpha = startAlpha - percentage; //for fading out
+				canvas.alpha = startAlpha - percentage * (startAlpha - endAlpha); //for fading out
 			} else {
-				canvas.alpha = startAlpha + percentage; //for fading in
+				canvas.alpha = startAlpha + percentage * (endAlpha - startAlpha); //for fading in
 			}
 			yield return new WaitForEndOfFrame(); //wait until end of frame
 		}

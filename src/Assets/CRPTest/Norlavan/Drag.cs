@@ -260,7 +260,7 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 			SizePoint [7].transform.position = new Vector3(Centr.transform.position.x + min_ugol_x,  ugol_y, Centr.transform.position.z);
 
 		}
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < SizePoint.Count; i++) {
 			SizePoint [i].transform.localScale = new Vector3 (Draw_my.point_size * MainCamera.transform.localScale.x, Draw_my.point_size * MainCamera.transform.localScale.x, 1);
 
 		}
@@ -311,7 +311,7 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 			}
 			Invoke ("reset_tap", 0.3f);
 
-			if ((tap_obj == 2) && (obj_id == hit.collider.GetInstanceID ()) && (hit.collider.name.Contains ("Point"))) {
+			if ((tap_obj == 2) && (obj_id == hit.collider.GetInstanceID ()) && (hit.collider.name.Contains ("Point")) && (hit.collider.tag == "point")) {
 				int point = int.Parse (System.Text.RegularExpressions.Regex.Replace (hit.collider.name , @"[^0-9]", string.Empty));
 				if (GB.Rage.GetInControlPositionWorldSpace (point).x ==  hit.collider.transform.position.x) {
 					GB.Rage.SetInControlPositionWorldSpace (point, new Vector3 (hit.collider.transform.position.x - 1f, hit.collider.transform.position.y, hit.collider.transform.position.z));

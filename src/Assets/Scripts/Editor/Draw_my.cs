@@ -115,10 +115,10 @@ public class SliderLayer : MonoBehaviour
 		SelectLayer.SetActive(false);
 		ORDER.onValueChanged.AddListener(delegate {ValueChangeORDER();});
 		text_ORDER = ORDER.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_ORDER[0].text = (ORDER.value*255).ToString("#0");
+		text_ORDER[0].text = (ORDER.value).ToString("#0");
 		DEPTH.onValueChanged.AddListener(delegate {ValueChangeDEPTH();});
 		text_DEPTH = DEPTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_DEPTH[0].text = (DEPTH.value*255).ToString("#0");
+		text_DEPTH[0].text = (DEPTH.value).ToString("#0");
 	}
 
 	void show_layer()
@@ -265,15 +265,15 @@ public class SliderLight : MonoBehaviour
 		SelectLayer.SetActive(false);
 		WIDTH.onValueChanged.AddListener(delegate {ValueChangeCheck();});
 		text_WIDTH = WIDTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_WIDTH[0].text = (WIDTH.value*255).ToString("#0");
+		text_WIDTH[0].text = (WIDTH.value).ToString("#0");
 
 		HEIGHT.onValueChanged.AddListener(delegate {ValueChangeCheck();});
 		text_HEIGHT = HEIGHT.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_HEIGHT[0].text = (HEIGHT.value*255).ToString("#0");
+		text_HEIGHT[0].text = (HEIGHT.value).ToString("#0");
 
 		INTENSITY.onValueChanged.AddListener(delegate {ValueChangeCheck();});
 		text_INTENSITY = INTENSITY.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_INTENSITY[0].text = (INTENSITY.value*255).ToString("#0");
+		text_INTENSITY[0].text = (INTENSITY.value).ToString("#0");
 
 		POINTLIGHT.onValueChanged.AddListener(delegate {ValueChangeCheckPoint();});
 		SPOTLIGHT.onValueChanged.AddListener(delegate {ValueChangeCheckSpot();});
@@ -458,11 +458,11 @@ public class SliderPhysic : MonoBehaviour
 		STAY.onValueChanged.AddListener(delegate {ValueChangeCheck("STAY");});
 
 		text_r = MASS.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_r[0].text = (MASS.value*255).ToString("#0");
+		text_r[0].text = (MASS.value).ToString("#0");
 		text_g = FRICTION.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_g[0].text = (FRICTION.value*255).ToString("#0");
+		text_g[0].text = (FRICTION.value).ToString("#0");
 		text_b = BOUNCE.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_b[0].text = (BOUNCE.value*255).ToString("#0");
+		text_b[0].text = (BOUNCE.value).ToString("#0");
 
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
 		text_SMOOTH[0].text = (SMOOTH.value).ToString("#0");

@@ -253,6 +253,7 @@ TextureFormat tFormat;
 	//reset the references
         Camera.main.targetTexture = null; 
         RenderTexture.active = null; 
+        Destroy(rt); Destroy(render); Destroy(baseScreen);
 		
 		byte[] png= baseScreen.EncodeToJPG();
 string path = Application.persistentDataPath + "/levels/"+GB.LevelName+".jpg";
