@@ -67,8 +67,12 @@ public class GameRideTests {
 		GB.LevelMenu = GB.Perehod = "community";
 		GB.LevelName = "Net";
 		GB.LoadLevel = TestHost.Pack(lev);
-		SceneManager.LoadScene("game");
-		Host.WaitScene("game");
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma-decimal device
+		try {
+			SceneManager.LoadScene("game");
+			Host.WaitScene("game");
+		} finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(new Vector3(8, 0, 0), O(3).transform.position);
 		Assert.Equal("Hello", O(6).GetComponentInChildren<TextMesh>(true).text);
 		Assert.Equal("s", O(5).name);

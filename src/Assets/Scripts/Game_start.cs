@@ -276,7 +276,7 @@ public class Game_start : MonoBehaviour {
             }
             else
             {
-                GB.Light = float.Parse(SaveJSON.light);
+                GB.Light = float.Parse(SaveJSON.light, System.Globalization.CultureInfo.InvariantCulture);
             }
             Camera.main.SendMessage("SetLight", GB.Light); // уровень вечернего онлайсвещения
             //Объекты -----------
@@ -614,7 +614,7 @@ public class Game_start : MonoBehaviour {
                 if (!string.IsNullOrEmpty(GB.Login))
                 {
                     string login = Regex.Replace(GB.Login, " ", "_");
-                    StartCoroutine(upl_rec("http://records.example/dr2/add_time.php?l=" + GB.LevelName + "&n=" + login + "&t=" + timeL + "&b=dr2_rec_online"));
+                    StartCoroutine(upl_rec("http://records.example/dr2/add_time.php?l=" + GB.LevelName + "&n=" + login + "&t=" + timeL.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&b=dr2_rec_online"));
                 }
 
             }

@@ -420,6 +420,7 @@ public class GameUI : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
     IEnumerator get_rec_fin(string url)
     {
@@ -461,6 +462,7 @@ public class GameUI : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
     IEnumerator sav_rate_fin(string url)
     {
@@ -473,6 +475,7 @@ public class GameUI : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
 
     public void RateLevel(int r)
