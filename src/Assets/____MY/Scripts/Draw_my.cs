@@ -253,12 +253,12 @@ TextureFormat tFormat;
 	//reset the references
         Camera.main.targetTexture = null; 
         RenderTexture.active = null; 
-        Destroy(rt); Destroy(render); Destroy(baseScreen);
 		
 		byte[] png= baseScreen.EncodeToJPG();
 string path = Application.persistentDataPath + "/levels/"+GB.LevelName+".jpg";
 
     File.WriteAllBytes(path, png);
+    Destroy(rt); Destroy(render); Destroy(baseScreen);
 
 
 }
