@@ -344,7 +344,7 @@ public static class GameScene {
 		return root;
 	}
 
-	/// cutting's rig (RALDEREX_Endless' names). hel_contr's joint dictionary, join's <part>_off, the pose files and cutting_part
+	/// cutting's rig, with names of its own. hel_contr's joint dictionary, join's <part>_off, the pose files and cutting_part
 	/// want the rider's parts named arm_r_c, head...; cutting keys the same parts as p_r_arm_c, p_Head...: so a rig of its own.
 	/// p_Tors_a (five hidden blood children), the hinged parts p_* (a hidden blood child each; hands also hinged to the bar),
 	/// hands and feet welded to bar and pedals, both torso parts on the bike by friction; the meshes, their bones <mesh>_par.
