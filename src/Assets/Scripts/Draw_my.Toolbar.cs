@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.Rendering;
 using UnityEngine.Networking;
 using Cinemachine;
 using UnityEngine.SceneManagement;

@@ -3,10 +3,8 @@ using Cinemachine;
 using UnityEngine;
 using Lean;
 using System.Collections.Generic;
-using UnityEngine.Serialization;
 
 using UnityEngine.UI;
-using UnityEngine.Assertions.Must;
 using Object = UnityEngine.Object;
 
 using Random = UnityEngine.Random;

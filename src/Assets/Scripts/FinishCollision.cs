@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using CnControls;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Concurrent;

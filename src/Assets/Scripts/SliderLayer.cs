@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Linq;
-using SVGImporter;
 
 public class SliderLayer : MonoBehaviour
 {

@@ -12,6 +12,3 @@ namespace UnityEngine {
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }
-namespace UnityEngine.Serialization {
-	[AttributeUsage(AttributeTargets.Field)] public class FormerlySerializedAsAttribute : Attribute { }
-}

@@ -80,11 +80,3 @@ namespace UnityEngine {
 	public sealed class ParticleSystemRenderer : Renderer { }
 	public sealed class ParticleSystem : Component { }
 }
-
-namespace UnityEngine.Rendering {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-}
-
-namespace UnityEngine.U2D {
-	public class SpriteAtlas : Object { }
-}
