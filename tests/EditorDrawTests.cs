@@ -1,4 +1,4 @@
-// Issue 5: in the editor the player picks tools, draws, places, selects, moves, rotates, scales and edits objects
+// In the editor the player picks tools, draws, places, selects, moves, rotates, scales and edits objects
 // with taps and drags (the example's commands), as Draw_my, Drag and the point markers compute it.
 using System.Linq;
 using UnityEngine;

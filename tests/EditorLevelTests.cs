@@ -1,4 +1,4 @@
-// Issue 7: the editor's level actions: new level, save, load, photo, test-play, rename, duplicate, delete, upload, exit.
+// The editor's level actions: new level, save, load, photo, test-play, rename, duplicate, delete, upload, exit.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6: the editor's panels change the selected objects and the level's settings: property panel, switch links,
+// The editor's panels change the selected objects and the level's settings: property panel, switch links,
 // colour, depth and order, settings, missions, camera target, rider and pose, line width.
 using System.IO;
 using System.Linq;

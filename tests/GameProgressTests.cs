@@ -1,4 +1,4 @@
-// Issue 9: the game's progress: missions and coins, checkpoints and lives, the finish and records, the menus, ratings,
+// The game's progress: missions and coins, checkpoints and lives, the finish and records, the menus, ratings,
 // leaderboards, ads, subtitles and skipping a cut-scene.
 using System;
 using System.Collections.Concurrent;

@@ -1,4 +1,4 @@
-// Issue 8: the game scene loads a level and the rider rides it; triggers, falls, dismemberment and death.
+// The game scene loads a level and the rider rides it; triggers, falls, dismemberment and death.
 using System.IO;
 using System.Linq;
 using System.Text;

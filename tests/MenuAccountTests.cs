@@ -1,4 +1,4 @@
-// Issue 11 (and issue 4's register-and-log-in test): the menu's login, register, logout, options, character screen,
+// The menu's login, register, logout, options, character screen,
 // rider poses and the designer's context-menu tools, run through the menu scene against the stand-in server.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 10: the menu — start-up, navigation, the story, challenge, community and own level lists, the missions panel,
+// The menu — start-up, navigation, the story, challenge, community and own level lists, the missions panel,
 // play, the loading canvas, GDPR, background clouds, the debug console and the legacy local list.
 using System;
 using System.IO;

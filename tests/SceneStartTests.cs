@@ -1,4 +1,4 @@
-// Issue 3: the example starts the menu as the game starts and goes on to the editor and the game through the menu's
+// The example starts the menu as the game starts and goes on to the editor and the game through the menu's
 // own handlers; every script of the scene runs its Awake/Start/Update for 120 frames without an exception.
 using System.Linq;
 using UnityEngine;
