@@ -282,12 +282,12 @@ public partial class Draw_my : MonoBehaviour
         float ww = maxx-minx; float hh = maxy-miny;
         float ww05 = ww * 0.5f;
         float hh05 = hh * 0.5f;
-        float plwwx = maxx - ww05;
-        float plhhy = maxy - hh05;
+        float centerX = maxx - ww05;
+        float centerY = maxy - hh05;
         if (object_sel.Count != 0) {
             Vector3 vecstr = groupVectors / object_sel.Count;
-            vecstr.x = plwwx;
-            vecstr.y = plhhy;            
+            vecstr.x = centerX;
+            vecstr.y = centerY;            
             if (Centr.transform.position == vecstr) Drag.reset = false;
             Centr.transform.position = vecstr;
         }
@@ -388,17 +388,17 @@ public partial class Draw_my : MonoBehaviour
 
     private RaycastHit2D GetObjectTap(RaycastHit2D[] hits) {
         RaycastHit2D hitray = hits[0];
-        int maxsi = 0;
-        float minsx = 999;
+        int maxOrder = 0;
+        float minZ = 999;
         foreach (RaycastHit2D h in hits) {
             if (!end_find) {
                 RageSpline rs = h.collider.GetComponent<RageSpline>();
                 if (rs!=null) {
                     Renderer r = rs.GetComponent<Renderer>();
-                    if ((h.collider.transform.position.z<=minsx) && (rs.layer == GB.Depth) && (r.sortingOrder>maxsi)) {
-                        maxsi = r.sortingOrder;
+                    if ((h.collider.transform.position.z<=minZ) && (rs.layer == GB.Depth) && (r.sortingOrder>maxOrder)) {
+                        maxOrder = r.sortingOrder;
                         hitray = h;
-                        minsx = h.collider.transform.position.z;
+                        minZ = h.collider.transform.position.z;
                     }   
                 }
             }
@@ -411,8 +411,8 @@ public partial class Draw_my : MonoBehaviour
             if (!end_find) {
                 RageSpline rs = h.collider.GetComponent<RageSpline>();
                 if (rs!=null) {
-                    if ((h.collider.transform.position.z<minsx) && (rs.layer == GB.Depth)) {
-                        minsx=h.collider.transform.position.z;
+                    if ((h.collider.transform.position.z<minZ) && (rs.layer == GB.Depth)) {
+                        minZ=h.collider.transform.position.z;
                         hitray = h;
                     }   
                 }

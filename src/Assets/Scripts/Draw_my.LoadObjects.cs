@@ -390,8 +390,7 @@ public partial class Draw_my : MonoBehaviour
 					m.name = "m";
 					m.friction = obj_load [i].f * obj_load [i].f * 0.01f;
 					m.bounciness = obj_load [i].b * 0.02f;
-					PolygonCollider2D Box = boxColliderObj.GetComponent<PolygonCollider2D> ();
-					Box.sharedMaterial = m;
+					boxColliderObj.GetComponent<PolygonCollider2D> ().sharedMaterial = m;
 					GB.Rage.mass = obj_load [i].m;
 					GB.Rage.friction = obj_load [i].f;
 					GB.Rage.bounce = obj_load [i].b;
@@ -421,8 +420,8 @@ public partial class Draw_my : MonoBehaviour
 
 	public void edit_obj_old (string tip)
 	{
-			foreach (RageSpline Vv in object_sel) {
-					LineRenderer myLine = Vv.gameObject.GetComponent<LineRenderer> ();
+			foreach (RageSpline rs in object_sel) {
+					LineRenderer myLine = rs.gameObject.GetComponent<LineRenderer> ();
 					update_line (myLine);
 			}
 	}

@@ -115,13 +115,13 @@ void grid_scene(){
 
 		showG++;
 			if(showG==1){
-Image img= b ["Button_grid"].GetComponent<Image>() as Image;
+Image img= b ["Button_grid"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/grid_on" , typeof (Sprite)) as Sprite;
 GB.Grid_on=true;
 }
 			if(showG==2){
-Image img= b ["Button_grid"].GetComponent<Image>() as Image;
+Image img= b ["Button_grid"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/grid_off" , typeof (Sprite)) as Sprite;
 			showG=0;
@@ -134,7 +134,7 @@ void lock_object(){
 lockObj++;
 				if(lockObj==1){
 				
-Image img= b ["Button_lock"].GetComponent<Image>() as Image;
+Image img= b ["Button_lock"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/lock_close" , typeof (Sprite)) as Sprite;
 
@@ -144,7 +144,7 @@ rp.locked=1;
 }
 					if(lockObj==2){
 
-Image img= b ["Button_lock"].GetComponent<Image>() as Image;
+Image img= b ["Button_lock"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/lock_open" , typeof (Sprite)) as Sprite;
 foreach(RageSpline rp in object_sel){
@@ -159,12 +159,12 @@ void load_lock_object(){
 
 				if(lockObj==1){
 
-Image img= b ["Button_lock"].GetComponent<Image>() as Image;
+Image img= b ["Button_lock"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/lock_close" , typeof (Sprite)) as Sprite;
 }
 				else {
-Image img= b ["Button_lock"].GetComponent<Image>() as Image;
+Image img= b ["Button_lock"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/lock_open" , typeof (Sprite)) as Sprite;
 }
@@ -172,13 +172,13 @@ Image img= b ["Button_lock"].GetComponent<Image>() as Image;
 }
 void load_grid(){
 if(GB.Grid_on){
-Image img= b ["Button_grid"].GetComponent<Image>() as Image;
+Image img= b ["Button_grid"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/grid_on" , typeof (Sprite)) as Sprite;
 	showG=1;
 }
 if(!GB.Grid_on){
-Image img= b ["Button_grid"].GetComponent<Image>() as Image;
+Image img= b ["Button_grid"].GetComponent<Image>();
 
 	img.sprite= Resources.Load("Sprites/editor/grid_off" , typeof (Sprite)) as Sprite;
 	showG=0;
@@ -254,10 +254,10 @@ TextureFormat tFormat;
         Camera.main.targetTexture = null; 
         RenderTexture.active = null; 
 		
-		byte[] png= baseScreen.EncodeToJPG();
+		byte[] jpg= baseScreen.EncodeToJPG();
 string path = Application.persistentDataPath + "/levels/"+GB.LevelName+".jpg";
 
-    File.WriteAllBytes(path, png);
+    File.WriteAllBytes(path, jpg);
     Destroy(rt); Destroy(render); Destroy(baseScreen);
 
 
@@ -410,8 +410,8 @@ SendMessage("show_popup",  arr);
 				
         }
 IEnumerator UploadFile(string url, string file){
-string hert = "//";
-     WWW localFile =  new WWW("file:"+hert + Application.persistentDataPath + "/levels/"+file);     
+string slashes = "//";
+     WWW localFile =  new WWW("file:"+slashes + Application.persistentDataPath + "/levels/"+file);     
 
         yield return localFile;
         if(localFile.error == null){
@@ -583,7 +583,7 @@ GB.LevelName=null;
 	GB.Perehod="BackGameEditor";
   SceneManager.sceneUnloaded += SceneUnloaded;
             GameObject obj= (GameObject) Resources.Load("Sprites/CanvasLoading", typeof(GameObject)) ;
-			GameObject ob= (GameObject)Instantiate(obj, obj.transform.position, obj.transform.rotation) ;
+			GameObject ob= Instantiate(obj, obj.transform.position, obj.transform.rotation) ;
 
 		  }
 void SceneUnloaded(Scene scene)

@@ -534,21 +534,21 @@ public partial class Draw_my : MonoBehaviour
 	            GB.mission_time = SaveJSON.m[0].v;
 	        }
 
-	        int mm = 0;
+	        int missionIndex = 0;
 	        foreach (mission m in SaveJSON.m)
 	        {
-	            GameObject saver = (GameObject) Resources.Load("Sprites/" + "NewMission", typeof(GameObject));
-	            GameObject instantiatedAtoms = Instantiate(saver);
-	            instantiatedAtoms.transform.SetParent(parMission, false);
-	            instantiatedAtoms.name = "mission";
+	            GameObject missionPrefab = (GameObject) Resources.Load("Sprites/" + "NewMission", typeof(GameObject));
+	            GameObject newMission = Instantiate(missionPrefab);
+	            newMission.transform.SetParent(parMission, false);
+	            newMission.name = "mission";
 
-	            GB.index_m = mm;
-	            instantiatedAtoms.SendMessage("LoadMissionTime", m.v);
-	            instantiatedAtoms.SendMessage("LoadMissionText", m.t);
-	            instantiatedAtoms.SendMessage("LoadMissionN", m.n);
-	            instantiatedAtoms.SendMessage("LoadMissionC", m.c);
-	            instantiatedAtoms.SendMessage("LoadMissionTip", m.m);
-	            mm++;
+	            GB.index_m = missionIndex;
+	            newMission.SendMessage("LoadMissionTime", m.v);
+	            newMission.SendMessage("LoadMissionText", m.t);
+	            newMission.SendMessage("LoadMissionN", m.n);
+	            newMission.SendMessage("LoadMissionC", m.c);
+	            newMission.SendMessage("LoadMissionTip", m.m);
+	            missionIndex++;
 	        }  // mission
 	    }
 	}  //загрузка данных из файла
@@ -651,10 +651,10 @@ public partial class Draw_my : MonoBehaviour
 	} 
     public void AddMission()
 	{
-	    GameObject saver = (GameObject)Resources.Load("Sprites/" + "NewMission", typeof(GameObject));
-	    GameObject instantiatedAtoms = Instantiate(saver);
-	    instantiatedAtoms.transform.SetParent(parMission, false);
-	    instantiatedAtoms.name = "mission";
+	    GameObject missionPrefab = (GameObject)Resources.Load("Sprites/" + "NewMission", typeof(GameObject));
+	    GameObject newMission = Instantiate(missionPrefab);
+	    newMission.transform.SetParent(parMission, false);
+	    newMission.name = "mission";
 
 	    mission _m = new mission();
 	    _m.m = 0;

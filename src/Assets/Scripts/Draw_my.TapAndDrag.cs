@@ -368,7 +368,7 @@ public partial class Draw_my : MonoBehaviour {
 				PlayerBike.SetActive(true);
 				PlayerBike.transform.position = PlayerObj.transform.position;
 				
-				if ((CapsuleCollider2D)Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>() != null)
+				if (Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>() != null)
 				{
 				Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>().gameObject.transform.parent = PlayerBike.transform;
 				i=3;
