@@ -15,7 +15,7 @@ public class Drag : MonoBehaviour {
 	public float sav_height;
 	public Vector3 sav_centr_scale;
 	public Vector3 sav_Centr;
-	int obj_name;
+	int marker_index;
 
 
 	public Camera MainCamera;
@@ -67,7 +67,7 @@ public class Drag : MonoBehaviour {
 
 RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 
-		RaycastHit2D goOb = hits[0];
+		RaycastHit2D tapHit = hits[0];
 
 
 		int maxLayer =0;
@@ -82,13 +82,13 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 					Renderer ren = ob_cl.GetComponent<Renderer> ();
 					if (((hit.collider.transform.position.z <= maxDep) && (ren.sortingOrder > maxLayer)) && (ob_cl.layer == GB.Depth)) {
 						maxLayer = ren.sortingOrder;
-						goOb = hit;
+						tapHit = hit;
 						maxDep = hit.collider.transform.position.z;
 					}
 				}
 			}
 			if (hit.collider.name.Contains ("Point") || hit.collider.name.Contains ("Handle")) {
-				goOb = hit;
+				tapHit = hit;
 				end_find = true;
 			}
 		}
@@ -101,13 +101,13 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 				if (ob_cl != null) {
 					if (((hit.collider.transform.position.z < maxDep ))  && (ob_cl.layer == GB.Depth)) {
 						maxDep = hit.collider.transform.position.z;
-						goOb = hit;
+						tapHit = hit;
 					}
 				}
 			}
 		}
 		end_find = false;
-		return goOb;
+		return tapHit;
 }
 	void GetUgol(){
 		float min_ugol_x = 0.0f;
@@ -136,40 +136,38 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 		
 		}
 		count = 0;
-		float ugol_x = min_ugol_x;
-		float ugol_y =  max_ugol_y;
-		end_ugol = new Vector3(ugol_x, ugol_y, 0);
+		end_ugol = new Vector3(min_ugol_x, max_ugol_y, 0);
 	}
 
  public void Update_line_switch(RageSpline joint){
 		int j = 0;
 		foreach(RageSpline act_slot in joint.SwSpine){
-			var lr1 = act_slot.GetComponentsInChildren<LineRenderer>();
+			var lines = act_slot.GetComponentsInChildren<LineRenderer>();
 			LineRenderer lr = null;
-			if(lr1.Length > 1){
-				lr = lr1[1];
+			if(lines.Length > 1){
+				lr = lines[1];
 			}else{
-				lr = lr1[0];
+				lr = lines[0];
 			}
 
 
 		if (act_slot.o1 != 0) {
 				
-			lr.SetPosition(0, Draw_my.all_object [(int)act_slot.o1].transform.position);
+			lr.SetPosition(0, Draw_my.all_object [act_slot.o1].transform.position);
 		}else{
 			
 			lr.SetPosition(0, act_slot.transform.position);
 		}
 		lr.SetPosition(1, act_slot.transform.position);
 		if (act_slot.o2 != 0) {
-			lr.SetPosition(2, Draw_my.all_object [(int)act_slot.o2].transform.position);
+			lr.SetPosition(2, Draw_my.all_object [act_slot.o2].transform.position);
 		}else{
 			lr.SetPosition(2, act_slot.transform.position);
 		}
 		if ((act_slot.o1 != 0) & (act_slot.o2 == 0)) {
 			lr.SetPosition (0, act_slot.transform.position);
 			lr.SetPosition (1, act_slot.transform.position);
-			lr.SetPosition(2, Draw_my.all_object[(int)act_slot.o1].transform.position);
+			lr.SetPosition(2, Draw_my.all_object[act_slot.o1].transform.position);
 		}
 			j++;
 		}
@@ -596,20 +594,20 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 						LineRenderer[] lr = act_objs.GetComponentsInChildren<LineRenderer> ();
 
 						if (act_objs.o1 != 0) {
-							lr [1].SetPosition (0, Draw_my.all_object [(int)act_objs.o1].transform.position);
+							lr [1].SetPosition (0, Draw_my.all_object [act_objs.o1].transform.position);
 						} else {
 							lr [1].SetPosition (0, act_objs.transform.position);
 						}
 						lr [1].SetPosition (1, act_objs.transform.position);
 						if (act_objs.o2 != 0) {
-							lr [1].SetPosition (2, Draw_my.all_object [(int)act_objs.o2].transform.position);
+							lr [1].SetPosition (2, Draw_my.all_object [act_objs.o2].transform.position);
 						} else {
 							lr [1].SetPosition (2, act_objs.transform.position);
 						}
 						if ((act_objs.o1 != 0) && (act_objs.o2 == 0)) {
 							lr [1].SetPosition (0, act_objs.transform.position);
 							lr [1].SetPosition (1, act_objs.transform.position);
-							lr [1].SetPosition (2, Draw_my.all_object [(int)act_objs.o1].transform.position);
+							lr [1].SetPosition (2, Draw_my.all_object [act_objs.o1].transform.position);
 						}
 					}
 				}
@@ -629,22 +627,22 @@ RaycastHit2D    GetObjectTap( RaycastHit2D[] hits){
 			}
 			if (toDrag.tag == "point22") {
 				toDrag.position = new Vector3 ( new_obx, new_oby, Centr.transform.position.z);
-				obj_name = int.Parse (toDrag.name.Replace ("ob", string.Empty));
-				GB.vert [obj_name] = GB.pointMarker [obj_name].transform.position - GB.Rage.transform.position;
-				LineRenderer lr = GB.pointMarker [obj_name].GetComponent<LineRenderer> ();
+				marker_index = int.Parse (toDrag.name.Replace ("ob", string.Empty));
+				GB.vert [marker_index] = GB.pointMarker [marker_index].transform.position - GB.Rage.transform.position;
+				LineRenderer lr = GB.pointMarker [marker_index].GetComponent<LineRenderer> ();
 				if (lr) {
-					lr.SetPosition (0, GB.pointMarker [obj_name].transform.position);
+					lr.SetPosition (0, GB.pointMarker [marker_index].transform.position);
 				}
 				SendMessage ("select_object", GB.Rage.gameObject);
-				if (GB.pointMarker.Count > obj_name + 1) {
-					LineRenderer lr1 = GB.pointMarker [obj_name + 1].GetComponent<LineRenderer> ();
+				if (GB.pointMarker.Count > marker_index + 1) {
+					LineRenderer lr1 = GB.pointMarker [marker_index + 1].GetComponent<LineRenderer> ();
 					if (lr1) {
-						lr1.SetPosition (1, GB.pointMarker [obj_name].transform.position);
+						lr1.SetPosition (1, GB.pointMarker [marker_index].transform.position);
 					}
 				} else {
 					LineRenderer lr1 = GB.pointMarker [0].GetComponent<LineRenderer> ();
 					if (lr1) {
-						lr1.SetPosition (1, GB.pointMarker [obj_name].transform.position);
+						lr1.SetPosition (1, GB.pointMarker [marker_index].transform.position);
 					}
 				}
 			}

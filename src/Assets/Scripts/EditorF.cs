@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 public class editorF
 {
 
-	static int oo;
+	static int linked;
 	static int st;
 	static RageSpline rs;
 
@@ -18,7 +18,7 @@ public class editorF
 	public static void CreateLight(float xx, float yy, float r, Color col, int w, int h, int tip, float intensity, int zamok, Transform par, bool editor, int gr)
 	{
 		GameObject res = (GameObject)Resources.Load ("Sprites/s", typeof(GameObject));
-		GameObject itemInScene = Object.Instantiate (res, new Vector3 (xx, yy, 0), Quaternion.AngleAxis (r, Vector3.forward)) as GameObject;
+		GameObject itemInScene = Object.Instantiate (res, new Vector3 (xx, yy, 0), Quaternion.AngleAxis (r, Vector3.forward));
 		SFLight li=itemInScene.GetComponent<SFLight>();
 		li.color = col;
 		li.intensity= intensity;
@@ -57,7 +57,7 @@ public class editorF
 		else {
 			GB.Rage.gameObject.GetComponent<SFLight> ().cookieTexture = (Texture2D)Resources.Load ("Sprites/Spot");
 			GB.Rage.gameObject.GetComponent<RectTransform> ().pivot = new Vector2 (0, 0.5f);
-			Texture image = (Texture)Resources.Load ("Sprites/editor/Button_spot", typeof(Texture)) as Texture;
+			Texture image = (Texture)Resources.Load ("Sprites/editor/Button_spot", typeof(Texture));
 			GB.Rage.gameObject.GetComponent<MeshRenderer> ().material.mainTexture = image;
 		}
 		GB.Rage.RefreshMeshInEditor (true, true,false); 
@@ -67,7 +67,7 @@ public class editorF
 	public static void CreateText(Vector3 pos,float r, Color col, string loadtext, int i, int l, int zamok,Transform par, int a,int s, int b, bool editor, int gr)
 	{
 		GameObject res = (GameObject)Resources.Load("Sprites/t", typeof(GameObject));
-		GameObject itemInScene = Object.Instantiate(res, pos, Quaternion.AngleAxis(r, Vector3.forward)) as GameObject;
+		GameObject itemInScene = Object.Instantiate(res, pos, Quaternion.AngleAxis(r, Vector3.forward));
 		TextMesh te= itemInScene.GetComponentInChildren<TextMesh>();
 		te.color = col;
 		te.text = loadtext;
@@ -120,7 +120,7 @@ public class editorF
 
 		if (editor) {
 			GameObject res = (GameObject)Resources.Load ("Sprites/w", typeof(GameObject));
-			GameObject itemInScene = Object.Instantiate (res, new Vector3 (xx, yy, 0), Quaternion.AngleAxis (0, Vector3.forward)) as GameObject;
+			GameObject itemInScene = Object.Instantiate (res, new Vector3 (xx, yy, 0), Quaternion.AngleAxis (0, Vector3.forward));
 			itemInScene.name = "w";
 			itemInScene.transform.SetParent (par);
 
@@ -148,16 +148,16 @@ public class editorF
 				
 			if (((o1 == 0) && (o2 != 0)) || ((o2 == 0) && (o1 != 0))) {
 				if (o1 != 0)
-					oo = o1;
+					linked = o1;
 				if (o2 != 0)
-					oo = o2;
+					linked = o2;
 				LineRenderer _lr = GB.Rage.GetComponentInChildren<LineRenderer> ();
 				_lr.SetPosition (0, GB.Rage.transform.position);
-				_lr.SetPosition (1, Draw_my.all_object[oo].transform.position);
-				_lr.SetPosition (2, Draw_my.all_object[oo].transform.position);
+				_lr.SetPosition (1, Draw_my.all_object[linked].transform.position);
+				_lr.SetPosition (2, Draw_my.all_object[linked].transform.position);
 				_lr.startColor = col;
 				_lr.endColor = col;
-				Draw_my.all_object[oo].SwSpine.Add (GB.Rage);
+				Draw_my.all_object[linked].SwSpine.Add (GB.Rage);
 
 
 			} 
@@ -185,7 +185,7 @@ public class editorF
 
 			if (m.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_cam", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_cam", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 
 				GB.Rage.tr_cam_pos = m [0].v;
@@ -197,7 +197,7 @@ public class editorF
 
 			if (mi.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_mission", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_mission", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 				GB.Rage.mission_n = mi [0].n;
 				Debug.Log ("mmmmm " + mi [0].n); 
@@ -205,7 +205,7 @@ public class editorF
 
 			if (so.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_sound", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_sound", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 				GB.Rage.sound = so [0].s;
 				GB.Rage.sound_c = so [0].c;
@@ -216,14 +216,14 @@ public class editorF
 
 			if (ch.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_checkpoint", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_checkpoint", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 				GB.Rage.checkpoint = ch [0].n;
 			}
 
 			if (w.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_weather", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_weather", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 				GB.Rage.tr_time = w [0].t;
 				GB.Rage.tr_speed_time = w [0].s;
@@ -233,7 +233,7 @@ public class editorF
 
 			if (f.Count > 0) {
 				mySpritesRender.material = new Material (mySpritesRender.material) { name = "Mat cam" };
-				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_fix", typeof(Texture)) as Texture;
+				Texture image = (Texture)Resources.Load ("Sprites/editor/switch_fix", typeof(Texture));
 				mySpritesRender.material.mainTexture = image;
 				GB.Rage.tr_fix = f [0].t;
 				GB.Rage.tr_fix_coll = f [0].c;
@@ -259,13 +259,13 @@ public class editorF
 			if (((o1 == 0) && (o2 != 0)) || ((o2 == 0) && (o1 != 0))) {
 					
 				if (o1 != 0)
-					oo = o1;
+					linked = o1;
 				if (o2 != 0)
-					oo = o2;
-				rs = Draw_my.all_object[oo];
-				if (Draw_my.all_object[oo].gameObject.GetComponent<PolygonCollider2D>().enabled == false && Draw_my.all_object[oo].Visible == Ok)
-					Draw_my.all_object[oo].gameObject.GetComponent<PolygonCollider2D> ().enabled = true;
-				if (Draw_my.all_object[oo].tr_stay > 0 && Draw_my.all_object[oo].switch_add == 1)
+					linked = o2;
+				rs = Draw_my.all_object[linked];
+				if (Draw_my.all_object[linked].gameObject.GetComponent<PolygonCollider2D>().enabled == false && Draw_my.all_object[linked].Visible == Ok)
+					Draw_my.all_object[linked].gameObject.GetComponent<PolygonCollider2D> ().enabled = true;
+				if (Draw_my.all_object[linked].tr_stay > 0 && Draw_my.all_object[linked].switch_add == 1)
 					st = 1;
 
 
@@ -339,7 +339,7 @@ public class editorF
 				if ((o1 != 0) && (o2 != 0))
 					tr.target_obj = Draw_my.all_object[o2];
 				if (((o2 == 0) && (o1 != 0)) || ((o1 == 0) && (o2 != 0)))
-					tr.target_obj = Draw_my.all_object[oo];
+					tr.target_obj = Draw_my.all_object[linked];
 
 				if (a == 3) {
 
@@ -360,10 +360,8 @@ public class editorF
 	{
 		if (z_val >= 1) {
 			
-			float a = 1 - z_val / 100f;
-			renderCom.material.SetFloat("_SoftHardMix",a);
-			float b = z_val / 100f;
-			renderCom.material.SetFloat("_AmbientOnlyMix",b);
+			renderCom.material.SetFloat("_SoftHardMix",1 - z_val / 100f);
+			renderCom.material.SetFloat("_AmbientOnlyMix",z_val / 100f);
 
 		}
 		if (z_val == 0) {
