@@ -59,8 +59,8 @@ public class Game_start : MonoBehaviour {
     }
     public void Cinemachine_setz(float zz)
     {
-        CinemachineCameraOffset noise = CinemachineObj.GetComponent<CinemachineCameraOffset>();
-        noise.m_Offset = new Vector3(noise.m_Offset.x, noise.m_Offset.y, zz);
+        CinemachineCameraOffset offset = CinemachineObj.GetComponent<CinemachineCameraOffset>();
+        offset.m_Offset = new Vector3(offset.m_Offset.x, offset.m_Offset.y, zz);
     }
     public void Rain(int act)
 	{
@@ -104,7 +104,6 @@ public class Game_start : MonoBehaviour {
     }
     void Awake()
 	{
-        bool gameon = true;
         GB.CameraFollowOff = false;
         Cinemachine_off(true);
         GB.Control = false;
@@ -141,7 +140,7 @@ public class Game_start : MonoBehaviour {
 		}
 		GBgame.load_level= true;
 		if (!MainMenu & !GB.start_on) Time.timeScale = 0;
-		if (!MainMenu & GB.start_on == gameon) GB.pause_start = true;
+		if (!MainMenu & GB.start_on == true) GB.pause_start = true;
     }
     void StartTim()
     {
@@ -153,7 +152,6 @@ public class Game_start : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-        bool no_music = true;
         if (MainMenu)
         {
             GBgame.load_level = false;
@@ -193,7 +191,7 @@ public class Game_start : MonoBehaviour {
                 if (GB.LevelName != "Loraga" & GB.LevelName != "Wunomol" && GB.music.Length > 0)
                     GB.music[1].Stop();
             }
-            if (GB.no_music == no_music | GB.music_off == 1 && GB.music != null)
+            if (GB.no_music == true | GB.music_off == 1 && GB.music != null)
             {
                 GB.music[0].volume = 0;
                 GB.music[1].Stop();
@@ -238,8 +236,7 @@ public class Game_start : MonoBehaviour {
     //-----------LOAD----------------------------
     public void Load()
 	{
-		bool go = true;
-		if(File.Exists (Application.persistentDataPath + "/levels/" + GB.LevelName) || GB.LevelMenu == "community" || GB.LevelMenu == "playgame" || GB.LevelMenu == "challenge" | MainMenu == go)		
+		if(File.Exists (Application.persistentDataPath + "/levels/" + GB.LevelName) || GB.LevelMenu == "community" || GB.LevelMenu == "playgame" || GB.LevelMenu == "challenge" | MainMenu == true)		
 		{
 			if(MainMenu)
 			{
@@ -311,12 +308,12 @@ public class Game_start : MonoBehaviour {
 				//Byke
 				if(GB.POSE>0)
 				{
-					GameObject plrs = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>(true).gameObject;
-					plrs.transform.parent = null;
-					plrs.transform.position = SaveJSON.bike;
+					GameObject bike = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentInChildren<CapsuleCollider2D>(true).gameObject;
+					bike.transform.parent = null;
+					bike.transform.position = SaveJSON.bike;
 					if(MainMenu)
 					{
-						plrs.transform.position = new Vector3(SaveJSON.bike.x+139.76f, SaveJSON.bike.y+13.9f, 0);
+						bike.transform.position = new Vector3(SaveJSON.bike.x+139.76f, SaveJSON.bike.y+13.9f, 0);
 					}
 				}
 				if (!MainMenu) Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].transform.position = SaveJSON.player;
@@ -465,15 +462,15 @@ public class Game_start : MonoBehaviour {
                     {
                         textR[0].color = new Color(1f, 0.776f, 0f);
                         textR[1].color = new Color(1f, 0.776f, 0f);
-                        Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                        isSpriteRendererr[2].enabled = true;
+                        Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                        images[2].enabled = true;
                     }
                     else
                     {
                         textR[0].color = new Color(1f, 1f, 1f);
                         textR[1].color = new Color(1f, 1f, 1f);
-                        Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                        isSpriteRendererr[2].enabled = false;
+                        Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                        images[2].enabled = false;
                     }
                 }
                 //------------
@@ -486,15 +483,15 @@ public class Game_start : MonoBehaviour {
                         {
                             textR[0].color = new Color(1f, 0.776f, 0f);
                             textR[1].color = new Color(1f, 0.776f, 0f);
-                            Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                            isSpriteRendererr[2].enabled = true;
+                            Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                            images[2].enabled = true;
                         }
                         else
                         {
                             textR[0].color = new Color(1f, 1f, 1f);
                             textR[1].color = new Color(1f, 1f, 1f);
-                            Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                            isSpriteRendererr[2].enabled = false;
+                            Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                            images[2].enabled = false;
                         }
                     }
                     else
@@ -504,15 +501,15 @@ public class Game_start : MonoBehaviour {
                         {
                             textR[0].color = new Color(1f, 0.776f, 0f);
                             textR[1].color = new Color(1f, 0.776f, 0f);
-                            Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                            isSpriteRendererr[2].enabled = true;
+                            Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                            images[2].enabled = true;
                         }
                         else
                         {
                             textR[0].color = new Color(1f, 1f, 1f);
                             textR[1].color = new Color(1f, 1f, 1f);
-                            Image[] isSpriteRendererr = mission_obj[number_mission].GetComponentsInChildren<Image>();
-                            isSpriteRendererr[2].enabled = false;
+                            Image[] images = mission_obj[number_mission].GetComponentsInChildren<Image>();
+                            images[2].enabled = false;
                         }
                     }
                 }
@@ -647,9 +644,8 @@ public class Game_start : MonoBehaviour {
     //--------------
     public void CheckpointComplete(Vector3 CheckpointPos)
     {
-        bool Follow = true;
         GB.savCheckpoint = CheckpointPos;
-        if(GB.savCheckpoint != new Vector3(0,0,0) & GB.CameraFollowOff == Follow)
+        if(GB.savCheckpoint != new Vector3(0,0,0) & GB.CameraFollowOff == true)
         {
             GB.savCam = Camera.main.transform.position;
         }
@@ -666,18 +662,18 @@ public class Game_start : MonoBehaviour {
             Text[] textR = mission_obj[n_mission].GetComponentsInChildren<Text>(true);
             textR[0].color = new Color(1f, 0.776f, 0f);
             textR[1].color = new Color(1f, 0.776f, 0f);
-            Image[] isSpriteRfr = mission_obj[n_mission].GetComponentsInChildren<Image>();
-            if (!isSpriteRfr[2].enabled)
+            Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>();
+            if (!images[2].enabled)
             {
                 print("tim s pr " + progress_mission[n_mission]);
                 SaveMission(n_mission, progress_mission[n_mission]);
-                isSpriteRfr[2].enabled = true;
+                images[2].enabled = true;
             }
         }
         if (SaveJSON.m[n_mission].m == 1)
         {
-            Image[] isSpriteR = mission_obj[n_mission].GetComponentsInChildren<Image>();
-            if (!isSpriteR[2].enabled)
+            Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>();
+            if (!images[2].enabled)
             {
                 if (!progress_mission.ContainsKey(n_mission))
                 {
@@ -758,12 +754,11 @@ public class Game_start : MonoBehaviour {
     }
     public void load_obj_physic(List<objects_prop> obj_load)
     {
-        bool go = true;
         if (GB.savCheckpoint != new Vector3(0, 0, 0)) chec_n = true;
-        RageSpline[] textR = GameObject.Find("Objects").GetComponentsInChildren<RageSpline>(true);
+        RageSpline[] splines = GameObject.Find("Objects").GetComponentsInChildren<RageSpline>(true);
         int rca = 0;
         int ji = 0;
-        foreach (RageSpline ph in textR)
+        foreach (RageSpline ph in splines)
         {
             //рестарт
             if (GB.Restart)
@@ -861,7 +856,7 @@ public class Game_start : MonoBehaviour {
                         DestroyImmediate(get);
                     }
                 }
-                if (ph.reload == go & !chec_del)
+                if (ph.reload == true & !chec_del)
                 {
                     boxColliderObj.SetActive(false);
                     Rigidbody2D rig = boxColliderObj.GetComponent<Rigidbody2D>();
@@ -999,9 +994,9 @@ public class Game_start : MonoBehaviour {
                 rca++;
             }   
         }
-        RageSpline[] textRa = GameObject.Find("Special").GetComponentsInChildren<RageSpline>(true);
+        RageSpline[] specialSplines = GameObject.Find("Special").GetComponentsInChildren<RageSpline>(true);
         int riir = 0;
-        foreach (RageSpline ph in textRa)
+        foreach (RageSpline ph in specialSplines)
         {
             boxColliderObj = ph.gameObject;
             boxColliderObj.GetComponent<PolygonCollider2D>().isTrigger = false;

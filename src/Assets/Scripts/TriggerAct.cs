@@ -69,14 +69,13 @@ public class TriggerAct : MonoBehaviour {
 
     void coll_test(Collision2D col)
     {
-        bool t = true;
-        if (col.gameObject.tag.Contains("player") == t && (tr_act == 0 || tr_act == 2)
+        if (col.gameObject.tag.Contains("player") == true && (tr_act == 0 || tr_act == 2)
             )
         {
             Invoke("Activate", tr_delay);
         }
 
-        if (col.gameObject.tag.Contains("player") == t && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
+        if (col.gameObject.tag.Contains("player") == true && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
            )
         {
             Invoke("Activate", tr_delay);
@@ -105,8 +104,7 @@ public class TriggerAct : MonoBehaviour {
 
     void OnCollisionExit2D(Collision2D col)
     {
-        bool t = true;
-        if ((col.gameObject.tag.Contains("player") == t || col.gameObject.tag == "drag" || col.gameObject.tag == "dynamic") && col.contacts.Length == 0)
+        if ((col.gameObject.tag.Contains("player") == true || col.gameObject.tag == "drag" || col.gameObject.tag == "dynamic") && col.contacts.Length == 0)
         {
             tr_on = 0;
         }
@@ -114,14 +112,13 @@ public class TriggerAct : MonoBehaviour {
 
     void OnTriggerStay2D(Collider2D col)
     {
-        bool t = true;
-        if (col.gameObject.tag.Contains("player") == t && (tr_act == 0 || tr_act == 2)
+        if (col.gameObject.tag.Contains("player") == true && (tr_act == 0 || tr_act == 2)
             )
         {
             Invoke("Activate", tr_delay);
         }
 
-        if (col.gameObject.tag.Contains("player") == t && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
+        if (col.gameObject.tag.Contains("player") == true && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
            )
         {
             Invoke("Activate", tr_delay);
@@ -138,15 +135,14 @@ public class TriggerAct : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        bool t = true;
-        if (col.gameObject.tag.Contains("player") == t && (tr_act == 0 || tr_act == 2)
+        if (col.gameObject.tag.Contains("player") == true && (tr_act == 0 || tr_act == 2)
             )
         {
             Ncontacts++;
             Invoke("Activate", tr_delay);
         }
 
-        if (col.gameObject.tag.Contains("player") == t && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
+        if (col.gameObject.tag.Contains("player") == true && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
           )
         {
             Ncontacts++;
@@ -165,14 +161,13 @@ public class TriggerAct : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D col)
     {
-        bool t = true;
-        if (col.gameObject.tag.Contains("player") == t && (tr_act == 0 || tr_act == 2)
+        if (col.gameObject.tag.Contains("player") == true && (tr_act == 0 || tr_act == 2)
             )
         {
             Ncontacts--;
         }
 
-        if (col.gameObject.tag.Contains("player") == t && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
+        if (col.gameObject.tag.Contains("player") == true && col.gameObject.layer != LayerMask.NameToLayer("vehicle") && tr_act == 4
           )
         {
             Ncontacts--;
@@ -407,11 +402,10 @@ public class TriggerAct : MonoBehaviour {
 
     public void Activate()
     {
-        bool t = true;
        
              if (tr_on == 0 && !start_act)
            {
-            if (alway_activate == t || tr_once == 1)
+            if (alway_activate == true || tr_once == 1)
             {
                 start_act = true;
             }
@@ -419,14 +413,14 @@ public class TriggerAct : MonoBehaviour {
                 int nn = 1;
 
                 // mission
-                if (mission_activate == t && mission_on == 0 && nn == 1)
+                if (mission_activate == true && mission_on == 0 && nn == 1)
                 {
                     Camera.main.SendMessage("MissionComplete", tr_mission);
                     mission_on = 1;
                 }
 
                 // sound -----------------------------------------------------------------------------------------------------------
-                if (sound_activate == t && !start_sound && nn == 1)
+                if (sound_activate == true && !start_sound && nn == 1)
                 {
                     target.reload = true;
                     AudioSource aud = target.gameObject.AddComponent<AudioSource>();
@@ -455,31 +449,31 @@ public class TriggerAct : MonoBehaviour {
                 }
 
                 // checkpoints
-                if (checkpoint_activate == t && checkpoint_on == 0 && nn == 1)
+                if (checkpoint_activate == true && checkpoint_on == 0 && nn == 1)
                 {  
                     Camera.main.SendMessage("CheckpointComplete", gameObject.transform.position);
                     checkpoint_on = 1;
                 }
 
                 //weather
-                if (weather_activate == t && nn == 1)
+                if (weather_activate == true && nn == 1)
                 {
                     GB.speed_time = tr_speed_time;
                     Camera.main.SendMessage("SetTime", tr_weather * 0.001f);
                 }
 
 
-                if (weather_activate == t && nn == 1)
+                if (weather_activate == true && nn == 1)
                 {
                     Camera.main.SendMessage("Rain", tr_rain);
                 }
-                if (weather_activate == t && nn == 1)
+                if (weather_activate == true && nn == 1)
                 {
                     Camera.main.SendMessage("Lightning", tr_lightning);
                 }
 
                 //camera
-                if (cam_activate == t && nn == 1)
+                if (cam_activate == true && nn == 1)
                 {
                     if (tr_cam_pos != new Vector3(0, 0, -1))
                     {
@@ -526,7 +520,7 @@ public class TriggerAct : MonoBehaviour {
                     GB.Gaz = tr_gaz;
                 }
               // off DELAY ---------------------------------------------------------------------------------------------------
-              if (obj_activate == t && nn == 1)
+              if (obj_activate == true && nn == 1)
                 {
                     if (tr_del == 2 && nn == 1)
                     {
@@ -598,7 +592,7 @@ public class TriggerAct : MonoBehaviour {
                     }
                 }
                 // OBJECT ACTIVATE --------------------------------------------------------------------------------------------------------------------
-                if (obj_activate == t && nn == 1
+                if (obj_activate == true && nn == 1
                    && tr_mass > 0.5f && nn == 1)
                 {
                     if (target.gameObject.GetComponent<Rigidbody2D>() == null)
@@ -638,7 +632,7 @@ public class TriggerAct : MonoBehaviour {
 
                 }
     
-            if (obj_activate == t && nn == 1
+            if (obj_activate == true && nn == 1
                 && nn == 1 && tr_rot != -51)
                 {
 
@@ -682,7 +676,7 @@ public class TriggerAct : MonoBehaviour {
                 }
                 //move 
 
-                if (obj_activate == t && nn == 1
+                if (obj_activate == true && nn == 1
                      && nn == 1 && nn == 1 && (tr_movx != -51 || tr_movy != -51))
                 {
                 

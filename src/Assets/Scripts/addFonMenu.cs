@@ -12,7 +12,7 @@ public class addFonMenu : MonoBehaviour {
 	}
 
 	void Fire(int xx) {
-		GameObject bulletClone = (GameObject) Instantiate(bullet, transform.position, transform.rotation);
+		GameObject bulletClone = Instantiate(bullet, transform.position, transform.rotation);
 
 		ParticleSystem ps = bulletClone.GetComponent<ParticleSystem>();
 
