@@ -11,7 +11,7 @@ public class ViewSkeleton : MonoBehaviour
     {
         foreach (Transform child in childNodes)
         {
-            if ((bool)child && child.name.Contains("_par") && !child.name.Contains("r_leg_a_par"))
+            if (child && child.name.Contains("_par") && !child.name.Contains("r_leg_a_par"))
             {
                 Gizmos.color = Color.blue;
                 if (child.name.Contains("cl"))
@@ -39,9 +39,7 @@ public class ViewSkeleton : MonoBehaviour
         print("-----------------------" + rootNode.name);
 
         rootNode.transform.localScale = new Vector3(5.263158f, 5.263158f, 1);
-        Quaternion rr = Quaternion.Euler(0, 180, 0);
-
-        rootNode.transform.localRotation = rr;
+        rootNode.transform.localRotation = Quaternion.Euler(0, 180, 0);
         rootNode.transform.localPosition = new Vector3(-1.41f, 7.21f, 0);
         foreach (Transform child in childNodes)
         {

@@ -19,9 +19,8 @@ public class SelectPlayer : MonoBehaviour {
     {
         NamePos = "p" + GB.PLAYER + "_pos_" + GB.POSE;
         TextAsset data = Resources.Load<TextAsset>(NamePos);
-        string cd = data.text;
 
-        JsonUtility.FromJsonOverwrite(cd, SaveJSONpos);
+        JsonUtility.FromJsonOverwrite(data.text, SaveJSONpos);
 
         Anima2D.Bone2D[] bone = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentsInChildren<Anima2D.Bone2D>(true);
 

@@ -49,15 +49,14 @@ public class cutting : MonoBehaviour
         joint = new HingeJoint2D[add_physic.Length];
         for (int i = 0; i < add_physic.Length; i++)
         {
-            GameObject skinobj = GameObject.Find(add_physic[i]);
-            joint[i] = skinobj.GetComponent<HingeJoint2D>();
+            GameObject physobj = GameObject.Find(add_physic[i]);
+            joint[i] = physobj.GetComponent<HingeJoint2D>();
         }
 
         Bone = new GameObject[add_bone.Length];
         for (int i = 0; i < add_bone.Length; i++)
         {
-            GameObject skinobj = GameObject.Find(add_bone[i]);
-            Bone[i] = skinobj;
+            Bone[i] = GameObject.Find(add_bone[i]);
         }
         obj_Tors_a = GameObject.Find("p_Tors_a");
     }
@@ -163,21 +162,21 @@ public class cutting : MonoBehaviour
     }
 
 
-    private void Fixed_off (string obj1)
+    private void Fixed_off (string part)
     {
-        if (obj1.Contains("r_arm"))
+        if (part.Contains("r_arm"))
         {
             FixedJoint[0].enabled = false;
         }
-        if (obj1.Contains("l_arm"))
+        if (part.Contains("l_arm"))
         {
             FixedJoint[1].enabled = false;
         }
-        if (obj1.Contains("r_leg"))
+        if (part.Contains("r_leg"))
         {
             FixedJoint[2].enabled = false;
         }
-        if (obj1.Contains("l_leg"))
+        if (part.Contains("l_leg"))
         {
             FixedJoint[3].enabled = false;
         }
@@ -317,9 +316,9 @@ public class cutting : MonoBehaviour
                     }
                 }
                 Fixed_off(obj1);
-                string qq = "p_r_arm_b";
-                if(obj1.Contains("l_arm_c")) { qq = "p_l_arm_b"; }
-                Transform[] transfs1 = j[qq].GetComponentsInChildren<Transform>(true);
+                string upper_part = "p_r_arm_b";
+                if(obj1.Contains("l_arm_c")) { upper_part = "p_l_arm_b"; }
+                Transform[] transfs1 = j[upper_part].GetComponentsInChildren<Transform>(true);
                 transfs1[1].gameObject.SetActive(true);
             }
             #endregion
@@ -340,9 +339,9 @@ public class cutting : MonoBehaviour
                 Fixed_off(obj1);
                 if (obj1.Contains("_arm_b"))
                 {
-                    string qq = "p_r_arm_a";
-                    if (obj1.Contains("l_arm_b")) { qq = "p_l_arm_a"; }
-                    Transform[] transfs1 = j[qq].GetComponentsInChildren<Transform>(true);
+                    string upper_part = "p_r_arm_a";
+                    if (obj1.Contains("l_arm_b")) { upper_part = "p_l_arm_a"; }
+                    Transform[] transfs1 = j[upper_part].GetComponentsInChildren<Transform>(true);
                     transfs1[1].gameObject.SetActive(true);
                 }
             }

@@ -113,8 +113,7 @@ public class cutting_anima:MonoBehaviour
 			
 			sk.Add(item.name,item);
 			
-			Material mm=item.gameObject.GetComponent<Anima2D.SpriteMeshInstance>().sharedMaterial;
-			item.sharedMaterial=mm;
+			item.sharedMaterial=item.gameObject.GetComponent<Anima2D.SpriteMeshInstance>().sharedMaterial;
 			item.sharedMaterial.SetInt("_Reff",0);
 		}
 		
@@ -219,9 +218,9 @@ public class cutting_anima:MonoBehaviour
 
 		if (obj1=="tors_a")
 		{
-			SpringJoint2D[] pl1=obj_Tors_b.GetComponents<SpringJoint2D>();
-			pl1[0].enabled=false;
-			pl1[1].enabled=false;
+			SpringJoint2D[] springs=obj_Tors_b.GetComponents<SpringJoint2D>();
+			springs[0].enabled=false;
+			springs[1].enabled=false;
 		}
 		
 		if (fix != string.Empty)
@@ -276,8 +275,7 @@ public class cutting_anima:MonoBehaviour
 		
 				if (mesh1=="s_tors_b")
 				{
-					FrictionJoint2D pl1=obj_Tors_b.GetComponent<FrictionJoint2D>();
-					pl1.enabled=false;
+					obj_Tors_b.GetComponent<FrictionJoint2D>().enabled=false;
 				}
 
 

@@ -42,8 +42,7 @@ public class cutting_part : MonoBehaviour {
 				}
 
 				if(!this.name.Contains("arm_r_a")&&!this.name.Contains("arm_l_a")&&!this.name.Contains("l_leg_a")){
-				SkinnedMeshRenderer[] temp = GetComponentsInParent<SkinnedMeshRenderer>();
-				foreach(SkinnedMeshRenderer cur in temp)
+				foreach(SkinnedMeshRenderer cur in GetComponentsInParent<SkinnedMeshRenderer>())
 				{
 					print("find "+cur.name);
 					if(!find_ok)
@@ -54,24 +53,23 @@ public class cutting_part : MonoBehaviour {
 					}
 				}
 
-					Transform[]  temps = GetComponentsInParent<Transform>();
+					Transform[]  parents = GetComponentsInParent<Transform>();
 
-					BloodCollision[] manager = temps[1].transform.GetComponentsInChildren<BloodCollision>(true);
-					if (manager.Length > 0 && manager[0])
+					BloodCollision[] blood = parents[1].transform.GetComponentsInChildren<BloodCollision>(true);
+					if (blood.Length > 0 && blood[0])
 					{
-						print("bbbb 1 "+manager[0].gameObject.name);
-						manager [0].gameObject.SetActive (true);
+						print("bbbb 1 "+blood[0].gameObject.name);
+						blood [0].gameObject.SetActive (true);
 
 					}
 
-					if (manager.Length > 1) {
-						print ("bbbb 2 " + manager [1].gameObject.name);
-						manager [1].gameObject.SetActive (true);
+					if (blood.Length > 1) {
+						print ("bbbb 2 " + blood [1].gameObject.name);
+						blood [1].gameObject.SetActive (true);
 
 					}
 
-					SkinnedMeshRenderer[] temps_2 = transform.GetComponentsInChildren<SkinnedMeshRenderer> ();
-					foreach (SkinnedMeshRenderer c in temps_2) {
+					foreach (SkinnedMeshRenderer c in transform.GetComponentsInChildren<SkinnedMeshRenderer> ()) {
 					print("find 2 "+c.name);
 				}
 

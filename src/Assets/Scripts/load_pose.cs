@@ -48,9 +48,8 @@ public class load_pose : MonoBehaviour {
 			n_p="p1_pos_1";
 		}
 		NamePos = n_p;
-		TextAsset TestFile = Resources.Load<TextAsset> (NamePos);
-		string LoadJSON = TestFile.text;
-		JsonUtility.FromJsonOverwrite (LoadJSON, SaveJSONpos);
+		TextAsset poseFile = Resources.Load<TextAsset> (NamePos);
+		JsonUtility.FromJsonOverwrite (poseFile.text, SaveJSONpos);
 
 
 		Bone2D[] bones = GetComponentsInChildren<Bone2D>(true);

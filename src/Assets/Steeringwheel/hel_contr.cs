@@ -97,8 +97,8 @@ public class hel_contr : MonoBehaviour
     //остальное
     HingeJoint2D hinge;
     JointMotor2D motor;
-    HingeJoint2D Hinge;
-    JointMotor2D motor2;
+    HingeJoint2D zad_hinge;
+    JointMotor2D zad_motor;
 
     // Запись коннектов
     Dictionary<string, SpringJoint2D> j = new Dictionary<string, SpringJoint2D>();
@@ -193,8 +193,8 @@ public class hel_contr : MonoBehaviour
         hinge = zve.GetComponent<HingeJoint2D>();
         motor = hinge.motor;
 
-        Hinge = coleso_zad.GetComponent<HingeJoint2D>();
-        motor2 = Hinge.motor;
+        zad_hinge = coleso_zad.GetComponent<HingeJoint2D>();
+        zad_motor = zad_hinge.motor;
 
         sj = tors_a.GetComponents<SpringJoint2D>();
 
@@ -375,7 +375,7 @@ public class hel_contr : MonoBehaviour
         }
         //Прыжок
         if ((Input.GetKeyDown(brake_b) | CrossPlatformInputManager.GetButtonDown(brake_b)) & GB.Control == false & !GameUI.MenuOpen
-            & FinishCollision.fin == false & Time.timeScale > 0 & join.upal == false & GB.dead == false && Hinge != null && GB.PLAYER == 0) {
+            & FinishCollision.fin == false & Time.timeScale > 0 & join.upal == false & GB.dead == false && zad_hinge != null && GB.PLAYER == 0) {
             JumpF();
         }
 
@@ -534,7 +534,7 @@ public class hel_contr : MonoBehaviour
             hinge.motor = motor;
         }
 
-        if (Up_key & coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0f & join.upal == false & GB.dead == false & Hinge != null)
+        if (Up_key & coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0f & join.upal == false & GB.dead == false & zad_hinge != null)
         {
             if (coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > 0) coleso_zad.GetComponent<Rigidbody2D>().angularVelocity = 0;
             if (coleso_per.GetComponent<Rigidbody2D>().angularVelocity > 0) coleso_per.GetComponent<Rigidbody2D>().angularVelocity = 0;
@@ -553,7 +553,7 @@ public class hel_contr : MonoBehaviour
             motor.motorSpeed = -vr_ped;
             hinge.motor = motor;
         }
-        if (Down_key & -coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0f & join.upal == false & GB.dead == false & Hinge != null)
+        if (Down_key & -coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0f & join.upal == false & GB.dead == false & zad_hinge != null)
         {
             if (coleso_zad.GetComponent<Rigidbody2D>().angularVelocity < 0) coleso_zad.GetComponent<Rigidbody2D>().angularVelocity = 0;
             if (coleso_per.GetComponent<Rigidbody2D>().angularVelocity < 0) coleso_per.GetComponent<Rigidbody2D>().angularVelocity = 0;
@@ -561,7 +561,7 @@ public class hel_contr : MonoBehaviour
             coleso_zad.GetComponent<Rigidbody2D>().angularVelocity = coleso_zad.GetComponent<Rigidbody2D>().angularVelocity + speedcol * 0.5f;
         }
         a_vel = coleso_zad.GetComponent<Rigidbody2D>().angularVelocity;
-        if (Brake_key & Time.timeScale > 0f & join.upal == false & GB.dead == false & Hinge != null)    //Если кнопка нажата
+        if (Brake_key & Time.timeScale > 0f & join.upal == false & GB.dead == false & zad_hinge != null)    //Если кнопка нажата
         {
             if (GB.PLAYER != 0)
             {
@@ -618,7 +618,7 @@ public class hel_contr : MonoBehaviour
             }
         }
 
-        if (Brake_key == false & Time.timeScale > 0f & join.upal == false & Hinge != null)
+        if (Brake_key == false & Time.timeScale > 0f & join.upal == false & zad_hinge != null)
         {
             if (GB.PLAYER != 0)
             {
@@ -626,8 +626,8 @@ public class hel_contr : MonoBehaviour
                 mn = 1;
 
                 coleso_zad.GetComponent<Rigidbody2D>().AddTorque(0);
-                Hinge.motor = motor2;
-                Hinge.useMotor = false;
+                zad_hinge.motor = zad_motor;
+                zad_hinge.useMotor = false;
                 torm_raz = false;
                 torm_raz_per = false;
             }
@@ -638,8 +638,8 @@ public class hel_contr : MonoBehaviour
                 mn = 1;
 
                 coleso_zad.GetComponent<Rigidbody2D>().AddTorque(0);
-                Hinge.motor = motor2;
-                Hinge.useMotor = false;
+                zad_hinge.motor = zad_motor;
+                zad_hinge.useMotor = false;
                 torm_raz = false;
                 torm_raz_per = false;
             }
