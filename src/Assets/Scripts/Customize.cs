@@ -50,9 +50,7 @@ allcoin = 0;
 						{
 							string fname = Regex.Replace(file_name, ".bytes", string.Empty);
 
-							string pfname = fname;
-
-						byte[] bytes = Resources.Load<TextAsset>("Levels/"+pfname).bytes;
+						byte[] bytes = Resources.Load<TextAsset>("Levels/"+fname).bytes;
 						byte[] dcpybytes = LZMAtools.DecompressLZMAByteArrayToByteArray(bytes);
 						string text_body = System.Text.Encoding.UTF8.GetString(dcpybytes);
 
@@ -77,9 +75,9 @@ print("ALL COIN "+allcoin+"   SHOP COIN "+shopcoin);
 }
 
 	void Start () {
-	int iv = PlayerPrefs.GetInt("coin", 0);
+	int coinCount = PlayerPrefs.GetInt("coin", 0);
 
-	coin.text = iv.ToString();
+	coin.text = coinCount.ToString();
 	
 	string coins = PlayerPrefs.GetString("customize", string.Empty);
 	
@@ -87,10 +85,10 @@ print("ALL COIN "+allcoin+"   SHOP COIN "+shopcoin);
 	Text[] btl = CustomizeMenu.GetComponentsInChildren<Text>();
 	
 	string[] ss =  Regex.Split (coins,"/");
-	foreach (string iii in ss) {
+	foreach (string item in ss) {
 	
 	foreach (Text bt in btl) { 
-	if (iii == bt.text) {
+	if (item == bt.text) {
 	bt.GetComponentsInParent<Button>(true)[0].GetComponentsInChildren<Button>(true)[1].gameObject.SetActive(false);
 	}  
 	}

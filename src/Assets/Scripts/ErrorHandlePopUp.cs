@@ -93,8 +93,7 @@ public class ErrorHandlePopUp : MonoBehaviour
 
         if (t.text == "clear mission")
         {
-            string nm = Application.persistentDataPath + "/best/" + GB.LevelName;
-            File.Delete(nm);
+            File.Delete(Application.persistentDataPath + "/best/" + GB.LevelName);
             TextObj.text += "\n<color=#00ffffff>Command accepted! Clear Mission " + GB.LevelName + "</color>";
         }
 
@@ -112,8 +111,7 @@ public class ErrorHandlePopUp : MonoBehaviour
 
             if(split.Length>2)
             {
-                string nm = Application.persistentDataPath + "/best/" + split[2];
-                File.Delete(nm);
+                File.Delete(Application.persistentDataPath + "/best/" + split[2]);
                 TextObj.text += "\n<color=#00ffffff>Command accepted! Clear Mission " + split[2] + "</color>";
             }
         }

@@ -42,17 +42,17 @@ public class Keyboard17 : MonoBehaviour {
 	}
 
 	private bool GetLevels () {
-		bool ff = false;
+		bool exists = false;
 		foreach (string f in Directory.GetFiles(Application.persistentDataPath + "/levels")) {
-			string nn = Path.GetFileName (f);
-			if (!nn.Contains (".")) {
+			string fileName = Path.GetFileName (f);
+			if (!fileName.Contains (".")) {
 				if (active_field.text.Replace (" ", "_") == Path.GetFileName (f)) {
 					print ("sovpalo");
-					ff = true;
+					exists = true;
 				}
 			}
 		}
-		return ff;
+		return exists;
 	}
 
 	
@@ -126,9 +126,9 @@ public class Keyboard17 : MonoBehaviour {
 				print ("Reg ok");
 				GB.Login = field [0].text;
 				GB.password = field [2].text;
-				string nnn = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
-				string bbb = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
-				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (nnn, bbb)));
+				string login = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
+				string password = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
+				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (login, password)));
 			}
 			if (www.text == "true") {
 				print ("Reg false");
@@ -174,8 +174,8 @@ public class Keyboard17 : MonoBehaviour {
 	public void LoginStart () {
 		field [0].text = GB.Login;
 		field [1].text = GB.password;
-		string nnn = System.Text.RegularExpressions.Regex.Replace (GB.Login, " ", "_");
-		string bbb = System.Text.RegularExpressions.Regex.Replace (GB.password, " ", "_");
+		string login = System.Text.RegularExpressions.Regex.Replace (GB.Login, " ", "_");
+		string password = System.Text.RegularExpressions.Regex.Replace (GB.password, " ", "_");
 		StartCoroutine (Getv ("http://gameserver.example/dr2/getv.php?"));	
 	}
 	
@@ -186,11 +186,11 @@ public class Keyboard17 : MonoBehaviour {
 		
 		if (www.error == null)
 		{
-			int vv=int.Parse(www.text);
-			if(vv<=16) {
-				string nnn = System.Text.RegularExpressions.Regex.Replace (GB.Login, " ", "_");
-				string bbb = System.Text.RegularExpressions.Regex.Replace (GB.password, " ", "_");
-				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (nnn, bbb)));
+			int version=int.Parse(www.text);
+			if(version<=16) {
+				string login = System.Text.RegularExpressions.Regex.Replace (GB.Login, " ", "_");
+				string password = System.Text.RegularExpressions.Regex.Replace (GB.password, " ", "_");
+				StartCoroutine (name_log ("https://gameserver.example/dr2/login.php", LoginForm (login, password)));
 			}
 			else {
 				GB.Login = string.Empty;
@@ -242,9 +242,9 @@ public class Keyboard17 : MonoBehaviour {
 						if (SR.isOn == true) {
 							SRint = 1;
 						}
-						string nnn = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
-						string bbb = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
-						WWWForm form = LoginForm (nnn, bbb);
+						string login = System.Text.RegularExpressions.Regex.Replace (field [0].text, " ", "_");
+						string password = System.Text.RegularExpressions.Regex.Replace (field [2].text, " ", "_");
+						WWWForm form = LoginForm (login, password);
 						form.AddField ("m", field [1].text);
 						form.AddField ("t", SRint);
 						StartCoroutine (name_reg ("https://gameserver.example/dr2/nick_r.php", form));
@@ -280,15 +280,13 @@ public class Keyboard17 : MonoBehaviour {
 		if (GB.keyboard_tip == "create level") {
 			if (field [0].text.Length > 2) {
 				var levelnameFree = GB.LevelName;
-				string aa = System.Text.RegularExpressions.Regex.Replace (active_field.text, " ", "_");
-				GB.LevelName = aa;
+				GB.LevelName = System.Text.RegularExpressions.Regex.Replace (active_field.text, " ", "_");
 				Invoke ("CancelTextBlur", 0.2f);
 				string LoadJSONset = File.ReadAllText (Application.persistentDataPath + "/settings");
 				JsonUtility.FromJsonOverwrite (LoadJSONset, SettingsJSON);
 				if (SettingsJSON.help_editor == 0) {
 					SettingsJSON.help_editor = 1;
-					string saveSetting1 = JsonUtility.ToJson (SettingsJSON);
-					File.WriteAllText (Application.persistentDataPath + "/settings", saveSetting1);
+					File.WriteAllText (Application.persistentDataPath + "/settings", JsonUtility.ToJson (SettingsJSON));
 					SendMessage ("help_menu");
 				}
 			}
@@ -302,8 +300,8 @@ public class Keyboard17 : MonoBehaviour {
 			}
 		}
 		if (GB.keyboard_tip == "rename level") {
-			string aa = System.Text.RegularExpressions.Regex.Replace (active_field.text, " ", "_");
-			if (aa == GB.LevelName) {
+			string newName = System.Text.RegularExpressions.Regex.Replace (active_field.text, " ", "_");
+			if (newName == GB.LevelName) {
 				SendMessage ("show_popup", new object[] {
 					"You have not changed the name of the level",
 					string.Empty,
@@ -312,9 +310,9 @@ public class Keyboard17 : MonoBehaviour {
 				});
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
-			bool ff = GetLevels ();
-			print ("rename ok" + GB.LevelName + " ff" + ff);
-			if (ff == true && aa != GB.LevelName) {
+			bool exists = GetLevels ();
+			print ("rename ok" + GB.LevelName + " ff" + exists);
+			if (exists == true && newName != GB.LevelName) {
 				SendMessage ("show_popup", new object[] {
 					"Are you sure want to overwrite level with the same name?",
 					"no",
@@ -325,11 +323,11 @@ public class Keyboard17 : MonoBehaviour {
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
 
-			if (ff == false && aa != GB.LevelName) {
-				print ("rename" + ff);
+			if (exists == false && newName != GB.LevelName) {
+				print ("rename" + exists);
 				string or_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string or_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";
-				GB.LevelName = aa;
+				GB.LevelName = newName;
 				string new_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string new_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";
 				File.Move (or_pach, new_pach);
@@ -348,8 +346,8 @@ public class Keyboard17 : MonoBehaviour {
 				});
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
-			bool ff = GetLevels ();
-			if (ff == true && plus != GB.LevelName) {
+			bool exists = GetLevels ();
+			if (exists == true && plus != GB.LevelName) {
 				SendMessage ("show_popup", new object[] {
 					"Are you sure want to overwrite level with the same name?",
 					"no",
@@ -359,7 +357,7 @@ public class Keyboard17 : MonoBehaviour {
 
 				Invoke ("CancelTextKeyboardGroup", 0.2f);
 			}
-			if (ff == false && plus != GB.LevelName) {
+			if (exists == false && plus != GB.LevelName) {
 				print ("duplicate");
 				string or_pach = Application.persistentDataPath + "/levels/" + GB.LevelName;
 				string or_pach_img = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg";

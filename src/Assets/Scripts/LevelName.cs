@@ -21,11 +21,10 @@ public class LevelName : MonoBehaviour {
 		l.Clear();
 		foreach (string f in Directory.GetFiles(Application.persistentDataPath+"/levels"))
 		{
-		string nn = Path.GetFileName (f);
-		print (nn);
-		if (!nn.Contains (".")) {
-		 string nnn = Path.GetFileName (f);
-		 l.Add (nnn);
+		string fileName = Path.GetFileName (f);
+		print (fileName);
+		if (!fileName.Contains (".")) {
+		 l.Add (Path.GetFileName (f));
 
 	
 		}

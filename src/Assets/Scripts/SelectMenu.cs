@@ -654,7 +654,7 @@ public class SelectMenu : MonoBehaviour
         char[] arr = message.ToCharArray();
         foreach (char c in arr)
         {
-            font.GetCharacterInfo(c, out characterInfo, (int)fontSize);
+            font.GetCharacterInfo(c, out characterInfo, fontSize);
             totalLength += characterInfo.advance;
         }
 
@@ -994,11 +994,10 @@ public class SelectMenu : MonoBehaviour
     }
     private void scale_button(Button bt, bool tr)
     {
-        bool meh = true;
         bt.transform.eulerAngles = new Vector3(0, 0, 0);
         bt.transform.localScale = new Vector3(2.2f, 2.2f, 2.2f);
         bt.GetComponentInChildren<Text>().color = new Color32(255, 132, 0, 255);
-        if (bt.isActiveAndEnabled & tr == meh)
+        if (bt.isActiveAndEnabled & tr)
         {
             bt.SendMessage("Shake");
         }
