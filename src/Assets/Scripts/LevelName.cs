@@ -24,7 +24,7 @@ public class LevelName : MonoBehaviour {
 		string fileName = Path.GetFileName (f);
 		print (fileName);
 		if (!fileName.Contains (".")) {
-		 l.Add (Path.GetFileName (f));
+		 l.Add (fileName);
 
 	
 		}
