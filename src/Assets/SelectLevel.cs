@@ -296,17 +296,16 @@ public class SelectLevel : MonoBehaviour
 
         Button thisButton = Levels[count].GetComponent<Button>();
         thisButton.onClick.AddListener(() => GoLevel(name_old, sav_count));
-        RawImage[] aa = Levels[count].transform.GetComponentsInChildren<RawImage>(true); 
+        RawImage[] rawImages = Levels[count].transform.GetComponentsInChildren<RawImage>(true); 
         if ((tt_name == "Wunomol")|(tt_name == "Yifreno")| (tt_name == "Ulifona"))
         {            
-            aa[3].gameObject.SetActive(true);            
+            rawImages[3].gameObject.SetActive(true);            
         }
         if ((GB.LevelMenu == "playgame")| (GB.LevelMenu == "challenge"))
         {
             t1[0].gameObject.transform.localPosition = new Vector3(t1[0].gameObject.transform.localPosition.x, t1[0].gameObject.transform.localPosition.y - 14, t1[0].gameObject.transform.localPosition.z);
 
-            Texture2D tex1 = Resources.Load<Texture2D>("Levels/" + LevelName[count]);
-            aa[0].texture = tex1; 
+            rawImages[0].texture = Resources.Load<Texture2D>("Levels/" + LevelName[count]);
             GetLock(LevelName[count],0);
         }
         if(GB.LevelMenu == "leveleditor")
@@ -315,7 +314,7 @@ public class SelectLevel : MonoBehaviour
 
             if (System.IO.File.Exists(Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg"))
             {
-                StartCoroutine(loadImage(aa[0], "file://" + Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg"));
+                StartCoroutine(loadImage(rawImages[0], "file://" + Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg"));
             }
         }
         if(GB.LevelMenu == "community")
@@ -325,16 +324,16 @@ public class SelectLevel : MonoBehaviour
             
             if (LevelLike[count] > 0)
             {
-                aa[1].gameObject.SetActive(true);
+                rawImages[1].gameObject.SetActive(true);
                 float Rate = LevelRate[count] / LevelLike[count];
-                Text[] t2 = aa[1].transform.GetComponentsInChildren<Text>();
+                Text[] t2 = rawImages[1].transform.GetComponentsInChildren<Text>();
                 t2[0].text = ((float)Math.Round(Rate, 2)).ToString();
                 t2[1].text = LevelLike[count].ToString() + " votes";
                 int t_st = (int)Math.Ceiling(Rate);
                 Texture2D texST = Resources.Load<Texture2D>("Sprites/s" + t_st);
-                aa[1].texture = texST;
+                rawImages[1].texture = texST;
             }
-            StartCoroutine(loadImageURL(aa[0], "http://levelserver.example/dr2/lev_im/" + LevelName[count]+".jpg"));
+            StartCoroutine(loadImageURL(rawImages[0], "http://levelserver.example/dr2/lev_im/" + LevelName[count]+".jpg"));
         }
       
 
@@ -409,7 +408,7 @@ public class SelectLevel : MonoBehaviour
     }
     void alpha_lock()
     {
-        Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true) as Image[];
+        Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true);
         im1[1].gameObject.GetComponent<CanvasGroup>().alpha-=0.05f ;
         if (im1[1].gameObject.GetComponent<CanvasGroup>().alpha <= 0)
         {
@@ -427,7 +426,7 @@ public class SelectLevel : MonoBehaviour
     }
     void sel_right_tim()
     {
-        Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true) as Image[];
+        Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true);
         Sprite spr = Resources.Load<Sprite>("Sprites/editor/lock_open");
         im1[2].GetComponent<Image>().sprite = spr;
         Invoke("alpha_start", 0.7f);
@@ -477,10 +476,10 @@ public class SelectLevel : MonoBehaviour
                     }
                     if (ch_c != -1)
                     {
-                        RawImage[] aa1 = Levels[nn].transform.GetComponentsInChildren<RawImage>(true); 
-                        aa1[2].gameObject.SetActive(true);
+                        RawImage[] rawImages = Levels[nn].transform.GetComponentsInChildren<RawImage>(true); 
+                        rawImages[2].gameObject.SetActive(true);
                         Texture2D tex = Resources.Load<Texture2D>("Sprites/n" + (ch_c + 1));
-                        aa1[2].texture = tex;
+                        rawImages[2].texture = tex;
                     }
                 }
                if (GB.LevelMenu == "playgame")
@@ -488,9 +487,9 @@ public class SelectLevel : MonoBehaviour
                     float proc = 0;
                     if (BestJSON.all_m > 0)
                     {
-                        float g1 = BestJSON.lev_progress.Count;
-                        float g2 = BestJSON.all_m;
-                        proc = Mathf.Round(g1 / g2 * 100);
+                        float done = BestJSON.lev_progress.Count;
+                        float all = BestJSON.all_m;
+                        proc = Mathf.Round(done / all * 100);
                         Text[] pr = Levels[nn].transform.GetComponentsInChildren<Text>() ;
                         pr[2].text = proc + "%";
                     }
@@ -499,12 +498,12 @@ public class SelectLevel : MonoBehaviour
                 {
                     if (GB.LevelMenu == "playgame")
                     {
-                        Image[] im1 = Levels[nn].transform.GetComponentsInChildren<Image>(true) as Image[];
+                        Image[] im1 = Levels[nn].transform.GetComponentsInChildren<Image>(true);
                         im1[1].gameObject.SetActive(true);
                     }
                     if (GB.LevelMenu == "challenge")
                     {
-                        Image[] im1 = Levels[nn].transform.GetComponentsInChildren<Image>(true) as Image[];
+                        Image[] im1 = Levels[nn].transform.GetComponentsInChildren<Image>(true);
                         im1[1].gameObject.SetActive(true);
                     }
                 }
@@ -519,7 +518,7 @@ public class SelectLevel : MonoBehaviour
         print("open_level " + open_level + " sav_l " + sav_l);
         if ((sav_l != GB.sav_openlev)& (sav_l>0) & (op_l < Levels.Count))
         {
-            Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true) as Image[];
+            Image[] im1 = Levels[op_l].transform.GetComponentsInChildren<Image>(true);
             im1[1].gameObject.SetActive(true);
             Invoke("sel_right_tim", 1f);           
         }
@@ -549,9 +548,9 @@ public class SelectLevel : MonoBehaviour
                 float proc = 0;
                 if (BestJSON.all_m > 0)
                 {
-                    float g1 = BestJSON.lev_progress.Count;
-                    float g2 = BestJSON.all_m;
-                    proc = Mathf.Round(g1 / g2 * 100);
+                    float done = BestJSON.lev_progress.Count;
+                    float all = BestJSON.all_m;
+                    proc = Mathf.Round(done / all * 100);
                     Text pr = LevelsStoryLock[nn].GetComponentInParent<Button>().GetComponentInChildren<Text>(true);
                     
                     pr.text = proc + "%";
@@ -648,8 +647,8 @@ public class SelectLevel : MonoBehaviour
             n_l = 0;
             foreach (string d in Directory.GetFiles(Application.persistentDataPath + "/levels"))
             {
-                string sd = Path.GetFileName(d);
-                if (!sd.Contains("."))
+                string fileName = Path.GetFileName(d);
+                if (!fileName.Contains("."))
                 {
                     LevelName.Add(Path.GetFileName(d));
                     CreateObject();
@@ -663,7 +662,7 @@ public class SelectLevel : MonoBehaviour
     {
         int l_pos = d_levels.lev[select_lev_y].n[select_lev_x];
         Levels[l_pos].transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-        Levels[l_pos].GetComponent<Image>().color = (Color32)new Color32(255, 255, 255, 255);
+        Levels[l_pos].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 
     }
     void scale_icon1()
@@ -682,7 +681,7 @@ public class SelectLevel : MonoBehaviour
         }
         int l_pos = d_levels.lev[select_lev_y].n[select_lev_x];
         Levels[l_pos].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-        Levels[l_pos].GetComponent<Image>().color = (Color32)new Color32(255, 198,0, 255);
+        Levels[l_pos].GetComponent<Image>().color = new Color32(255, 198,0, 255);
     }
     void scale_icon()
     {
@@ -691,7 +690,7 @@ public class SelectLevel : MonoBehaviour
         GB.level_sdv_mov = level_sdv_mov;
         GB.levs_pos = levs.transform.position.y;
         Levels[l_pos].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-        Levels[l_pos].GetComponent<Image>().color = (Color32)new Color32(255, 198, 0, 255);
+        Levels[l_pos].GetComponent<Image>().color = new Color32(255, 198, 0, 255);
         Levels[l_pos].SendMessage("Shake");
     }
     void Update()

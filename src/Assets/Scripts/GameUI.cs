@@ -383,7 +383,7 @@ public class GameUI : MonoBehaviour
         GBgame.load_level = false;
 
         GameObject canvasLoad = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject canvasLoad_Clone = (GameObject)Instantiate(canvasLoad, canvasLoad.transform.position, canvasLoad.transform.rotation);
+        GameObject canvasLoad_Clone = Instantiate(canvasLoad, canvasLoad.transform.position, canvasLoad.transform.rotation);
     }
 
     IEnumerator get_rec(string url)
@@ -501,13 +501,13 @@ public class GameUI : MonoBehaviour
 
     public void RateSave()
     {
-        SaveBestClass loadBest = new SaveBestClass();
-        byte[] decompressedBytes = File.ReadAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName);
-        byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(decompressedBytes);
-        string s__ = Encoding.UTF8.GetString(decompressed);
-        JsonUtility.FromJsonOverwrite(s__, loadBest);
-        loadBest.l = Rate_set;
-        string toJson = JsonUtility.ToJson(loadBest);
+        SaveBestClass best = new SaveBestClass();
+        byte[] fileBytes = File.ReadAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName);
+        byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(fileBytes);
+        string json = Encoding.UTF8.GetString(decompressed);
+        JsonUtility.FromJsonOverwrite(json, best);
+        best.l = Rate_set;
+        string toJson = JsonUtility.ToJson(best);
         byte[] data = Encoding.UTF8.GetBytes(toJson);
         byte[] compressedBytes = LZMAtools.CompressByteArrayToLZMAByteArray(data);
         File.WriteAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName, compressedBytes);
@@ -616,7 +616,7 @@ public class GameUI : MonoBehaviour
             GB.Perehod = "Backcommunity";
         }
         GameObject canvasLoad = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject canvasLoad_Clone = (GameObject)Instantiate(canvasLoad, canvasLoad.transform.position, canvasLoad.transform.rotation);
+        GameObject canvasLoad_Clone = Instantiate(canvasLoad, canvasLoad.transform.position, canvasLoad.transform.rotation);
     }
     
     void Delete()
@@ -724,12 +724,12 @@ public class GameUI : MonoBehaviour
             }
             else
             {
-                SaveBestClass loadBest = new SaveBestClass();
-                byte[] decompressedBytes = File.ReadAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName);
-                byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(decompressedBytes);
-                string s__ = Encoding.UTF8.GetString(decompressed);
-                JsonUtility.FromJsonOverwrite(s__, loadBest);
-                Rate = loadBest.l;
+                SaveBestClass best = new SaveBestClass();
+                byte[] fileBytes = File.ReadAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName);
+                byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(fileBytes);
+                string json = Encoding.UTF8.GetString(decompressed);
+                JsonUtility.FromJsonOverwrite(json, best);
+                Rate = best.l;
                 print("Load rate " + Rate);
                 if (Rate != 0)
                 {

@@ -42,10 +42,10 @@ public class SelectLevelCommunity : MonoBehaviour
     {
         Levels.Add(Instantiate(Resources.Load(prefabName)) as GameObject);
 
-        RectTransform img = Levels[count].GetComponent<RectTransform>();
+        RectTransform rt = Levels[count].GetComponent<RectTransform>();
         Levels[count].name = "L" + count;
         Levels[count].transform.SetParent(str[n_scr].transform);
-        img.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);
+        rt.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);
         Levels[count].transform.localScale = new Vector3(1, 1, 1);
 
         //add text
@@ -96,23 +96,23 @@ public class SelectLevelCommunity : MonoBehaviour
 
         foreach (string sourceFile in Directory.GetFiles(Application.persistentDataPath + "/levels"))
         {
-            string ext = Path.GetFileName(sourceFile);
-            if (!ext.Contains(".")) { LevelName.Add(Path.GetFileName(sourceFile)); CreateObject("Sprites/LevelSelect"); }
+            string fileName = Path.GetFileName(sourceFile);
+            if (!fileName.Contains(".")) { LevelName.Add(Path.GetFileName(sourceFile)); CreateObject("Sprites/LevelSelect"); }
 
         }
     }
     private void scale_norm()
     {
-        int LevelCount_c;
-        LevelCount_c = d_levels.lev[select_lev_y].n[select_lev_x];
-        Levels[LevelCount_c].transform.localScale = new Vector3(1, 1, 1);
+        int levelIndex;
+        levelIndex = d_levels.lev[select_lev_y].n[select_lev_x];
+        Levels[levelIndex].transform.localScale = new Vector3(1, 1, 1);
     }
     void scale_icon()
     {
-        int LevelCount_c;
-        LevelCount_c = d_levels.lev[select_lev_y].n[select_lev_x];
-        Levels[LevelCount_c].transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-        Levels[LevelCount_c].SendMessage("Shake");
+        int levelIndex;
+        levelIndex = d_levels.lev[select_lev_y].n[select_lev_x];
+        Levels[levelIndex].transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+        Levels[levelIndex].SendMessage("Shake");
         
     }
 
