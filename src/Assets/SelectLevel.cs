@@ -650,7 +650,7 @@ public class SelectLevel : MonoBehaviour
                 string fileName = Path.GetFileName(d);
                 if (!fileName.Contains("."))
                 {
-                    LevelName.Add(Path.GetFileName(d));
+                    LevelName.Add(fileName);
                     CreateObject();
                     n_l++;
                 }

@@ -97,7 +97,7 @@ public class SelectLevelCommunity : MonoBehaviour
         foreach (string sourceFile in Directory.GetFiles(Application.persistentDataPath + "/levels"))
         {
             string fileName = Path.GetFileName(sourceFile);
-            if (!fileName.Contains(".")) { LevelName.Add(Path.GetFileName(sourceFile)); CreateObject("Sprites/LevelSelect"); }
+            if (!fileName.Contains(".")) { LevelName.Add(fileName); CreateObject("Sprites/LevelSelect"); }
 
         }
     }
