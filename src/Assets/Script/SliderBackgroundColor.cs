@@ -19,7 +19,7 @@ public class SliderBackgroundColor : MonoBehaviour
 
     bool load;
     Image[] col_h, col_s, col_v, col_a;
-    Text[] text_h, text_s, text_v, text_a, text_srid, text_light;
+    Text[] text_h, text_s, text_v, text_a, text_grid, text_light;
 
     void Start()
     {
@@ -55,8 +55,8 @@ public class SliderBackgroundColor : MonoBehaviour
         text_v = (SliderV.transform).GetComponentsInChildren<Text>(true);
         text_v[0].text = ((SliderV.value) * 100).ToString("#0");
 
-        text_srid = (SliderGrid.transform).GetComponentsInChildren<Text>(true);
-        text_srid[0].text = ((SliderGrid.value) * 1).ToString("#0");
+        text_grid = (SliderGrid.transform).GetComponentsInChildren<Text>(true);
+        text_grid[0].text = ((SliderGrid.value) * 1).ToString("#0");
 
         text_light = (SliderLight.transform).GetComponentsInChildren<Text>(true);
         TimeSpan time = TimeSpan.FromSeconds((SliderLight.value / 1000) * 86399);
@@ -129,12 +129,11 @@ public class SliderBackgroundColor : MonoBehaviour
         text_v = (SliderV.transform).GetComponentsInChildren<Text>(true);
         text_v[0].text = ((SliderV.value) * 100).ToString("#0");
 
-        text_srid = (SliderGrid.transform).GetComponentsInChildren<Text>(true);
-        text_srid[0].text = ((SliderGrid.value)*1).ToString("#0");
+        text_grid = (SliderGrid.transform).GetComponentsInChildren<Text>(true);
+        text_grid[0].text = ((SliderGrid.value)*1).ToString("#0");
 
         text_light = (SliderLight.transform).GetComponentsInChildren<Text>(true);
-        float t = (SliderLight.value / 1000)*86399;
-        TimeSpan time = TimeSpan.FromSeconds(t);
+        TimeSpan time = TimeSpan.FromSeconds((SliderLight.value / 1000)*86399);
         text_light[0].text = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
     }
     void Update()

@@ -85,19 +85,19 @@ public class SliderColorHSV : MonoBehaviour
         
         if (Draw_my.object_sel.Count > 0 && !load)
         {
-            foreach (RageSpline meshRender in Draw_my.object_sel)
+            foreach (RageSpline spline in Draw_my.object_sel)
             {
-                meshRender.SetFillColor1(NewColor);
-                if (meshRender.name == "l" || meshRender.name == "l_edit") meshRender.SetOutlineColor1(NewColor);
-                if (meshRender.name == "s") meshRender.GetComponent<SFLight>().color = NewColor;
-                if (meshRender.name == "t") meshRender.GetComponentInChildren<TextMesh>().color = NewColor;
-                if (meshRender.name == "w")
+                spline.SetFillColor1(NewColor);
+                if (spline.name == "l" || spline.name == "l_edit") spline.SetOutlineColor1(NewColor);
+                if (spline.name == "s") spline.GetComponent<SFLight>().color = NewColor;
+                if (spline.name == "t") spline.GetComponentInChildren<TextMesh>().color = NewColor;
+                if (spline.name == "w")
                 {
-                    LineRenderer[] lr = meshRender.GetComponentsInChildren<LineRenderer>(true);
+                    LineRenderer[] lr = spline.GetComponentsInChildren<LineRenderer>(true);
                     lr[1].startColor = NewColor;
                     lr[1].endColor = NewColor;
                 }
-                meshRender.RefreshMeshInEditor(true, true, true);
+                spline.RefreshMeshInEditor(true, true, true);
             }
             ColorButton.color = NewColor;
         }

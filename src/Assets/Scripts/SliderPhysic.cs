@@ -26,11 +26,11 @@ public class SliderPhysic : MonoBehaviour
 	
 	bool load;
 
-	UnityEngine.UI.Text[] text_r;
+	UnityEngine.UI.Text[] text_MASS;
 
-	UnityEngine.UI.Text[] text_g;
+	UnityEngine.UI.Text[] text_FRICTION;
 
-	UnityEngine.UI.Text[] text_b;
+	UnityEngine.UI.Text[] text_BOUNCE;
 
 	UnityEngine.UI.Text[] text_SMOOTH;
 
@@ -54,12 +54,12 @@ public class SliderPhysic : MonoBehaviour
 		HIDE.onValueChanged.AddListener(delegate {ValueChangeCheck("HIDE");});
 		STAY.onValueChanged.AddListener(delegate {ValueChangeCheck("STAY");});
 
-		text_r = MASS.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_r[0].text = (MASS.value).ToString("#0");
-		text_g = FRICTION.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_g[0].text = (FRICTION.value).ToString("#0");
-		text_b = BOUNCE.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_b[0].text = (BOUNCE.value).ToString("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_MASS[0].text = (MASS.value).ToString("#0");
+		text_FRICTION = FRICTION.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_FRICTION[0].text = (FRICTION.value).ToString("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_BOUNCE[0].text = (BOUNCE.value).ToString("#0");
 
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
 		text_SMOOTH[0].text = (SMOOTH.value).ToString("#0");
@@ -102,7 +102,7 @@ public class SliderPhysic : MonoBehaviour
 
 		}
 
-		if(MASS.value == 0){text_r[0].text = "Static";}
+		if(MASS.value == 0){text_MASS[0].text = "Static";}
 
 		load = false;
 	}
@@ -204,24 +204,24 @@ public class SliderPhysic : MonoBehaviour
 
 				PolygonCollider2D t_collider = item.GetComponent<PolygonCollider2D>();
 
-				PhysicsMaterial2D matphysic2 = t_collider.sharedMaterial;
-				matphysic2.friction = ( item.friction * item.friction ) * 0.01f;
-				matphysic2.bounciness = item.bounce * 0.02f;
+				PhysicsMaterial2D physicsMaterial = t_collider.sharedMaterial;
+				physicsMaterial.friction = ( item.friction * item.friction ) * 0.01f;
+				physicsMaterial.bounciness = item.bounce * 0.02f;
 
 				t_collider.enabled = false;
 				t_collider.enabled = true;
 			}
 		}
 
-		text_r = MASS.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_r[0].text = (MASS.value).ToString("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_MASS[0].text = (MASS.value).ToString("#0");
 
-		if(MASS.value == 0){text_r[0].text = "Static";}
+		if(MASS.value == 0){text_MASS[0].text = "Static";}
 
-		text_g = FRICTION.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_g[0].text = (FRICTION.value).ToString("#0");
-		text_b = BOUNCE.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
-		text_b[0].text = (BOUNCE.value).ToString("#0");
+		text_FRICTION = FRICTION.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_FRICTION[0].text = (FRICTION.value).ToString("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+		text_BOUNCE[0].text = (BOUNCE.value).ToString("#0");
 
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
 		text_SMOOTH[0].text = (SMOOTH.value).ToString("#0");

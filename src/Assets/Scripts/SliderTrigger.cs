@@ -277,14 +277,14 @@ public class SliderTrigger : MonoBehaviour
 		
 		n_j = 0;
 		joint_obj = false;
-		Image image3 = bt.GetComponent<Image>();
-		image3.sprite = Resources.Load("Sprites/editor/Button_join_off", typeof(Sprite)) as Sprite;
+		Image image = bt.GetComponent<Image>();
+		image.sprite = Resources.Load("Sprites/editor/Button_join_off", typeof(Sprite)) as Sprite;
 		print("sw "+switchObj.o1+" "+n1+" "+n2);
 		if (switchObj.o1 == n1 || switchObj.o1 == n2 || switchObj.o2 == n1 || switchObj.o2 == n2) 
 		{
 			joint_obj = true;
 			n_j = 1;
-			image3.sprite = Resources.Load("Sprites/editor/Button_join_on", typeof(Sprite)) as Sprite;
+			image.sprite = Resources.Load("Sprites/editor/Button_join_on", typeof(Sprite)) as Sprite;
 		}
 		load = false;	
 	 }
@@ -451,8 +451,7 @@ public class SliderTrigger : MonoBehaviour
 	
 	private void hide_trigger ()
 	{
-		bool b = true;
-		if (SelectPhysic.activeSelf == b || SelectObject.activeSelf == b || SelectTriggerSound.activeSelf == b || SelectTriggerWeather.activeSelf == b){
+		if (SelectPhysic.activeSelf || SelectObject.activeSelf || SelectTriggerSound.activeSelf || SelectTriggerWeather.activeSelf){
 			Canvas.Play("menu_animation_b2");
 		} 
 		else {
@@ -931,8 +930,8 @@ public class SliderTrigger : MonoBehaviour
 		if (n_j == 2){joint_obj = true; n_j = 0;}
 		if (joint_obj == false && !load) {			
 			new_tr = false;
-			Image image3 = bt.GetComponent<Image>();
-			image3.sprite = Resources.Load("Sprites/editor/Button_join_on", typeof(Sprite)) as Sprite;
+			Image image = bt.GetComponent<Image>();
+			image.sprite = Resources.Load("Sprites/editor/Button_join_on", typeof(Sprite)) as Sprite;
 			int n1 = -1;
 			int n2 = -1;
 			foreach (RageSpline item in Draw_my.object_sel) 
@@ -1008,8 +1007,8 @@ public class SliderTrigger : MonoBehaviour
 		{
 			print("not joint");
 			CancelJointSwitch();
-			Image image3 = bt.GetComponent<Image>();
-			image3.sprite = Resources.Load("Sprites/editor/Button_join_off", typeof(Sprite)) as Sprite;
+			Image image = bt.GetComponent<Image>();
+			image.sprite = Resources.Load("Sprites/editor/Button_join_off", typeof(Sprite)) as Sprite;
 		}
 	}
 	
@@ -1487,8 +1486,7 @@ public class SliderTrigger : MonoBehaviour
 					
 				if (SelectSwitch == "PLAYER" && !load){							
 					GB.POSE = 0;
-					int b0 = 1;	
-					SendMessage("bike_connect", b0);						
+					SendMessage("bike_connect", 1);						
 					GB.PLAYER = (int)SLIDER.value;						
 					PlayerButtonsText [0].text = SLIDER.value.ToString("#0");
 					Camera.main.GetComponent<SelectPlayer>().Players[0].SetActive(false);
@@ -1504,32 +1502,30 @@ public class SliderTrigger : MonoBehaviour
 					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SetActive(true);
 					Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].SendMessage ("LoadPos", "p"+GB.PLAYER+"_pos_"+GB.POSE);
 					if (GB.POSE == 2){
-						int b1 = 2;	
-						SendMessage("bike_connect", b1);						
+						SendMessage("bike_connect", 2);						
 						}	
 					if (GB.POSE == 1){
 						int b2 = 0;	
 						SendMessage("bike_connect", b2);						
 						}
 					if (GB.POSE == 0){
-						int b3 = 1;	
-						SendMessage("bike_connect", b3);						
+						SendMessage("bike_connect", 1);						
 						}
 					}	
 					
 				if (SelectSwitch == "DEPTH" && !load){
 					float h = 2000000.0f/1000000.0f;
-					int hh = (int)SLIDER.value;
-					item.transform.position = new Vector3(item.transform.position.x,item.transform.position.y,hh/h);				
-					if (hh == -1){
+					int depth = (int)SLIDER.value;
+					item.transform.position = new Vector3(item.transform.position.x,item.transform.position.y,depth/h);				
+					if (depth == -1){
 						item.transform.position = new Vector3(item.transform.position.x,item.transform.position.y,-0.001f);					
 					}
-					else if (hh == 1){
+					else if (depth == 1){
 						item.transform.position = new Vector3(item.transform.position.x,item.transform.position.y,0.001f);					
 					}
 					Renderer trRend = item.GetComponent<Renderer>();
-					trRend.sortingLayerName = "z "+hh;
-					item.layer = hh;
+					trRend.sortingLayerName = "z "+depth;
+					item.layer = depth;
 					if (item.name == "t"){
 						TextMesh text = item.GetComponentInChildren<TextMesh>();
 						Renderer tr = text.GetComponent<Renderer>();
@@ -1537,9 +1533,9 @@ public class SliderTrigger : MonoBehaviour
 						tr.sortingLayerName = trRend.sortingLayerName;	
 						}
 					else{
-						editorF.LightZ (hh, trRend);		
+						editorF.LightZ (depth, trRend);		
 						if (item.GetComponent<SFPolygon>()){
-							if (hh != 0){item.GetComponent<SFPolygon>().enabled = false;}
+							if (depth != 0){item.GetComponent<SFPolygon>().enabled = false;}
 							else{item.GetComponent<SFPolygon>().enabled = true;}
 							}
 						}
